@@ -263,7 +263,7 @@ namespace UnityEngine
 				}
 				foreach (Component c in go.mComponents)
 				{
-					if (type.IsInstanceOfType(c) && !c.mDestroyed && (includeInactive || !(c is Behaviour) || ((Behaviour)c).enabled))
+					if (type.IsInstanceOfType(c) && !c.mDestroyed)
 					{
 						found.Add(c);
 					}

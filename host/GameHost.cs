@@ -1,0 +1,158 @@
+// The host: does the engine's part for the game's scripts. It loads a scene through the scene table, runs frames,
+// carries out click/key/wait commands as a player would, and reports the scene and its active labels.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace GameHost
+{
+	public static class Game
+	{
+		/// <summary>Frames run after a scene load or a command, so what it started settles.</summary>
+		public const float SettleSeconds = 2f;
+
+		/// <summary>Starts the game afresh at the given scene, as a new run of the program would.</summary>
+		public static void Start(string scene)
+		{
+			Restart();
+			Scenes.Install();
+			Engine.LoadNow(scene);
+			Engine.Run(SettleSeconds);
+		}
+
+		/// <summary>Forgets what a run of the program holds in memory: the game's singletons, the preferences read, every object.</summary>
+		public static void Restart()
+		{
+			foreach (Type t in typeof(main).Assembly.GetTypes())
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					if (f.FieldType == t && !f.IsLiteral && !f.IsInitOnly && !t.IsValueType)
+					{
+						f.SetValue(null, null);
+					}
+				}
+			}
+			PlayerPrefs.Forget();
+			Engine.Reset();
+		}
+
+		public static void Wait(float seconds) { Engine.Run(seconds); }
+
+		public static void Key(string key)
+		{
+			Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key, true));
+			Engine.Run(SettleSeconds);
+		}
+
+		/// <summary>
+		/// Clicks the first active object of that name, as NGUI delivers a click: its OnClick receivers (UIButton.onClick,
+		/// UIEventListener.onClick, the scripts' own OnClick). A scene button that the scene would have wired in its
+		/// editor to the scene script's On{Name} or On{Name}Clicked handler calls that handler.
+		/// </summary>
+		public static void Click(string name)
+		{
+			GameObject go = Find(name);
+			if (go != null && go.GetComponents<MonoBehaviour>().Any(HasClickReceiver))
+			{
+				go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			}
+			else if (!CallSceneHandler(name))
+			{
+				throw new InvalidOperationException("nothing to click named " + name + " in " + Application.loadedLevelName);
+			}
+			Engine.Run(SettleSeconds);
+		}
+
+		private static bool HasClickReceiver(MonoBehaviour b)
+		{
+			UIButton button = b as UIButton;
+			if (button != null)
+			{
+				return button.onClick.Count > 0;
+			}
+			UIEventListener listener = b as UIEventListener;
+			if (listener != null)
+			{
+				return listener.onClick != null;
+			}
+			return b.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null;
+		}
+
+		private static bool CallSceneHandler(string name)
+		{
+			foreach (MonoBehaviour script in Scenes.Scripts.Where(s => s))
+			{
+				foreach (string method in new[] { "On" + name, "On" + name + "Clicked", "On" + name + "Click" })
+				{
+					MethodInfo mi = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+					if (mi != null)
+					{
+						mi.Invoke(script, null);
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		/// <summary>The first active object of that name, searched from the roots in the order they were made.</summary>
+		public static GameObject Find(string name)
+		{
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			{
+				if (t.name == name && t.gameObject.activeInHierarchy)
+				{
+					return t.gameObject;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>Every active label as "path = text", in the order the objects were made.</summary>
+		public static List<string> Labels()
+		{
+			List<string> lines = new List<string>();
+			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+			{
+				lines.Add(PathOf(label.transform) + " = " + label.text);
+			}
+			return lines;
+		}
+
+		/// <summary>The text of the first active label under a path's last name.</summary>
+		public static string Label(string name)
+		{
+			GameObject go = Find(name);
+			UILabel label = go == null ? null : go.GetComponentsInChildren<UILabel>().FirstOrDefault();
+			return label == null ? null : label.text;
+		}
+
+		public static string PathOf(Transform t)
+		{
+			return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+		}
+
+		/// <summary>Runs the host's command line: SCENE [click NAME | key KEYCODE | wait SECONDS]...</summary>
+		public static List<string> Run(string[] args)
+		{
+			Start(args[0]);
+			for (int i = 1; i < args.Length; i += 2)
+			{
+				string arg = i + 1 < args.Length ? args[i + 1] : null;
+				switch (args[i])
+				{
+				case "click": Click(arg); break;
+				case "key": Key(arg); break;
+				case "wait": Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+				default: throw new ArgumentException("unknown command " + args[i]);
+				}
+			}
+			List<string> report = new List<string> { "scene: " + Application.loadedLevelName };
+			report.AddRange(Labels());
+			return report;
+		}
+	}
+}
