@@ -736,7 +736,7 @@ public class BaseStage : MonoBehaviour
                         
                         // Mission limits are compared in whole seconds. 83.7 s becomes 83 s, which
                         // clears a limit of 83.
-                        System.TimeSpan recordTimeSpan = new System.TimeSpan(0, 0, 0, (int)recordTime, (int)(recordTime%1.0f));
+                        System.TimeSpan recordTimeSpan = new System.TimeSpan(0, 0, 0, (int)recordTime, (int)(recordTime % 1.0f * 1000f));
                         Debug.Log("PLAYER RACE TIME = " + recordTimeSpan.ToString());
                         if (_trackInfo.mission1type == TrackInfo.MISSION_TYPE.RACE_TIME)
                         {
@@ -1074,7 +1074,7 @@ public class BaseStage : MonoBehaviour
                 }
             }
 
-            if (_trackInfo.mission2type == TrackInfo.MISSION_TYPE.CONTINUOUS_HITS &&
+            else if (_trackInfo.mission2type == TrackInfo.MISSION_TYPE.CONTINUOUS_HITS &&
                 isMission2Clear == false)
             {
                 hitTextID = UIMessageManager.Instance.AddItemByIndex(hitTextID, string.Format(Localization.Get("MSG_HIT_COUNT2"), hitCount.ToStringLookup(), _trackInfo.mission2int.ToStringLookup()), duration);

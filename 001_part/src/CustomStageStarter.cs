@@ -304,7 +304,7 @@ public class CustomStageStarter : MonoBehaviour
                 System.Random rand = new System.Random();
                 do
                 {
-                    num = rand.Next(0, carChasisInfo.paintList.Count - 1);
+                    num = rand.Next(0, carChasisInfo.paintList.Count);
                 } while (SaveData.Instance.IsLockedPaint(car.carUID, num));
 
                 playerColorNum = num;

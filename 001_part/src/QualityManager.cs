@@ -480,7 +480,7 @@ public class QualityManager : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		if (!this.fastBloom)
+		if (this.fastBloom)
 		{
 			UnityEngine.Object.DestroyImmediate(this.fastBloom);
 		}

@@ -921,7 +921,7 @@ public partial class garage : MonoBehaviour {
 		default:
 			// At the top level, back leaves the garage for the scene that matches the garage mode.
 			// Any other mode does nothing.
-			if( CommonData.Instance.GarageMode == CommonData.GARAGE_MODE.UPGRADE )
+			if( CommonData.Instance.GarageMode == CommonData.GARAGE_MODE.GARAGE )
 			{
 				StartCoroutine("StartHideUI", "LoadMainScene");
 			}

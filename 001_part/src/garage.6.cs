@@ -888,7 +888,7 @@ public partial class garage : MonoBehaviour
                                     int numFullyUpgradedCarsAfter = SaveData.Instance.GetFullyUpgradedCarCount();
                                     // These milestones are chained with else-if, so only one is
                                     // reported per purchase. If CarCount equals one of the fixed
-                                    // thresholds (1, 5, 10 or 20), MR_FULLY_UP_ALL is never
+                                    // thresholds (1, 5, 10 or 15), MR_FULLY_UP_ALL is never
                                     // reached by this chain.
                                     if( numFullyUpgradedCarsBefore == 0 && numFullyUpgradedCarsAfter == 1 )
                                     {
@@ -911,10 +911,10 @@ public partial class garage : MonoBehaviour
                                         {
                                         }
                                     }
-                                    else if( numFullyUpgradedCarsBefore == 19 && numFullyUpgradedCarsAfter == 20 )
+                                    else if( numFullyUpgradedCarsBefore == 14 && numFullyUpgradedCarsAfter == 15 )
                                     {
                                         if( SocialManager.Instance.ReportProgress(
-                                            "MR_FULLY_UP_20", 100.0 ) )
+                                            "MR_FULLY_UP_15", 100.0 ) )
                                         {
                                         }
                                     }

@@ -37,10 +37,10 @@ public class loadscreen : MonoBehaviour {
 
 							string condition = string.Empty;
 							switch (trackData.ConstraintType) {
-							// CONSTRAINT_TYPE.MIN gets "CLASS" added to its constraint text. Other
+							// CONSTRAINT_TYPE.MIN gets " CLASS" added to its constraint text. Other
 							// constraint types not listed here leave the condition empty.
 							case TrackInfo.CONSTRAINT_TYPE.MIN: {
-									condition = trackData.GetConstraintString() + "CLASS";
+									condition = trackData.GetConstraintString() + " CLASS";
 								}
 								break;
 

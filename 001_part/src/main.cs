@@ -231,12 +231,10 @@ public class main : MonoBehaviour
 
         NGUITools.SetActive(mTrRootSpecialOffer.gameObject, false);
 
-        // This sets the settings navigation, but the status bar lookup below overwrites it when
-        // BtnSettings exists.
         Transform trBtnCampaign = mTrRootCarPacks.FindChildRecursive("BtnCampaign");
         if (trBtnCampaign != null)
         {
-            mKeyNavSettings = trBtnCampaign.GetComponent<UIKeyNavigation>();
+            mKeyNavCampaign = trBtnCampaign.GetComponent<UIKeyNavigation>();
         }
 
         Transform trBtnCareer = mTrRootCarPacks.FindChildRecursive("BtnCareer");
