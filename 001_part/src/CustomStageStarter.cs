@@ -291,8 +291,7 @@ public class CustomStageStarter : MonoBehaviour
         {
             carChasisInfo = ItemManager.Instance.GetCarData(car.carUID);
 
-            // Random paint keeps drawing until it gets an unlocked index. Next excludes its upper
-            // bound, so the last paint in paintList is never picked, and if every candidate is
+            // Random paint keeps drawing until it gets an unlocked index; if every candidate is
             // locked the loop never ends.
             if (!SaveData.Instance.IsRandomColor)
             {
