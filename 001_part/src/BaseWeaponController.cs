@@ -24,7 +24,7 @@ public class BaseWeaponController : MonoBehaviour
     [HideInInspector]
     public float lockOnRatio = 0.0f;
 
-    public bool enableFire = true;
+    public bool enableFire = false;
 
     protected Transform seekStartTransform;
     private Transform _tr;
@@ -101,9 +101,8 @@ public class BaseWeaponController : MonoBehaviour
             if (weapon == null)
             {
                 Debug.Log("weapon is null ");
-                
+                continue;
             }
-            // A null weapon is logged but is still dereferenced on the next line.
             weapon.CapacityUpByPercent(value);
         }
 

@@ -28,7 +28,7 @@ public class EntityInfo : MonoBehaviour {
     [HideInInspector]
     public Transform                _tr           = null;
     [HideInInspector]
-    public List<Transform>          projectileList = null;
+    public List<Transform>          projectileList = new List<Transform>();
     GameObject                      indicator     = null;
 
     public  static  float   totalTrackLength  = -1.0f;

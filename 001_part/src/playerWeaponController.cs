@@ -489,8 +489,7 @@ public class playerWeaponController : BaseWeaponController
                     {
                         IRDSUnityCarAIController useAICon = rankIndi.unityCarAiController;
 
-                        // Squared distance is passed to the AI, unlike the auto-aim branch which
-                        // passes plain distance.
+                        // Squared distance is passed to the AI, as in the auto-aim branch.
                         float distance = Vector3.SqrMagnitude(hitInfo.point - seekPos);
                         {
                             aimTime += Time.deltaTime;
@@ -583,7 +582,7 @@ public class playerWeaponController : BaseWeaponController
                     rankIndi.LockOn(1, lockOnRatio);
                     
                     // 대상이 속한 AI에 LockOn을 시킨다.
-                    useAICon.LockOn(aimDistance);
+                    useAICon.LockOn(aimDistance * aimDistance);
 
                     searcher.SetTarget(target);
 
