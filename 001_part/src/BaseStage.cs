@@ -296,6 +296,7 @@ public class BaseStage : MonoBehaviour
 			// Without the start cinema, the race begins after 0.3 s and the player car is shown
 			// right away.
 			Invoke("StartSignal", 0.3f);
+			Invoke("StartSignalF2", 0.3f);
 
             if (isDemoStage)
             {
