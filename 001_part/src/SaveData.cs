@@ -39,7 +39,7 @@ public class SaveData
 
 	private const string FILENAME = "savedata";
 	private static readonly int VERSION = 13;
-	private static readonly string HEADER = "MRS";
+	private static readonly string HEADER = "SAV";
 
 	private class Nested
 	{
