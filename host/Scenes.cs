@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace GameHost
@@ -47,7 +48,40 @@ namespace GameHost
 			cam.AddComponent<UICamera>();
 			foreach (Type type in scripts)
 			{
-				Scripts.Add((MonoBehaviour)new GameObject(type.Name).AddComponent(type));
+				GameObject go = new GameObject(type.Name);
+				go.SetActive(false);
+				MonoBehaviour script = (MonoBehaviour)go.AddComponent(type);
+				FillSceneReferences(script);
+				Scripts.Add(script);
+				go.SetActive(true);
+			}
+		}
+
+		/// <summary>
+		/// What the scene's editor would have assigned to a script's fields (objects, components, assets) is a blank
+		/// placeholder named after the field, set before the script wakes.
+		/// </summary>
+		private static void FillSceneReferences(MonoBehaviour script)
+		{
+			for (Type t = script.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+					if (!serialized || !typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || (UnityEngine.Object)f.GetValue(script) != null)
+					{
+						continue;
+					}
+					if (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType))
+					{
+						GameObject placeholder = script.transform.Find(f.Name).gameObject;
+						f.SetValue(script, f.FieldType == typeof(GameObject) ? (object)placeholder : placeholder.GetComponent(f.FieldType));
+					}
+					else if (!f.FieldType.IsAbstract && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+					{
+						f.SetValue(script, Activator.CreateInstance(f.FieldType));
+					}
+				}
 			}
 		}
 	}

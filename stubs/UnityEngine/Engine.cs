@@ -37,6 +37,10 @@ namespace UnityEngine
 		/// <summary>Forgets every object and timer and starts the clock again, as a fresh start of the player.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject root in Roots())
+			{
+				DestroyNow(root);
+			}
 			sObjects.Clear();
 			sAssets.Clear();
 			sCoroutines.Clear();
