@@ -419,19 +419,28 @@ public class SaveData
 		return count;
 	}
 
-	// 해당 클래스의 차를 모두 가지고 있는지 (ALL 은 전체 차)
+	// 카팩: 해당 클래스의 차 전부 (ALL 은 전체 차)
+	private static List<KeyValuePair<int, CarChasisInfo>> GetCarPack(CarChasisInfo.CAR_CLASS carClass)
+	{
+		return ItemManager.Instance.GetCarList(carClass == CarChasisInfo.CAR_CLASS.ALL ? CarChasisInfo.CAR_CLASS.NONE : carClass);
+	}
+
 	public bool IsOwnedCarPack(CarChasisInfo.CAR_CLASS carClass)
 	{
-		if(carClass == CarChasisInfo.CAR_CLASS.ALL)
-			carClass = CarChasisInfo.CAR_CLASS.NONE;
-
-		foreach(KeyValuePair<int, CarChasisInfo> kv in ItemManager.Instance.GetCarList(carClass))
+		foreach(KeyValuePair<int, CarChasisInfo> kv in GetCarPack(carClass))
 		{
 			if(GetCarByUID(kv.Key) == null)
 				return false;
 		}
 
 		return true;
+	}
+
+	// 구입한 카팩의 차를 모두 준다
+	public void SetOwnedCarPack(CarChasisInfo.CAR_CLASS carClass)
+	{
+		foreach(KeyValuePair<int, CarChasisInfo> kv in GetCarPack(carClass))
+			AddNewCar(kv.Key);
 	}
 
 	/// <summary>
