@@ -1,0 +1,80 @@
+// Stand-in for Prime31's Play Game Services plugin: nobody is signed in unless a test signs a user in; unlocked
+// achievements are recorded in a list a test can read.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Prime31
+{
+	public enum state { HIDDEN, REVEALED, UNLOCKED }
+
+	public class GPGAchievementMetadata
+	{
+		public string achievementId;
+		public state state = state.REVEALED;
+	}
+
+	public class GPGPlayerInfo
+	{
+		public string name;
+		public string playerId;
+	}
+
+	public static class GPGManager
+	{
+		public static event Action<string> authenticationSucceededEvent;
+		public static event Action<string> authenticationFailedEvent;
+
+		internal static void Authenticated(bool ok, string message)
+		{
+			Action<string> e = ok ? authenticationSucceededEvent : authenticationFailedEvent;
+			if (e != null) e(message);
+		}
+	}
+
+	public static class PlayGameServices
+	{
+		private static GPGPlayerInfo sPlayer;
+		private static readonly List<GPGAchievementMetadata> sAchievements = typeof(GPGSIds).GetFields()
+			.Select(f => new GPGAchievementMetadata { achievementId = (string)f.GetValue(null) }).ToList();
+
+		/// <summary>The ids of the achievements unlocked so far, in order.</summary>
+		public static readonly List<string> UnlockedAchievements = new List<string>();
+
+		public static void authenticate()
+		{
+			GPGManager.Authenticated(sPlayer != null, sPlayer != null ? string.Empty : "not signed in");
+		}
+
+		public static void signOut() { sPlayer = null; }
+		public static GPGPlayerInfo getLocalPlayerInfo() { return sPlayer; }
+		public static List<GPGAchievementMetadata> getAllAchievementMetadata() { return sAchievements; }
+
+		public static void unlockAchievement(string achievementId, bool showsPopup)
+		{
+			UnlockedAchievements.Add(achievementId);
+			foreach (GPGAchievementMetadata a in sAchievements.Where(a => a.achievementId == achievementId))
+			{
+				a.state = state.UNLOCKED;
+			}
+		}
+
+		public static void submitScore(string leaderboardId, long score, string tag) { }
+		public static void showLeaderboards() { }
+		public static void showAchievements() { }
+
+		/// <summary>For tests only: a user signs in, and the sign-in succeeds.</summary>
+		public static void TestSignIn(string name, string playerId)
+		{
+			sPlayer = new GPGPlayerInfo { name = name, playerId = playerId };
+			authenticate();
+		}
+	}
+}
+
+namespace UnityEngine.SocialPlatforms.GameCenter
+{
+	public class GameCenterPlatform
+	{
+	}
+}
