@@ -35,7 +35,8 @@ namespace Prime31
 	public static class PlayGameServices
 	{
 		private static GPGPlayerInfo sPlayer;
-		private static readonly List<GPGAchievementMetadata> sAchievements = typeof(GPGSIds).GetFields()
+		/// <summary>One achievement for each id of the game's GPGSIds.</summary>
+		private static readonly List<GPGAchievementMetadata> sAchievements = UnityEngine.Engine.FindType("GPGSIds").GetFields()
 			.Select(f => new GPGAchievementMetadata { achievementId = (string)f.GetValue(null) }).ToList();
 
 		/// <summary>The ids of the achievements unlocked so far, in order.</summary>
