@@ -1514,7 +1514,7 @@ public class BaseStage : MonoBehaviour
         Transform colliderBrake = MwUtil.FindChildRecursive(mTrUIRoot, "ColliderBrake");
         if (colliderBrake != null)
         {
-            if (GameSettings.Instance.ControlType == GameSettings.CONTROL_TYPE.TWO_BUTTON)
+            if (GameSettings.Instance.ControlType == GameSettings.CONTROL_TYPE.AUTO)
             {
                 if (colliderBrake != null)
                 {

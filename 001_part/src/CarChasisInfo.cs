@@ -21,6 +21,15 @@ public class CarChasisInfo : BasePartInfo
 		ALL,
 		NONE,
 	}
+
+	/// <summary>
+	/// Picks the set of start camera paths: 1-3 for CPT_DEFAULT, 4-6 for CPT_ALT.
+	/// </summary>
+	public enum TYPE_CAM_PREVIEW_TYPE
+	{
+		CPT_DEFAULT,
+		CPT_ALT,
+	}
 	
 	public CAR_CLASS carClass;
 	
@@ -43,7 +52,7 @@ public class CarChasisInfo : BasePartInfo
 	public float ap = 100.0f;
 	public float supportWeight = 500.0f;
 	public List<string> paintList = new List<string>();
-	public int camPreviewType;
+	public TYPE_CAM_PREVIEW_TYPE camPreviewType;
 
 	public CarChasisInfo(CAR_CLASS carClass, string name, int weight, int price, float supportWeight, int forwardWeaponCount, int backwardWeaponCount, int maxUtilCount, string strPaintList, List<UpgradeInfo> updradeList, 	int spdLevelUpCount, 	int accelLevelUpCount, int gripLevelUpCount, int apLevelUpCount, int camPreviewType, string prefabName, string shopPrefabName, string imageName, string desc)
 		: base(name, weight, price, 0, string.Empty, imageName, desc)
@@ -69,7 +78,7 @@ public class CarChasisInfo : BasePartInfo
 		this.accelLevelUpCount = accelLevelUpCount;
 		this.gripLevelUpCount = gripLevelUpCount;
 		this.apLevelUpCount = apLevelUpCount;
-		this.camPreviewType = camPreviewType;
+		this.camPreviewType = (TYPE_CAM_PREVIEW_TYPE)camPreviewType;
 		this.prefabName = prefabName;
 		this.shopPrefabName = shopPrefabName;
 		this.updradeList = updradeList;

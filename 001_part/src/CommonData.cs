@@ -19,6 +19,18 @@ public sealed class CommonData
 		FROM_GARAGE
 	};
 
+	/// <summary>
+	/// Car upgrade rows, in UpgradeInfo's index order.
+	/// </summary>
+	public enum CAR_UPGRADE_TYPE
+	{
+		AP,
+		ACCELERATION,
+		SPEED,
+		GRIP,
+		MAX_TYPE
+	};
+
 	public bool IsCloudAvailable { get; set; }
 	public GARAGE_MODE GarageMode { get; set; }
 	public TRACK_SELECT_MODE TrackSelectMode { get; set; }

@@ -146,13 +146,13 @@ public class EntityInfo : MonoBehaviour {
 		if (trackInfo != null) {
 			// A car is a mission target only for a destroy-enemy mission naming this driver that
 			// is not yet cleared; mission 1 is checked before mission 2.
-			if (trackInfo.mission1type == TrackInfo.MISSION_TYPE.DESTROY_ENEMY
+			if (trackInfo.mission1type == TrackInfo.MISSION_TYPE.KILL_SPECIFIC_RACER
 					&& driverName == trackInfo.mission1
 					&& SaveData.Instance.IsClearedAchievement(
 								trackInfo.UID, 1) == false) {
 				isMissionTarget = true;
 			}
-			else if (trackInfo.mission2type == TrackInfo.MISSION_TYPE.DESTROY_ENEMY
+			else if (trackInfo.mission2type == TrackInfo.MISSION_TYPE.KILL_SPECIFIC_RACER
 					&& driverName == trackInfo.mission2
 					&& SaveData.Instance.IsClearedAchievement(
 								trackInfo.UID, 2) == false) {

@@ -35,7 +35,7 @@ public class FollowerIndicator : MonoBehaviour
 	public static void SetSpeedUnitString( GameSettings.SPEED_UNIT speedUnit )
 	{
 		// KPH gets metres; any other unit gets feet.
-		if ( speedUnit == GameSettings.SPEED_UNIT.KPH )
+		if ( speedUnit == GameSettings.SPEED_UNIT.KMPH )
 		{
 			sSpeedUnitStr = "m";
 		}

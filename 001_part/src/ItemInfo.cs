@@ -2,6 +2,29 @@ using UnityEngine;
 using System;
 using System.IO;
 
+/// <summary>
+/// Row sets of the item info panels: A is the four stat rows, B the three weapon upgrade bars.
+/// </summary>
+public class ItemInfo
+{
+	public enum A_INFO_TYPE
+	{
+		DPS,
+		RELOAD,
+		AMMO,
+		WEIGHT,
+		MAX_TYPE
+	};
+
+	public enum B_INFO_TYPE
+	{
+		BULLET_SPEED,
+		CAPACITY,
+		WEIGHT,
+		MAX_TYPE
+	};
+};
+
 public struct SItemData
 {
 	public enum PART_TYPE
@@ -137,7 +160,7 @@ public class CInvenData
                 if(bpi != null)
                 {
                     WeaponPartInfo wpi = bpi as WeaponPartInfo;
-                    if(wpi != null && wpi.directionType == DIRECTION_TYPE.SINGLE)
+                    if(wpi != null && wpi.directionType == WeaponPartInfo.DirectionType.Foward)
                     {
                         this.arrUpgradeLevels[i] = Math.Min(this.arrUpgradeLevels[i], wpi.GetMaxUpgradeLevel(i));
                     }

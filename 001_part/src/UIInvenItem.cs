@@ -69,7 +69,7 @@ public class UIInvenItem : MonoBehaviour
 	
 	public void RefreshUpgradeInfo()
 	{
-		if (mInvenData.itemData.type == EItemClassType.Weapon)
+		if (mInvenData.itemData.type == SItemData.PART_TYPE.WEAPON)
 		{
             BasePartInfo baseItem = ItemManager.Instance.GetItemByIndex(mInvenData.itemData.type, mInvenData.itemData.index);
 
@@ -77,7 +77,7 @@ public class UIInvenItem : MonoBehaviour
 			{
 				WeaponPartInfo info = baseItem as WeaponPartInfo;
 
-				if(info.directionType == EWeaponDirection.Forward)
+				if(info.directionType == WeaponPartInfo.DirectionType.Foward)
 				{
 					for (int i = 0; i < 3; i++)
 					{

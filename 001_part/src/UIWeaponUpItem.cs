@@ -69,14 +69,14 @@ public class UIWeaponUpItem : MonoBehaviour
 
     public void RefreshUpgradeInfo()
     {
-        if (mInvenData.itemData.type == ITEM_TYPE.WEAPON)
+        if (mInvenData.itemData.type == SItemData.PART_TYPE.WEAPON)
         {
             BasePartInfo item =
                 ItemManager.Instance.GetItemByIndex(mInvenData.itemData.type, mInvenData.itemData.index);
             if (item != null)
             {
                 WeaponPartInfo partInfo = item as WeaponPartInfo;
-                if (partInfo.directionType == WEAPON_DIRECTION_TYPE.FRONT)      // 전방 무기 3가지 종류에 대해서만 업그레이드를 표시.
+                if (partInfo.directionType == WeaponPartInfo.DirectionType.Foward)      // 전방 무기 3가지 종류에 대해서만 업그레이드를 표시.
                 {
                     for (int i = 0; i < 3; i++)
                     {

@@ -43,7 +43,7 @@ public struct UpgradeInfo
 	}
 	
 	/// <summary>
-	/// For speed, the unit string follows GameSettings; a SpeedUnit other than KM or MPH gives an
+	/// For speed, the unit string follows GameSettings; a SpeedUnit other than KMPH or MPH gives an
 	/// empty string.
 	/// </summary>
 	public static string GetUnitString(int index)
@@ -56,7 +56,7 @@ public struct UpgradeInfo
 			case (1): returnString = "s"; break;
 			case (2): 
 			{
-				if (GameSettings.Instance.SpeedUnit == GameSettings.SPEED_UNIT.KM)
+				if (GameSettings.Instance.SpeedUnit == GameSettings.SPEED_UNIT.KMPH)
 					returnString = "km/h";
 				else if (GameSettings.Instance.SpeedUnit == GameSettings.SPEED_UNIT.MPH)
 					returnString = "mph";
@@ -85,7 +85,7 @@ public struct UpgradeInfo
 			case (1): returnValue = acceleration; break;
 			case (2): 
 			{
-				if (GameSettings.Instance.SpeedUnit == GameSettings.SPEED_UNIT.KM)
+				if (GameSettings.Instance.SpeedUnit == GameSettings.SPEED_UNIT.KMPH)
 					returnValue = speed;
 				else if (GameSettings.Instance.SpeedUnit == GameSettings.SPEED_UNIT.MPH)
 					returnValue = UnityEngine.Mathf.Round(speed / 1.609344f);
@@ -130,6 +130,68 @@ public struct UpgradeInfo
 			break;
 		}
 		
+		return returnValue;
+	}
+}
+
+/// <summary>
+/// Values and costs for one weapon upgrade step. The index methods share the order of
+/// WeaponPartInfo.UpradeCategory: 0 bullet speed, 1 capacity, 2 weight.
+/// </summary>
+public struct WeaponUpgradeInfo
+{
+	public WeaponUpgradeInfo(int bulletSpeed, int bulletSpeedCost, int capacity, int capacityCost, int weight, int weightCost)
+	{
+		this.bulletSpeed = bulletSpeed;
+		this.bulletSpeedCost = bulletSpeedCost;
+		this.capacity = capacity;
+		this.capacityCost = capacityCost;
+		this.weight = weight;
+		this.weightCost = weightCost;
+	}
+
+	public int bulletSpeed;
+	public int bulletSpeedCost;
+	public int capacity;
+	public int capacityCost;
+	public int weight;
+	public int weightCost;
+
+	/// <summary>
+	/// Unknown indexes give 0.
+	/// </summary>
+	public int GetValue(int index)
+	{
+		int returnValue = 0;
+
+		switch (index)
+		{
+			case (0): returnValue = bulletSpeed; break;
+			case (1): returnValue = capacity; break;
+			case (2): returnValue = weight; break;
+			default:
+			break;
+		}
+
+		return returnValue;
+	}
+
+	/// <summary>
+	/// Unknown indexes cost 0.
+	/// </summary>
+	public int GetCost(int index)
+	{
+		int returnValue = 0;
+
+		switch (index)
+		{
+			case (0): returnValue = bulletSpeedCost; break;
+			case (1): returnValue = capacityCost; break;
+			case (2): returnValue = weightCost; break;
+			default:
+			break;
+		}
+
 		return returnValue;
 	}
 }

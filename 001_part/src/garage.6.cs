@@ -302,7 +302,7 @@ public partial class garage : MonoBehaviour
                                                     = part as WeaponPartInfo;
                                                 
                                                 if( wpnPart.directionType
-                                                    == WeaponPartInfo.DIRECTION_TYPE.FORWARD )
+                                                    == WeaponPartInfo.DirectionType.Foward )
                                                 {
                                                     ShowAssemblyWeaponList();
                                                 }
@@ -650,7 +650,7 @@ public partial class garage : MonoBehaviour
             if( itemData.type == SItemData.PART_TYPE.MIN )
             {
                 WeaponPartInfo pi = (WeaponPartInfo)item;
-                if( pi.directionType != WeaponPartInfo.DIRECTION_TYPE.FORWARD )
+                if( pi.directionType != WeaponPartInfo.DirectionType.Foward )
                 {
                     continue;
                 }

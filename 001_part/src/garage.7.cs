@@ -451,7 +451,7 @@ public partial class garage : MonoBehaviour
 		CInvenData data = new CInvenData();
 		
 		if (true == SaveData.Instance.GetInventoryItemDataByIndex(index, out data)) {
-			if (SPartType.WEAPON != data.itemData.type) {
+			if (SItemData.PART_TYPE.WEAPON != data.itemData.type) {
 				return;
 			}
 
@@ -528,7 +528,7 @@ public partial class garage : MonoBehaviour
 		CInvenData data = new CInvenData();
 		
 		if (true == SaveData.Instance.GetInventoryItemDataByIndex(index, out data)) {
-			if (SPartType.WEAPON != data.itemData.type) {
+			if (SItemData.PART_TYPE.WEAPON != data.itemData.type) {
 				return;
 			}
 

@@ -130,7 +130,7 @@ public class simpleProjectile : BaseProjectile {
 	public void MakeTremble()
 	{
 		// Screen shake runs only above Middle quality.
-		if (MaterialImpactManager.Instance.currentQuality <= Quality.Middle) return;
+		if (MaterialImpactManager.Instance.currentQuality <= MwQuality.Medium) return;
 		float range = 0.6f;
 		if (trembleType == ETrembleType.WEAK)
 		{
@@ -276,7 +276,7 @@ public class simpleProjectile : BaseProjectile {
 						if (isVisible)
 						{
 							Quaternion hitRot = q * localRot;
-							if (QualityManager.quality > Quality.Middle) {
+							if (QualityManager.quality > MwQuality.Medium) {
 								if (playerHitted || isControlPlayerProjectile) {
 									DecalDynamicObject decal = hit.collider.GetComponent<DecalDynamicObject>();
 									if (decal) {
