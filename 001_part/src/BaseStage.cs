@@ -296,6 +296,7 @@ public class BaseStage : MonoBehaviour
 			// Without the start cinema, the race begins after 0.3 s and the player car is shown
 			// right away.
 			Invoke("StartSignal", 0.3f);
+			Invoke("StartSignalF2", 0.3f);
 
             if (isDemoStage)
             {
@@ -736,7 +737,7 @@ public class BaseStage : MonoBehaviour
                         
                         // Mission limits are compared in whole seconds. 83.7 s becomes 83 s, which
                         // clears a limit of 83.
-                        System.TimeSpan recordTimeSpan = new System.TimeSpan(0, 0, 0, (int)recordTime, (int)(recordTime%1.0f));
+                        System.TimeSpan recordTimeSpan = new System.TimeSpan(0, 0, 0, (int)recordTime, (int)(recordTime % 1.0f * 1000f));
                         Debug.Log("PLAYER RACE TIME = " + recordTimeSpan.ToString());
                         if (_trackInfo.mission1type == TrackInfo.MISSION_TYPE.RACE_TIME)
                         {
@@ -1074,7 +1075,7 @@ public class BaseStage : MonoBehaviour
                 }
             }
 
-            if (_trackInfo.mission2type == TrackInfo.MISSION_TYPE.CONTINUOUS_HITS &&
+            else if (_trackInfo.mission2type == TrackInfo.MISSION_TYPE.CONTINUOUS_HITS &&
                 isMission2Clear == false)
             {
                 hitTextID = UIMessageManager.Instance.AddItemByIndex(hitTextID, string.Format(Localization.Get("MSG_HIT_COUNT2"), hitCount.ToStringLookup(), _trackInfo.mission2int.ToStringLookup()), duration);

@@ -291,8 +291,7 @@ public class CustomStageStarter : MonoBehaviour
         {
             carChasisInfo = ItemManager.Instance.GetCarData(car.carUID);
 
-            // Random paint keeps drawing until it gets an unlocked index. Next excludes its upper
-            // bound, so the last paint in paintList is never picked, and if every candidate is
+            // Random paint keeps drawing until it gets an unlocked index; if every candidate is
             // locked the loop never ends.
             if (!SaveData.Instance.IsRandomColor)
             {
@@ -304,7 +303,7 @@ public class CustomStageStarter : MonoBehaviour
                 System.Random rand = new System.Random();
                 do
                 {
-                    num = rand.Next(0, carChasisInfo.paintList.Count - 1);
+                    num = rand.Next(0, carChasisInfo.paintList.Count);
                 } while (SaveData.Instance.IsLockedPaint(car.carUID, num));
 
                 playerColorNum = num;
