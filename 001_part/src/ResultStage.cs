@@ -267,7 +267,7 @@ public class ResultStage : MonoBehaviour
         // Animation : result list & result items
 
         yield return new WaitForSeconds(1.0f);
-        FadeScreen.FadeIn();
+        FadeScreen.FadeIn(0.3f);
 
         int reward = 0;
         int curSeason = 1;

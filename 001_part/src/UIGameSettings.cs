@@ -668,7 +668,7 @@ public class UIGameSettings : MonoBehaviour
 				//Sounds
 				MasterAudio.PlaySoundAndForget("ui_dialogueBox");
 
-				mUIDimmer.Show();
+				mUIDimmer.Show(0.5f);
 
 				NGUITools.SetActive(mTrBtnPlayTutorial.gameObject, true);
 				NGUITools.SetActive(mTrRootVisualQuality.gameObject, true);
