@@ -19,7 +19,6 @@ namespace UnityEngine.Advertisements
 
 		public static bool isSupported = true;
 		public static bool allowPrecache;
-		public static bool isShowing { get { return sShowing != null; } }
 
 		public static void Initialize(string appId, bool testMode) { }
 
