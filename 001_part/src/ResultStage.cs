@@ -134,7 +134,7 @@ public class ResultStage : MonoBehaviour
         lbBtnWatchAds.text = "GET " + ResultData.GetAdReward(SaveData.Instance.CurSeasonIndex).ToString() + "MC FREE";
         // The ad button is hidden on a DNF or when no ad is ready at load time.
         // OnBtnWatchAdsClicked checks readiness again.
-        if (ResultData.Instance.myRank == 0 || Advertisement.IsReady() == false)
+        if (ResultData.Instance.myRank == 0 || Advertisement.isReady() == false)
         {
             NGUITools.SetActive(mTrBtnWatchAds.gameObject, false);
         }

@@ -325,7 +325,7 @@ public partial class garage : MonoBehaviour
 
 		// The double-reward button needs a ready ad, and it stays off once double reward is
 		// already active.
-		if (Advertisement.IsReady(null)) {
+		if (Advertisement.isReady(null)) {
 			mBtnDoubleReward.isEnabled = !SaveData.Instance.IsDoubleReward();
 		} else {
 			mBtnDoubleReward.isEnabled = false;
