@@ -325,7 +325,7 @@ public partial class garage : MonoBehaviour
 
 		// The double-reward button needs a ready ad, and it stays off once double reward is
 		// already active.
-		if (Advertisement.IsReady(null)) {
+		if (Advertisement.isReady(null)) {
 			mBtnDoubleReward.isEnabled = !SaveData.Instance.IsDoubleReward();
 		} else {
 			mBtnDoubleReward.isEnabled = false;
@@ -451,7 +451,7 @@ public partial class garage : MonoBehaviour
 		CInvenData data = new CInvenData();
 		
 		if (true == SaveData.Instance.GetInventoryItemDataByIndex(index, out data)) {
-			if (SPartType.WEAPON != data.itemData.type) {
+			if (SItemData.PART_TYPE.WEAPON != data.itemData.type) {
 				return;
 			}
 
@@ -528,7 +528,7 @@ public partial class garage : MonoBehaviour
 		CInvenData data = new CInvenData();
 		
 		if (true == SaveData.Instance.GetInventoryItemDataByIndex(index, out data)) {
-			if (SPartType.WEAPON != data.itemData.type) {
+			if (SItemData.PART_TYPE.WEAPON != data.itemData.type) {
 				return;
 			}
 
