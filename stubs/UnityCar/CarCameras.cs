@@ -9,4 +9,8 @@ public class CarCameras : MonoBehaviour
 	public float height = 2.5f;
 	public float pitchAngle = -2.5f;
 	public float rotationDamping = 3f;
+	public float heightDamping = 2f;
+	public float distance = 6f;
+	public float yawAngle;
+	public Camera mycamera;
 }

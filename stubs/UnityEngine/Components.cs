@@ -24,6 +24,9 @@ namespace UnityEngine
 		public DepthTextureMode depthTextureMode;
 		public float[] layerCullDistances = new float[32];
 		public bool useOcclusionCulling = true;
+		public bool layerCullSpherical;
+		public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
+		public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
 
 		/// <summary>The first enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -215,7 +218,7 @@ namespace UnityEngine
 	public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
 	public class CapsuleCollider : Collider { public Vector3 center; public float radius = 0.5f, height = 2f; }
 	public class MeshCollider : Collider { public Mesh sharedMesh; public bool convex; }
-	public class CharacterController : Collider { }
+	public class CharacterController : Collider { public Vector3 velocity; }
 	public class TerrainCollider : Collider { }
 
 	public struct Bounds
@@ -258,7 +261,7 @@ namespace UnityEngine
 	public class HingeJoint : Joint
 	{
 		public JointSpring spring;
-		public bool useSpring, useLimits, useMotor;
+		public bool useSpring, useLimits, useMotor, autoConfigureConnectedAnchor = true;
 		public float angle;
 	}
 
@@ -371,7 +374,7 @@ namespace UnityEngine
 
 	public class Font : Object { }
 
-	public class TerrainData : Object { }
+	public class TerrainData : Object { public PhysicMaterial physicMaterial; }
 
 	public class Terrain : Behaviour
 	{
@@ -379,6 +382,7 @@ namespace UnityEngine
 		public TerrainData terrainData;
 		public float basemapDistance, detailObjectDistance, treeDistance, heightmapPixelError = 5f;
 		public bool castShadows;
+		public int lightmapIndex = -1;
 		public float SampleHeight(Vector3 p) { return 0f; }
 	}
 

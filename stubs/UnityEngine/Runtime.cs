@@ -170,6 +170,12 @@ namespace UnityEngine
 		public static string deviceModel { get { return "Stand-in"; } }
 	}
 
+	/// <summary>The immediate-mode GUI draws nothing.</summary>
+	public static class GUI
+	{
+		public static void Label(Rect position, string text) { }
+	}
+
 	public static class Debug
 	{
 		/// <summary>Whether log lines are written to the console (the host turns it on with GAME_LOG=1).</summary>
