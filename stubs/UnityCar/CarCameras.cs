@@ -12,5 +12,5 @@ public class CarCameras : MonoBehaviour
 	public float heightDamping = 2f;
 	public float distance = 6f;
 	public float yawAngle;
-	public Camera mycamera;
+	public Cameras mycamera;
 }
