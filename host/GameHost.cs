@@ -10,8 +10,10 @@ namespace GameHost
 {
 	public static class Game
 	{
-		/// <summary>Frames run after a scene load or a command, so what it started settles.</summary>
+		/// <summary>Seconds without a scene change after a command, so what it started settles.</summary>
 		public const float SettleSeconds = 2f;
+		/// <summary>Seconds without a scene change after the start: the boot waits up to 10.5 s for sign-in.</summary>
+		public const float StartSettleSeconds = 12f;
 
 		/// <summary>Starts the game afresh at the given scene, as a new run of the program would.</summary>
 		public static void Start(string scene)
@@ -19,7 +21,20 @@ namespace GameHost
 			Restart();
 			Scenes.Install();
 			Engine.LoadNow(scene);
-			Engine.Run(SettleSeconds);
+			Settle(StartSettleSeconds);
+		}
+
+		/// <summary>Runs frames until no scene has loaded for the given seconds (two minutes at most).</summary>
+		public static void Settle(float quietSeconds)
+		{
+			string scene = Application.loadedLevelName;
+			float quiet = 0f;
+			for (float t = 0f; quiet < quietSeconds && t < 120f; t += Time.FrameSeconds)
+			{
+				Engine.Step();
+				quiet = scene == Application.loadedLevelName ? quiet + Time.FrameSeconds : 0f;
+				scene = Application.loadedLevelName;
+			}
 		}
 
 		/// <summary>Forgets what a run of the program holds in memory: the game's singletons, the preferences read, every object.</summary>
@@ -44,7 +59,7 @@ namespace GameHost
 		public static void Key(string key)
 		{
 			Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key, true));
-			Engine.Run(SettleSeconds);
+			Settle(SettleSeconds);
 		}
 
 		/// <summary>
@@ -63,7 +78,7 @@ namespace GameHost
 			{
 				throw new InvalidOperationException("nothing to click named " + name + " in " + Application.loadedLevelName);
 			}
-			Engine.Run(SettleSeconds);
+			Settle(SettleSeconds);
 		}
 
 		private static bool HasClickReceiver(MonoBehaviour b)

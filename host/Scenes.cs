@@ -41,6 +41,7 @@ namespace GameHost
 			Scripts.Clear();
 			GameObject root = new GameObject("UI Root");
 			root.AddComponent<UIRoot>();
+			root.AddComponent<FadeScreen>();
 			GameObject cam = new GameObject("Camera");
 			cam.transform.parent = root.transform;
 			Camera camera = cam.AddComponent<Camera>();
