@@ -323,7 +323,7 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				Component cc = (Component)Activator.CreateInstance(c.GetType());
+				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
 				cc.mGameObject = copy;
 				if (c is Behaviour)
 				{

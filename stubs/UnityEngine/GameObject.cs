@@ -93,7 +93,7 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
-			Component c = (Component)Activator.CreateInstance(type);
+			Component c = (Component)Activator.CreateInstance(type, true);
 			c.mGameObject = this;
 			mComponents.Add(c);
 			Engine.ComponentAdded(c);
