@@ -42,6 +42,7 @@ namespace GameHost
 			GameObject root = new GameObject("UI Root");
 			root.AddComponent<UIRoot>();
 			root.AddComponent<FadeScreen>();
+			root.AddComponent<BlockInput>();
 			GameObject cam = new GameObject("Camera");
 			cam.transform.parent = root.transform;
 			Camera camera = cam.AddComponent<Camera>();
