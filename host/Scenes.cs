@@ -41,6 +41,8 @@ namespace GameHost
 			Scripts.Clear();
 			GameObject root = new GameObject("UI Root");
 			root.AddComponent<UIRoot>();
+			root.AddComponent<FadeScreen>();
+			root.AddComponent<BlockInput>();
 			GameObject cam = new GameObject("Camera");
 			cam.transform.parent = root.transform;
 			Camera camera = cam.AddComponent<Camera>();
