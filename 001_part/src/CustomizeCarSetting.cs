@@ -1,0 +1,121 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Sets up one race car from its data: chassis, paint and weapons. The player's car takes them
+/// from the save and shows its shop model until the race view takes over; a bot takes them from
+/// its BotInfo. Weapons stay unable to fire until the stage activates them.
+/// </summary>
+public class CustomizeCarSetting : MonoBehaviour
+{
+	[HideInInspector]
+	public CarChasisInfo carChasisInfo;
+	/// <summary>
+	/// The player's shop model, shown on the car during the start; null on bots.
+	/// </summary>
+	[HideInInspector]
+	public GameObject shopGameObject;
+	[HideInInspector]
+	public BaseWeaponController weaponController;
+	[HideInInspector]
+	public EntityInfo entityInfo;
+	[HideInInspector]
+	public MwHealth health;
+
+	void Start()
+	{
+		entityInfo = GetComponent<EntityInfo>();
+		health = GetComponent<MwHealth>();
+		weaponController = GetComponent<BaseWeaponController>();
+		weaponController.weaponSet = new List<BaseWeapon>();
+		weaponController.enableFire = false;
+
+		CustomStageStarter stageStarter = (CustomStageStarter)FindObjectOfType(typeof(CustomStageStarter));
+		CarDiffuseColorSetter colorSetter = GetComponent<CarDiffuseColorSetter>();
+
+		if (GetComponent<IRDSCarControllInput>().GetCarPilot())
+		{
+			SetupPlayerWeapons(stageStarter);
+			colorSetter.SetColor(stageStarter.playerColorNum);
+
+			// The shop model sits on the car and is the only one drawn until the stage switches.
+			shopGameObject = Instantiate(Resources.Load("carShop/" + carChasisInfo.shopPrefabName), Vector3.zero, Quaternion.identity) as GameObject;
+			shopGameObject.GetComponent<CarDiffuseColorSetter>().colorNum = stageStarter.playerColorNum;
+			MwUtil.AttachKeepLocal(transform, shopGameObject.transform);
+			for (int i = 0; i < stageStarter.weaponPartNumList.Count; ++i)
+			{
+				WeaponAttacher.AttachWeapon(shopGameObject.transform, null, stageStarter.weaponPartNumList[i].weaponNum, i);
+			}
+			MwUtil.AllRendererEnableSet(transform, false);
+			MwUtil.AllRendererEnableSet(shopGameObject.transform, true);
+
+			GameSettings.Instance.customizeCarsetting = this;
+			CameraSetting((int)GameSettings.Instance.CameraView);
+			((playerWeaponController)weaponController).SetupWeaponUI();
+		}
+		else
+		{
+			BotInfo botInfo = stageStarter.botMap[GetComponent<IRDSCarControllerAI>().GetDriverName()];
+			carChasisInfo = ItemManager.Instance.carSet.dataSet[botInfo.carChasisNum];
+			for (int i = 0; i < botInfo.weaponNumSet.Count; ++i)
+			{
+				WeaponAttacher.AttachWeapon(transform, weaponController.weaponSet, botInfo.weaponNumSet[i], i);
+			}
+			colorSetter.SetColor(botInfo.diffuseTextureNum);
+		}
+	}
+
+	/// <summary>
+	/// Mounts the current car's saved weapons, then its mines, with their upgrade levels applied,
+	/// and lists them in the stage starter for the result screen.
+	/// </summary>
+	void SetupPlayerWeapons(CustomStageStarter stageStarter)
+	{
+		stageStarter.weaponPartNumList = new List<WeaponUpgradeData>();
+		SCar car = SaveData.Instance.CurrentCar;
+		if (car == null)
+		{
+			carChasisInfo = ItemManager.Instance.carSet.dataSet[stageStarter.playerCarChasisNum];
+			return;
+		}
+		carChasisInfo = ItemManager.Instance.GetCarData(car.carUID);
+
+		List<int> inventoryIndices = new List<int>(car.arrWeaponIndices);
+		inventoryIndices.AddRange(car.arrMineIndices);
+		foreach (int inventoryIndex in inventoryIndices)
+		{
+			CInvenData invenData;
+			if (!SaveData.Instance.GetInventoryItemDataByIndex(inventoryIndex, out invenData))
+			{
+				continue;
+			}
+			int[] levels = invenData.arrUpgradeLevels;
+			BaseWeapon weapon = WeaponAttacher.AttachWeapon(transform, weaponController.weaponSet, invenData.itemData.index, stageStarter.weaponPartNumList.Count);
+			weapon.curBulletSpeedLevel = levels[CInvenData.UPGRADE_TYPE_BULLET_SPEED];
+			weapon.curCapacityLevel = levels[CInvenData.UPGRADE_TYPE_AMMO_CAPACITY];
+			weapon.curWeightLevel = levels[CInvenData.UPGRADE_TYPE_WEIGHT];
+			// Sets bullet speed and ammo capacity from the levels and fills the ammo.
+			weapon.AdaptUpgrade(((WeaponPartInfo)ItemManager.Instance.GetItemByIndex(invenData.itemData.type, invenData.itemData.index)).updradeList);
+
+			stageStarter.weaponPartNumList.Add(new WeaponUpgradeData(invenData.itemData.index, weapon.curBulletSpeedLevel, weapon.curCapacityLevel, weapon.curWeightLevel));
+		}
+	}
+
+	/// <summary>
+	/// 0 is the third-person view and 1 the first-person one: the car's CustomCameraInfo children,
+	/// in that order, give the follow camera its placement.
+	/// </summary>
+	public void CameraSetting(int index)
+	{
+		CustomCameraInfo info = GetComponentsInChildren<CustomCameraInfo>(true)[index];
+		CarCameras carCameras = Camera.main.GetComponent<CarCameras>();
+		carCameras.target = transform;
+		carCameras.mycamera = info.cameraType;
+		carCameras.yawAngle = info.yawAngle;
+		carCameras.distance = info.distance;
+		carCameras.height = info.height;
+		carCameras.pitchAngle = info.pitchAngle;
+		carCameras.rotationDamping = info.rotationDamping;
+		carCameras.heightDamping = info.heightDamping;
+	}
+}
