@@ -1,5 +1,5 @@
 /// <summary>
-/// One ring of a target reticle and the end angle it was built with.
+/// One ring of a target circle and its original end angle.
 /// </summary>
 public class CircleAnimData
 {
