@@ -35,8 +35,15 @@ public class BrakeLights : MonoBehaviour
 		mMaterial.SetFloat("_Intensity", mStartIntensity);
 	}
 
+	/// <summary>
+	/// A shop model has no driver input, so it keeps the start intensity.
+	/// </summary>
 	void Update()
 	{
+		if (mInput == null)
+		{
+			return;
+		}
 		mMaterial.SetFloat("_Intensity", mInput.GetBrakeInput() > 0.0f ? mStartIntensity + brakeIntensity : mStartIntensity);
 	}
 }

@@ -33,12 +33,12 @@ public class MwHealth : MonoBehaviour
 	void Awake()
 	{
 		curHealth = maxHealth;
-		entityInfo = GetComponent<EntityInfo>();
-		bumperCrasher = GetComponent<BumperCrasher>();
 	}
 
 	void Start()
 	{
+		entityInfo = GetComponent<EntityInfo>();
+		bumperCrasher = GetComponent<BumperCrasher>();
 		baseStage = (BaseStage)FindObjectOfType(typeof(BaseStage));
 	}
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A damped shake along one direction: a sine of the given angular frequency whose size falls by
-/// exp(-damping * t * t). It stops after count half-waves or after duration seconds.
+/// A damped shake along one direction: a sine of the given angular frequency whose size falls as
+/// 1 / (1 + damping * t * t). It stops after count half-waves or after duration seconds.
 /// </summary>
 public class Tremble
 {
@@ -49,6 +49,6 @@ public class Tremble
 			mTime = mDuration;
 			return Vector3.zero;
 		}
-		return mDirection * (mAmplitude * Mathf.Sin(phase) * Mathf.Exp(-mDamping * mTime * mTime));
+		return mDirection * (mAmplitude * Mathf.Sin(phase) / (1.0f + mDamping * mTime * mTime));
 	}
 }

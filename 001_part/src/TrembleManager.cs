@@ -41,7 +41,7 @@ public class TrembleManager : MonoBehaviour
 	/// </summary>
 	public void AddExplosion(Vector3 position, float power, float maxDistance, float duration)
 	{
-		Add(position, Random.onUnitSphere, power, maxDistance, duration);
+		Add(position, Random.insideUnitSphere.normalized, power, maxDistance, duration);
 	}
 
 	private void Add(Vector3 position, Vector3 direction, float power, float maxDistance, float duration)
@@ -52,9 +52,9 @@ public class TrembleManager : MonoBehaviour
 		{
 			return;
 		}
-		// The shake keeps swinging for its whole duration and has faded to about 2% at the end.
+		// The shake keeps swinging for its whole duration and has faded to a tenth at the end.
 		Tremble tremble = new Tremble();
-		tremble.StartTremble(direction, FREQUENCY, amplitude, (int)(duration * FREQUENCY / Mathf.PI) + 1, 4.0f / (duration * duration), duration);
+		tremble.StartTremble(direction, FREQUENCY, amplitude, (int)(duration * FREQUENCY / Mathf.PI) + 1, 9.0f / (duration * duration), duration);
 		mTrembles.Add(tremble);
 	}
 
