@@ -16,7 +16,6 @@ public class BrakeLights : MonoBehaviour
 
 	void Awake()
 	{
-		mInput = GetComponent<IRDSCarControllInput>();
 		Transform trBrakeLight = MwUtil.FindChildRecursive(transform, "BrakeLight");
 		mMaterial = trBrakeLight ? trBrakeLight.renderer.material : MwUtil.FindMaterialByContainWord(transform, "brake_lights");
 	}
@@ -33,6 +32,11 @@ public class BrakeLights : MonoBehaviour
 	{
 		mStartIntensity = mBreaklightValue;
 		mMaterial.SetFloat("_Intensity", mStartIntensity);
+	}
+
+	void Start()
+	{
+		mInput = GetComponent<IRDSCarControllInput>();
 	}
 
 	/// <summary>
