@@ -35,6 +35,14 @@ public static class UIMessageBox
 	}
 
 	/// <summary>
+	/// The prompt to rate the game: a Yes and Not now box.
+	/// </summary>
+	public static void ShowRate(string title, string body, string yes, string no, UIMessageBoxContainer.Callback callback)
+	{
+		Container.Open(title, body, yes, no, callback);
+	}
+
+	/// <summary>
 	/// Closes the box without calling its callback.
 	/// </summary>
 	public static void Hide()

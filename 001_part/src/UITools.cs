@@ -19,6 +19,56 @@ public static class UITools
 	}
 
 	/// <summary>
+	/// Screens narrower than 16:10, such as 4:3 and 3:2, where some garage panels overlap.
+	/// </summary>
+	public static bool IsSmallWidth
+	{
+		get { return ScreenWidth < UI_HEIGHT * 1.6f; }
+	}
+
+	/// <summary>
+	/// Fades the widget from one alpha to another after delay seconds; the start alpha is set at
+	/// once, so a widget waiting for its turn stays hidden.
+	/// </summary>
+	public static void TweenAlpha(UIWidget widget, float from, float to, float time, iTween.EaseType easeType, float delay = 0.0f)
+	{
+		widget.alpha = from;
+		TweenValue(widget.gameObject, from, to, time, easeType, delay, (float x) => widget.alpha = x);
+	}
+
+	/// <summary>
+	/// Scales the widget evenly from one size to another; the start size is set at once.
+	/// </summary>
+	public static void TweenScale(UIWidget widget, float from, float to, float time, iTween.EaseType easeType, float delay = 0.0f)
+	{
+		widget.transform.localScale = Vector3.one * from;
+		TweenValue(widget.gameObject, from, to, time, easeType, delay, (float x) => widget.transform.localScale = Vector3.one * x);
+	}
+
+	/// <summary>
+	/// Grows the sprite from its right edge leftward: its left anchor moves from the right side of
+	/// its target to the left side.
+	/// </summary>
+	public static void TweenExtendRightToLeft(UISprite sprite, float time, iTween.EaseType easeType, float delay = 0.0f)
+	{
+		TweenValue(sprite.gameObject, 1.0f, 0.0f, time, easeType, delay, (float x) => sprite.leftAnchor.relative = x);
+	}
+
+	/// <summary>
+	/// Shrinks the sprite toward its left edge: its right anchor moves from the right side of its
+	/// target to the left side.
+	/// </summary>
+	public static void TweenReduceRightToLeft(UISprite sprite, float time, iTween.EaseType easeType, float delay = 0.0f)
+	{
+		TweenValue(sprite.gameObject, 1.0f, 0.0f, time, easeType, delay, (float x) => sprite.rightAnchor.relative = x);
+	}
+
+	private static void TweenValue(GameObject target, float from, float to, float time, iTween.EaseType easeType, float delay, System.Action<float> onUpdate)
+	{
+		iTween.ValueTo(target, iTween.Hash("from", from, "to", to, "time", time, "delay", delay, "easetype", easeType, "onupdate", onUpdate));
+	}
+
+	/// <summary>
 	/// Shows or hides the race HUD, the "ui_move" panel of the 2D UI root. Other panels, such as
 	/// the game menu, are left as they are.
 	/// </summary>
