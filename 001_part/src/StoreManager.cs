@@ -51,6 +51,12 @@ public class StoreManager : MonoBehaviour
 		Unibiller.Initialise();
 	}
 
+	void OnDestroy()
+	{
+		Unibiller.onBillerReady -= OnBillerReady;
+		Unibiller.onPurchaseCompleteEvent -= OnPurchased;
+	}
+
 	void OnBillerReady(UnibillState state)
 	{
 		Initialised = (state != UnibillState.CRITICAL_ERROR);
