@@ -26,14 +26,15 @@ public class CustomizeCarSetting : MonoBehaviour
 	{
 		entityInfo = GetComponent<EntityInfo>();
 		health = GetComponent<MwHealth>();
-		weaponController = GetComponent<BaseWeaponController>();
+		bool isPlayer = GetComponent<IRDSCarControllInput>().GetCarPilot();
+		weaponController = isPlayer ? (BaseWeaponController)GetComponent<playerWeaponController>() : GetComponent<AIWeaponController>();
 		weaponController.weaponSet = new List<BaseWeapon>();
 		weaponController.enableFire = false;
 
 		CustomStageStarter stageStarter = (CustomStageStarter)FindObjectOfType(typeof(CustomStageStarter));
 		CarDiffuseColorSetter colorSetter = GetComponent<CarDiffuseColorSetter>();
 
-		if (GetComponent<IRDSCarControllInput>().GetCarPilot())
+		if (isPlayer)
 		{
 			SetupPlayerWeapons(stageStarter);
 			colorSetter.SetColor(stageStarter.playerColorNum);
