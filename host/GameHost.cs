@@ -15,10 +15,10 @@ namespace GameHost
 		/// <summary>Seconds without a scene change after the start: the boot waits up to 10.5 s for sign-in.</summary>
 		public const float StartSettleSeconds = 12f;
 
-		/// <summary>Starts the game afresh at the given scene, as a new run of the program would.</summary>
+		/// <summary>Starts the game at the given scene, as a run of the program does.</summary>
 		public static void Start(string scene)
 		{
-			Restart();
+			Engine.Reset();
 			Scenes.Install();
 			Engine.LoadNow(scene);
 			Settle(StartSettleSeconds);
@@ -35,23 +35,6 @@ namespace GameHost
 				quiet = scene == Application.loadedLevelName ? quiet + Time.FrameSeconds : 0f;
 				scene = Application.loadedLevelName;
 			}
-		}
-
-		/// <summary>Forgets what a run of the program holds in memory: the game's singletons, the preferences read, every object.</summary>
-		public static void Restart()
-		{
-			foreach (Type t in typeof(main).Assembly.GetTypes())
-			{
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				{
-					if (f.FieldType == t && !f.IsLiteral && !f.IsInitOnly && !t.IsValueType)
-					{
-						f.SetValue(null, null);
-					}
-				}
-			}
-			PlayerPrefs.Forget();
-			Engine.Reset();
 		}
 
 		public static void Wait(float seconds) { Engine.Run(seconds); }
