@@ -30,3 +30,57 @@ namespace GameTests
 		}
 	}
 }
+
+namespace GameTests
+{
+	public class SaveFileTests : GameTest
+	{
+		[Fact]
+		public void FirstRunWithoutASaveFileGivesTheDefaults()
+		{
+			InNewRun(() =>
+			{
+				SaveData.Instance.Load();
+				Assert.True(SaveData.Instance.IsLoaded);
+				Assert.Equal(3000, SaveData.Instance.Cash);
+				Assert.Equal("PLAYER", SaveData.Instance.PlayerName);
+				Assert.Equal(string.Empty, SaveData.Instance.PlayerID);
+				Assert.Equal(1, SaveData.Instance.UnlockedSeasonIndex);
+				Assert.Null(SaveData.Instance.GetTrackClearInfo(1));
+			});
+		}
+
+		[Fact]
+		public void TheSaveIsWrittenEncryptedAndReadBackWhole()
+		{
+			InNewRun(() =>
+			{
+				SaveData save = SaveData.Instance;
+				save.Load();
+				save.AddNewCar(101);
+				save.GetCarByUID(101).arrUpgradeLevels[2] = 4;
+				int item = save.AddItemToInventory(SItemData.PART_TYPE.WEAPON, 1);
+				save.GetCarByUID(101).arrWeaponIndices[0] = item;
+				save.SetTrackClearInfo(1, 2, true, false, 83.5f);
+				save.Save();
+			});
+			Assert.DoesNotContain("PLAYER", File.ReadAllText(Path.Combine(DataDir, "savedata")));
+			InNewRun(() =>
+			{
+				SaveData save = SaveData.Instance;
+				save.Load();
+				SCar car = save.GetCarByUID(101);
+				Assert.Equal(4, car.arrUpgradeLevels[2]);
+				SItemData data;
+				Assert.True(save.GetItemDataByInventoryIndex(car.arrWeaponIndices[0], out data));
+				Assert.Equal(SItemData.PART_TYPE.WEAPON, (SItemData.PART_TYPE)data.type);
+				Assert.Equal(1, data.index);
+				TrackClearInfo info = save.GetTrackClearInfo(1);
+				Assert.Equal(2, info.rank);
+				Assert.True(info.achievement1);
+				Assert.False(info.achievement2);
+				Assert.Equal(83.5f, info.bestLapTime);
+			});
+		}
+	}
+}
