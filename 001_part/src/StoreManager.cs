@@ -96,7 +96,7 @@ public class StoreManager : MonoBehaviour
 		{
 			bool isPack = (name == CLASS_IDS[i]);
 			bool isBundle = (name == CLASS_IDS[i] + "bundle");
-			if ((isPack || isBundle || name == "classall") && !SaveData.Instance.IsOwnedCarPack(CLASSES[i]))
+			if ((isPack || isBundle) && !SaveData.Instance.IsOwnedCarPack(CLASSES[i]))
 			{
 				if (isBundle)
 				{
