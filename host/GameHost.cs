@@ -96,6 +96,13 @@ namespace GameHost
 			return false;
 		}
 
+		/// <summary>Presses (down) or releases the first active object of that name, as NGUI delivers a touch: OnPress.</summary>
+		public static void Press(string name, bool down)
+		{
+			Find(name).SendMessage("OnPress", down, SendMessageOptions.DontRequireReceiver);
+			Settle(SettleSeconds);
+		}
+
 		/// <summary>The first active object of that name, searched from the roots in the order they were made.</summary>
 		public static GameObject Find(string name)
 		{
@@ -133,7 +140,7 @@ namespace GameHost
 			return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 		}
 
-		/// <summary>Runs the host's command line: SCENE [click NAME | key KEYCODE | wait SECONDS]...</summary>
+		/// <summary>Runs the host's command line: SCENE [click NAME | press NAME | release NAME | key KEYCODE | wait SECONDS]...</summary>
 		public static List<string> Run(string[] args)
 		{
 			Start(args[0]);
@@ -143,6 +150,8 @@ namespace GameHost
 				switch (args[i])
 				{
 				case "click": Click(arg); break;
+				case "press": Press(arg, true); break;
+				case "release": Press(arg, false); break;
 				case "key": Key(arg); break;
 				case "wait": Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
 				default: throw new ArgumentException("unknown command " + args[i]);

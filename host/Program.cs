@@ -1,4 +1,4 @@
-// The start: dotnet run --project host -- SCENE [click NAME | key KEYCODE | wait SECONDS]...
+// The start: dotnet run --project host -- SCENE [click NAME | press NAME | release NAME | key KEYCODE | wait SECONDS]...
 using System;
 using System.IO;
 
@@ -10,7 +10,7 @@ namespace GameHost
 		{
 			if (args.Length == 0)
 			{
-				Console.Error.WriteLine("usage: SCENE [click NAME | key KEYCODE | wait SECONDS]...");
+				Console.Error.WriteLine("usage: SCENE [click NAME | press NAME | release NAME | key KEYCODE | wait SECONDS]...");
 				return 2;
 			}
 			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_DATA_DIR")))

@@ -640,8 +640,28 @@ public class BaseWeapon : MonoBehaviour
         ignoreState = false;
     }
 
+    /// <summary>
+    /// One shot: the bullet leaves the spawn point along the barrel (the aimed model's axis turned by localRot), off by
+    /// up to half the cone each way, and carries its shooter's car, the searched target and this shot's share of the
+    /// damage, as simpleProjectile reads them.
+    /// </summary>
     public virtual void Fire()
     {
+        Quaternion rot = spawnPoint.rotation * localRot * Quaternion.Euler(Random.Range(-0.5f, 0.5f) * coneAngle, Random.Range(-0.5f, 0.5f) * coneAngle, 0f);
+        Transform bullet = PoolManager.Pools["Projectiles"].Spawn(bulletPrefab.transform, spawnPoint.position, rot);
+        simpleProjectile projectile = bullet.GetComponent<simpleProjectile>();
+        projectile.speed = speed;
+        projectile.dist = range;
+        projectile.power = damagePerSecond * fireDelay / fireGroupCount;
+        projectile.force = forcePerShoot;
+        projectile.shooterInstanceID = _tr.root.GetInstanceID();
+        projectile.isControlPlayerProjectile = isControlPlayer;
+        projectile.baseStage = (BaseStage)FindObjectOfType(typeof(BaseStage));
+        projectile.target = weaponController.GetComponent<BaseSearchTarget>().GetTarget();
+        if (projectile.target)
+        {
+            projectile.target.projectileList.Add(bullet);
+        }
     }
 
     public virtual void OnStartFire( BaseWeaponController wc )

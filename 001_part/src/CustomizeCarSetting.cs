@@ -4,7 +4,8 @@ using System.Collections.Generic;
 /// <summary>
 /// Sets up one race car from its data: chassis, paint and weapons. The player's car takes them
 /// from the save and shows its shop model until the race view takes over; a bot takes them from
-/// its BotInfo. Weapons stay unable to fire until the stage activates them.
+/// its BotInfo. Weapons stay unable to fire until the stage activates them. In the race the car
+/// picks up the items it touches; the player's car also tells the stage of its rams and overtakes.
 /// </summary>
 public class CustomizeCarSetting : MonoBehaviour
 {
@@ -22,6 +23,17 @@ public class CustomizeCarSetting : MonoBehaviour
 	[HideInInspector]
 	public MwHealth health;
 
+	/// <summary>
+	/// Closing speed, in metres per second, from which hitting a car is a power ram.
+	/// </summary>
+	const float POWER_RAM_SPEED = 20.0f;
+
+	private BaseStage baseStage;
+	/// <summary>
+	/// The cars that were ahead of the player's at the last frame of the race.
+	/// </summary>
+	private List<EntityInfo> carsAhead = new List<EntityInfo>();
+
 	void Start()
 	{
 		entityInfo = GetComponent<EntityInfo>();
@@ -32,6 +44,7 @@ public class CustomizeCarSetting : MonoBehaviour
 		weaponController.enableFire = false;
 
 		CustomStageStarter stageStarter = (CustomStageStarter)FindObjectOfType(typeof(CustomStageStarter));
+		baseStage = stageStarter.GetComponent<BaseStage>();
 		CarDiffuseColorSetter colorSetter = GetComponent<CarDiffuseColorSetter>();
 
 		if (isPlayer)
@@ -64,6 +77,48 @@ public class CustomizeCarSetting : MonoBehaviour
 			}
 			colorSetter.SetColor(botInfo.diffuseTextureNum);
 		}
+	}
+
+	void OnTriggerEnter(Collider other)
+	{
+		Item item = other.GetComponent<Item>();
+		if (item)
+		{
+			item.Adapt(this);
+		}
+	}
+
+	/// <summary>
+	/// The player's car touching another car still in the race is a ram.
+	/// </summary>
+	void OnCollisionEnter(Collision collision)
+	{
+		if (entityInfo.isControlPlayer && EntityInfo.objList.Exists(car => car._tr == collision.transform.root))
+		{
+			baseStage.DoRamAttack(this, collision.relativeVelocity.magnitude >= POWER_RAM_SPEED);
+		}
+	}
+
+	/// <summary>
+	/// While the player races, each car that was ahead and now is not has been overtaken; a smaller
+	/// position is further along the race.
+	/// </summary>
+	void Update()
+	{
+		if (!entityInfo.isControlPlayer || !entityInfo.isStartRace || entityInfo.isEndRace)
+		{
+			return;
+		}
+		float position = entityInfo.ai.GetPosition();
+		List<EntityInfo> ahead = EntityInfo.objList.FindAll(car => car.ai.GetPosition() < position);
+		foreach (EntityInfo car in carsAhead)
+		{
+			if (!ahead.Contains(car) && EntityInfo.objList.Contains(car))
+			{
+				baseStage.Overtake();
+			}
+		}
+		carsAhead = ahead;
 	}
 
 	/// <summary>

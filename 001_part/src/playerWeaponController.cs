@@ -147,6 +147,10 @@ public class playerWeaponController : BaseWeaponController
 
         fireIndicator = GetComponent<FireIndicator>();
         searcher = GetComponent<playerSearchTarget> ();
+
+        // The HUD's fire button and weapon-change area pass their presses on to this car.
+        UIEventListener.Get(uiroot2d.FindChildRecursive("FireButton").gameObject).onPress = (go, down) => SendMessage(down ? "FireButtonIsPressed" : "FireButtonIsReleased");
+        UIEventListener.Get(uiroot2d.FindChildRecursive("ColliderChangeWeapon").gameObject).onPress = (go, down) => SendMessage(down ? "WeaponChangeButtonIsPressed" : "WeaponChangeButtonIsReleased");
     }
 
     /// <summary>

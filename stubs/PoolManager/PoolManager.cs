@@ -1,5 +1,5 @@
 // Stand-in for PoolManager (object pools): a pool spawns a copy by Instantiate, despawns it by SetActive(false)
-// and spawns a despawned copy of the same prefab again before making a new one.
+// and spawns a despawned copy of the same prefab again before making a new one; a spawned copy is told OnSpawned.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -40,12 +40,15 @@ public class SpawnPool
 		{
 			copy = ((GameObject)Object.Instantiate(prefab.gameObject, position, rotation)).transform;
 			mPrefabOf[copy] = prefab;
-			return copy;
 		}
-		mDespawned.Remove(copy);
-		copy.position = position;
-		copy.rotation = rotation;
-		copy.gameObject.SetActive(true);
+		else
+		{
+			mDespawned.Remove(copy);
+			copy.position = position;
+			copy.rotation = rotation;
+			copy.gameObject.SetActive(true);
+		}
+		copy.gameObject.BroadcastMessage("OnSpawned", SendMessageOptions.DontRequireReceiver);
 		return copy;
 	}
 

@@ -229,11 +229,11 @@ namespace UnityEngine
 		public int value;
 		public static implicit operator int(LayerMask m) { return m.value; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-		/// <summary>Layers have no names here but the engine's built-in ones.</summary>
+		/// <summary>The engine's built-in layers, the UI's layer and the cars' layer (the game's GameObjectLayer.Car).</summary>
 		public static int NameToLayer(string name)
 		{
-			string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-			return Array.IndexOf(builtIn, name);
+			string[] named = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "GUI" };
+			return name == "Car" ? 17 : Array.IndexOf(named, name);
 		}
 	}
 

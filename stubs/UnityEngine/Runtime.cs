@@ -1,6 +1,6 @@
 // Stand-in for the engine's (Unity 4) runtime services: Time, Application (scene loads through the host's builder),
 // Input (the host presses a key for a frame; axes read 0), Screen (1280x720), QualitySettings, RenderSettings,
-// SystemInfo, Physics (hits nothing), Debug, Resources (missing art is a blank placeholder), PlayerPrefs and the
+// SystemInfo, Physics (rays hit colliders' bounds; nothing is simulated), Debug, Resources (missing art is a blank placeholder), PlayerPrefs and the
 // yield instructions.
 using System;
 using System.Collections.Generic;
@@ -279,18 +279,62 @@ namespace UnityEngine
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 	}
 
-	/// <summary>No physics is simulated: a ray hits nothing.</summary>
+	/// <summary>
+	/// No physics is simulated. A ray hits the nearest enabled, solid collider of an active object on the masked layers,
+	/// each taken as its bounds box; as in the engine, a collider the ray starts inside is not hit.
+	/// </summary>
 	public static class Physics
 	{
+		public const int DefaultRaycastLayers = ~(1 << 2);
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int mask) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int mask) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int mask) { hit = new RaycastHit(); return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit hit; return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit hit; return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int mask) { RaycastHit hit; return Raycast(origin, direction, out hit, distance, mask); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers); }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray.origin, ray.direction, out hit, distance, DefaultRaycastLayers); }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int mask) { return Raycast(ray.origin, ray.direction, out hit, distance, mask); }
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int mask)
+		{
+			hit = new RaycastHit { distance = distance };
+			Vector3 dir = direction.normalized;
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				if (!c.enabled || c.isTrigger || (mask & (1 << c.gameObject.layer)) == 0)
+				{
+					continue;
+				}
+				// Slab test: the ray enters the box at the latest of the three entries, through that axis's face.
+				Bounds b = c.bounds;
+				float enter = float.NegativeInfinity, exit = hit.distance;
+				int axis = -1;
+				bool miss = false;
+				for (int i = 0; i < 3; i++)
+				{
+					if (Mathf.Abs(dir[i]) < 1e-6f)
+					{
+						miss |= origin[i] < b.min[i] || origin[i] > b.max[i];
+						continue;
+					}
+					float t1 = (b.min[i] - origin[i]) / dir[i], t2 = (b.max[i] - origin[i]) / dir[i];
+					if (Mathf.Min(t1, t2) > enter)
+					{
+						enter = Mathf.Min(t1, t2);
+						axis = i;
+					}
+					exit = Mathf.Min(exit, Mathf.Max(t1, t2));
+				}
+				if (!miss && axis >= 0 && enter >= 0f && enter <= exit)
+				{
+					Vector3 normal = Vector3.zero;
+					normal[axis] = -Mathf.Sign(dir[axis]);
+					hit = new RaycastHit { point = origin + dir * enter, normal = normal, distance = enter, collider = c };
+				}
+			}
+			return hit.collider != null;
+		}
+
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance) { return new RaycastHit[0]; }
 		public static Collider[] OverlapSphere(Vector3 p, float r) { return new Collider[0]; }
 		public static void IgnoreCollision(Collider a, Collider b) { }
