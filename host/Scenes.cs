@@ -29,6 +29,7 @@ namespace GameHost
 		{
 			Engine.SceneBuilder = Build;
 			Engine.SceneExists = Table.ContainsKey;
+			Prefabs.Install();
 		}
 
 		public static void Build(string scene)
