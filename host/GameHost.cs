@@ -83,9 +83,11 @@ namespace GameHost
 		{
 			foreach (MonoBehaviour script in Scenes.Scripts.Where(s => s))
 			{
-				foreach (string method in new[] { "On" + name, "On" + name + "Clicked", "On" + name + "Click" })
+				string wired;
+				Scenes.Handlers.TryGetValue(name, out wired);
+				foreach (string method in new[] { wired, "On" + name, "On" + name + "Clicked", "On" + name + "Click" })
 				{
-					MethodInfo mi = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+					MethodInfo mi = method == null ? null : script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 					if (mi != null)
 					{
 						mi.Invoke(script, null);
@@ -96,12 +98,12 @@ namespace GameHost
 			return false;
 		}
 
-		/// <summary>The first active object of that name, searched from the roots in the order they were made.</summary>
+		/// <summary>The first active object of that name (or that ends in that path of names), in the order the objects were made.</summary>
 		public static GameObject Find(string name)
 		{
 			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			{
-				if (t.name == name && t.gameObject.activeInHierarchy)
+				if ((t.name == name || PathOf(t).EndsWith("/" + name)) && t.gameObject.activeInHierarchy)
 				{
 					return t.gameObject;
 				}

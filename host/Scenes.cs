@@ -22,6 +22,13 @@ namespace GameHost
 			{ "resultScene", new[] { typeof(ResultStage) } },
 		};
 
+		/// <summary>Buttons that the scenes wire to a handler not named On{Button} or On{Button}Clicked: button, handler.</summary>
+		public static readonly Dictionary<string, string> Handlers = new Dictionary<string, string>
+		{
+			{ "BtnCloudData", "OnBtnSwitchToCloudData" },
+			{ "BtnLocalData", "OnBtnKeepLocalData" },
+		};
+
 		/// <summary>The scripts the current scene started, in the order of its line.</summary>
 		public static readonly List<MonoBehaviour> Scripts = new List<MonoBehaviour>();
 

@@ -341,27 +341,51 @@ public class SaveData
 		return CommonData.Instance.IsCloudAvailable;
 	}
 
-	// The game calls no cloud-save service, so there is never a cloud copy: every request reports failure.
+	private SaveData mCloudData;
+
+	/// <summary>
+	/// Loads the local save and the signed-in player's cloud copy; a cloud copy that differs from the local one is a conflict for the player to settle.
+	/// </summary>
 	public void LoadFromCloud(CloudResult onComplete, CloudConflict onConflict)
 	{
-		onComplete(false, "failed");
+		Load();
+		byte[] data = IsCloudAvailable() ? Prime31.PlayGameServices.loadCloudData() : null;
+		if(data == null)
+		{
+			onComplete(false, "failed");
+			return;
+		}
+
+		mCloudData = new SaveData();
+		mCloudData.Read(new BinaryReader(new MemoryStream(CommonData.Instance.Decrypt(data))));
+		string path = GetPath(string.Empty);
+		if(File.Exists(path) && Convert.ToBase64String(data) == Convert.ToBase64String(File.ReadAllBytes(path)))
+		{
+			onComplete(true, "same");
+			return;
+		}
+
+		SaveData localData = this;
+		onConflict(ref localData, ref mCloudData);
 	}
 
 	public void SaveToCloud(CloudResult onComplete = null)
 	{
+		Save();
+		bool ok = IsCloudAvailable() && Prime31.PlayGameServices.saveCloudData(File.ReadAllBytes(GetPath(string.Empty)));
 		if(onComplete != null)
-			onComplete(false, "failed");
+			onComplete(ok, ok ? "saved" : "failed");
 	}
 
-	// With no cloud copy both choices come back to the local file.
 	public void UseCloudData()
 	{
+		mCloudData.Save();
 		Load();
 	}
 
 	public void UseLocalData()
 	{
-		Load();
+		SaveToCloud();
 	}
 	#endregion
 

@@ -1,5 +1,5 @@
 // Stand-in for Prime31's Play Game Services plugin: nobody is signed in unless a test signs a user in; unlocked
-// achievements are recorded in a list a test can read.
+// achievements are recorded in a list a test can read; the signed-in player's cloud save is kept per player.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,6 +63,22 @@ namespace Prime31
 		public static void submitScore(string leaderboardId, long score, string tag) { }
 		public static void showLeaderboards() { }
 		public static void showAchievements() { }
+
+		/// <summary>Keeps the signed-in player's cloud copy of the save (in a file per player beside the local saves); false when nobody is signed in.</summary>
+		public static bool saveCloudData(byte[] data)
+		{
+			if (sPlayer == null) return false;
+			System.IO.File.WriteAllBytes(CloudPath, data);
+			return true;
+		}
+
+		/// <summary>The signed-in player's cloud copy of the save; null when nobody is signed in or there is none.</summary>
+		public static byte[] loadCloudData()
+		{
+			return sPlayer == null || !System.IO.File.Exists(CloudPath) ? null : System.IO.File.ReadAllBytes(CloudPath);
+		}
+
+		private static string CloudPath { get { return System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "cloud-" + sPlayer.playerId); } }
 
 		/// <summary>For tests only: a user signs in, and the sign-in succeeds.</summary>
 		public static void TestSignIn(string name, string playerId)

@@ -84,3 +84,48 @@ namespace GameTests
 		}
 	}
 }
+
+namespace GameTests
+{
+	public class CloudSaveTests : GameTest
+	{
+		[Fact]
+		public void TheCloudIsUnavailableWhileNobodyIsSignedIn()
+		{
+			InNewRun(() =>
+			{
+				Game.Start("preparescreen");
+				Assert.False(SaveData.IsCloudAvailable());
+				bool saved = true;
+				SaveData.Instance.SaveToCloud((ok, message) => saved = ok);
+				Assert.False(saved);
+			});
+		}
+
+		[Fact]
+		public void ACloudCopyThatDiffersIsOfferedAtBootAndCanBeTaken()
+		{
+			InNewRun(() =>
+			{
+				Prime31.PlayGameServices.TestSignIn("ACE", "p1");
+				Game.Start("preparescreen");
+				Assert.True(SaveData.IsCloudAvailable());
+				SaveData.Instance.Cash = 5000;
+				SaveData.Instance.SaveToCloud(null);
+				SaveData.Instance.Cash = 100;
+				SaveData.Instance.Save();
+			});
+			InNewRun(() =>
+			{
+				Prime31.PlayGameServices.TestSignIn("ACE", "p1");
+				Game.Start("preparescreen");
+				Assert.Equal("preparescreen", UnityEngine.Application.loadedLevelName);
+				Assert.Equal("100", Game.Label("BtnLocalData/LabelMC"));
+				Assert.Equal("5,000", Game.Label("BtnCloudData/LabelMC"));
+				Game.Click("BtnCloudData");
+				Assert.Equal("main", UnityEngine.Application.loadedLevelName);
+				Assert.Equal("5,000", Game.Label("BtnCash"));
+			});
+		}
+	}
+}
