@@ -19,7 +19,13 @@ namespace GameHost
 			{ "carstore", new[] { typeof(carstore) } },
 			{ "mapselect", new[] { typeof(mapselect) } },
 			{ "loadscreen", new[] { typeof(loadscreen) } },
-			{ "resultScene", new[] { typeof(ResultStage) } },
+			{ "resultScene", new[] { typeof(Camera), typeof(UIAchievementMessage), typeof(ResultStage) } },
+		};
+
+		/// <summary>Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank.</summary>
+		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
+		{
+			{ "resultScene", new[] { "RankListScrollView/RankListGrid" } },
 		};
 
 		/// <summary>The scripts the current scene started, in the order of its line.</summary>
@@ -48,13 +54,24 @@ namespace GameHost
 			Camera camera = cam.AddComponent<Camera>();
 			camera.orthographic = true;
 			cam.AddComponent<UICamera>();
+			foreach (string path in Content.ContainsKey(scene) ? Content[scene] : new string[0])
+			{
+				root.transform.Find(path);
+			}
 			foreach (Type type in scripts)
 			{
 				GameObject go = new GameObject(type.Name);
 				go.SetActive(false);
-				MonoBehaviour script = (MonoBehaviour)go.AddComponent(type);
-				FillSceneReferences(script);
-				Scripts.Add(script);
+				MonoBehaviour script = go.AddComponent(type) as MonoBehaviour;
+				if (script == null)
+				{
+					go.tag = "MainCamera";	// a Camera in a line is the scene's own 3D camera
+				}
+				else
+				{
+					FillSceneReferences(script);
+					Scripts.Add(script);
+				}
 				go.SetActive(true);
 			}
 		}

@@ -87,6 +87,8 @@ public class TrackClearInfo
     {
         if (_rank < 1) { _rank = 1; }
         int ret = 0;
+        IsNewRank = false;
+        IsNewStarScore = false;
         // Taken before any field changes so IsNewStarScore compares the old score with the new
         // one.
         _lastStarScore = GetStarScore();
@@ -95,9 +97,9 @@ public class TrackClearInfo
             IsNewRank = true;
             if (_rank <= 3)
             {
-                // Trophies for a rank gain only count places within the top 3; a first clear from
-                // 1000 at rank 2 gives 3 - 2 + 1 = 2.
-                ret = System.Math.Min(3, rank) - _rank + 1;
+                // The rank's trophies (4 - rank) less those held before: a first clear from 1000
+                // at rank 2 gives 4 - 2 = 2, from 2nd to 1st gives 2 - 1 = 1.
+                ret = System.Math.Min(4, rank) - _rank;
             }
         }
         rank = System.Math.Min(rank, _rank);
