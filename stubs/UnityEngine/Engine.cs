@@ -139,10 +139,35 @@ namespace UnityEngine
 
 		internal static void ComponentAdded(Component c)
 		{
+			SerializedDefaults(c);
 			Behaviour b = c as Behaviour;
 			if (b != null && c.gameObject.activeInHierarchy)
 			{
 				Wake(b);
+			}
+		}
+
+		/// <summary>A new script's serialized arrays and lists start empty, not null, as the engine's serializer makes them.</summary>
+		private static void SerializedDefaults(Component c)
+		{
+			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly;
+					if (!serialized || f.GetValue(c) != null)
+					{
+						continue;
+					}
+					if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1)
+					{
+						f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+					}
+					else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+					{
+						f.SetValue(c, Activator.CreateInstance(f.FieldType));
+					}
+				}
 			}
 		}
 
