@@ -281,7 +281,8 @@ namespace UnityEngine
 
 	/// <summary>
 	/// No physics is simulated. A ray hits the nearest enabled, solid collider of an active object on the masked layers,
-	/// each taken as its bounds box; as in the engine, a collider the ray starts inside is not hit.
+	/// each taken as a box in its object's space (a box collider's own, else a unit box); as in the engine, a collider the
+	/// ray starts inside is not hit.
 	/// </summary>
 	public static class Physics
 	{
@@ -305,19 +306,22 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				// Slab test: the ray enters the box at the latest of the three entries, through that axis's face.
-				Bounds b = c.bounds;
+				// Slab test in the collider's space, where a step along the ray is still a world distance: the ray enters
+				// the box at the latest of the three entries, through that axis's face.
+				BoxCollider box = c as BoxCollider;
+				Vector3 min = box == null ? Vector3.one * -0.5f : box.center - box.size * 0.5f, max = min + (box == null ? Vector3.one : box.size);
+				Vector3 o = c.transform.InverseTransformPoint(origin), d = c.transform.InverseTransformPoint(origin + dir) - o;
 				float enter = float.NegativeInfinity, exit = hit.distance;
 				int axis = -1;
 				bool miss = false;
 				for (int i = 0; i < 3; i++)
 				{
-					if (Mathf.Abs(dir[i]) < 1e-6f)
+					if (Mathf.Abs(d[i]) < 1e-6f)
 					{
-						miss |= origin[i] < b.min[i] || origin[i] > b.max[i];
+						miss |= o[i] < min[i] || o[i] > max[i];
 						continue;
 					}
-					float t1 = (b.min[i] - origin[i]) / dir[i], t2 = (b.max[i] - origin[i]) / dir[i];
+					float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
 					if (Mathf.Min(t1, t2) > enter)
 					{
 						enter = Mathf.Min(t1, t2);
@@ -328,8 +332,8 @@ namespace UnityEngine
 				if (!miss && axis >= 0 && enter >= 0f && enter <= exit)
 				{
 					Vector3 normal = Vector3.zero;
-					normal[axis] = -Mathf.Sign(dir[axis]);
-					hit = new RaycastHit { point = origin + dir * enter, normal = normal, distance = enter, collider = c };
+					normal[axis] = -Mathf.Sign(d[axis]);
+					hit = new RaycastHit { point = origin + dir * enter, normal = c.transform.TransformDirection(normal), distance = enter, collider = c };
 				}
 			}
 			return hit.collider != null;
