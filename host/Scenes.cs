@@ -16,10 +16,16 @@ namespace GameHost
 			{ "preparescreen", new[] { typeof(preparescreen) } },
 			{ "main", new[] { typeof(main) } },
 			{ "garage", new[] { typeof(garage) } },
-			{ "carstore", new[] { typeof(carstore) } },
-			{ "mapselect", new[] { typeof(mapselect) } },
+			{ "carstore", new[] { typeof(carstore), typeof(UIInAppStore) } },
+			{ "mapselect", new[] { typeof(mapselect), typeof(UIInAppStore) } },
 			{ "loadscreen", new[] { typeof(loadscreen) } },
 			{ "resultScene", new[] { typeof(ResultStage) } },
+		};
+
+		/// <summary>Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank.</summary>
+		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
+		{
+			{ "mapselect", Enumerable.Range(1, 6).Select(n => "TrackScrollViewSeason:" + n + "/TrackListRoot/RootSeasonPass").ToArray() },
 		};
 
 		/// <summary>The scripts the current scene started, in the order of its line.</summary>
@@ -48,6 +54,10 @@ namespace GameHost
 			Camera camera = cam.AddComponent<Camera>();
 			camera.orthographic = true;
 			cam.AddComponent<UICamera>();
+			foreach (string path in Content.ContainsKey(scene) ? Content[scene] : new string[0])
+			{
+				root.transform.Find(path);
+			}
 			foreach (Type type in scripts)
 			{
 				GameObject go = new GameObject(type.Name);
