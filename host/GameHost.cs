@@ -15,10 +15,10 @@ namespace GameHost
 		/// <summary>Seconds without a scene change after the start: the boot waits up to 10.5 s for sign-in.</summary>
 		public const float StartSettleSeconds = 12f;
 
-		/// <summary>Starts the game afresh at the given scene, as a new run of the program would.</summary>
+		/// <summary>Starts the game at the given scene, as a run of the program does.</summary>
 		public static void Start(string scene)
 		{
-			Restart();
+			Engine.Reset();
 			Scenes.Install();
 			Engine.LoadNow(scene);
 			Settle(StartSettleSeconds);
@@ -35,23 +35,6 @@ namespace GameHost
 				quiet = scene == Application.loadedLevelName ? quiet + Time.FrameSeconds : 0f;
 				scene = Application.loadedLevelName;
 			}
-		}
-
-		/// <summary>Forgets what a run of the program holds in memory: the game's singletons, the preferences read, every object.</summary>
-		public static void Restart()
-		{
-			foreach (Type t in typeof(main).Assembly.GetTypes())
-			{
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				{
-					if (f.FieldType == t && !f.IsLiteral && !f.IsInitOnly && !t.IsValueType)
-					{
-						f.SetValue(null, null);
-					}
-				}
-			}
-			PlayerPrefs.Forget();
-			Engine.Reset();
 		}
 
 		public static void Wait(float seconds) { Engine.Run(seconds); }
@@ -100,9 +83,11 @@ namespace GameHost
 		{
 			foreach (MonoBehaviour script in Scenes.Scripts.Where(s => s))
 			{
-				foreach (string method in new[] { "On" + name, "On" + name + "Clicked", "On" + name + "Click" })
+				string wired;
+				Scenes.Handlers.TryGetValue(name, out wired);
+				foreach (string method in new[] { wired, "On" + name, "On" + name + "Clicked", "On" + name + "Click" })
 				{
-					MethodInfo mi = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+					MethodInfo mi = method == null ? null : script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 					if (mi != null)
 					{
 						mi.Invoke(script, null);
@@ -113,12 +98,12 @@ namespace GameHost
 			return false;
 		}
 
-		/// <summary>The first active object of that name, searched from the roots in the order they were made.</summary>
+		/// <summary>The first active object of that name (or that ends in that path of names), in the order the objects were made.</summary>
 		public static GameObject Find(string name)
 		{
 			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			{
-				if (t.name == name && t.gameObject.activeInHierarchy)
+				if ((t.name == name || PathOf(t).EndsWith("/" + name)) && t.gameObject.activeInHierarchy)
 				{
 					return t.gameObject;
 				}
