@@ -26,6 +26,7 @@ namespace GameHost
 		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
 		{
 			{ "resultScene", new[] { "RankListScrollView/RankListGrid" } },
+			{ "mapselect", Enumerable.Range(1, 6).Select(n => "TrackScrollViewSeason:" + n + "/TrackListRoot/RootSeasonPass").ToArray() },
 		};
 
 		/// <summary>Buttons that the scenes wire to a handler not named On{Button} or On{Button}Clicked: button, handler.</summary>
@@ -33,12 +34,6 @@ namespace GameHost
 		{
 			{ "BtnCloudData", "OnBtnSwitchToCloudData" },
 			{ "BtnLocalData", "OnBtnKeepLocalData" },
-		};
-
-		/// <summary>Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank.</summary>
-		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
-		{
-			{ "mapselect", Enumerable.Range(1, 6).Select(n => "TrackScrollViewSeason:" + n + "/TrackListRoot/RootSeasonPass").ToArray() },
 		};
 
 		/// <summary>The scripts the current scene started, in the order of its line.</summary>

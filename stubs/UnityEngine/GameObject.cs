@@ -95,14 +95,6 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.mGameObject = this;
-			// As the engine's serializer makes a script, its serialized arrays are empty, not null.
-			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-			{
-				if (c is MonoBehaviour && f.FieldType.IsArray && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && f.GetValue(c) == null)
-				{
-					f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-				}
-			}
 			mComponents.Add(c);
 			Engine.ComponentAdded(c);
 			return c;
