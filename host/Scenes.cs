@@ -16,8 +16,8 @@ namespace GameHost
 			{ "preparescreen", new[] { typeof(preparescreen) } },
 			{ "main", new[] { typeof(main) } },
 			{ "garage", new[] { typeof(garage) } },
-			{ "carstore", new[] { typeof(carstore) } },
-			{ "mapselect", new[] { typeof(mapselect) } },
+			{ "carstore", new[] { typeof(carstore), typeof(UIInAppStore) } },
+			{ "mapselect", new[] { typeof(mapselect), typeof(UIInAppStore) } },
 			{ "loadscreen", new[] { typeof(loadscreen) } },
 			{ "resultScene", new[] { typeof(Camera), typeof(UIAchievementMessage), typeof(ResultStage) } },
 		};
@@ -26,6 +26,7 @@ namespace GameHost
 		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
 		{
 			{ "resultScene", new[] { "RankListScrollView/RankListGrid" } },
+			{ "mapselect", Enumerable.Range(1, 6).Select(n => "TrackScrollViewSeason:" + n + "/TrackListRoot/RootSeasonPass").ToArray() },
 		};
 
 		/// <summary>Buttons that the scenes wire to a handler not named On{Button} or On{Button}Clicked: button, handler.</summary>
