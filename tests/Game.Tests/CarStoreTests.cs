@@ -35,63 +35,69 @@ namespace GameTests
 		[Fact]
 		public void BrowsingShowsEachCarWithItsDashboard()
 		{
-			NewPlayer(3000);
-			OpenStore();
-			Assert.Equal("TITUS", Game.Label("LabelCarName"));
-			Assert.Equal("2,000", Game.Label("LabelCost"));
-			Assert.Equal("170 km/h", Game.Label("LabelCarStateUp3"));
+			InNewRun(() =>
+			{
+				NewPlayer(3000);
+				OpenStore();
+				Assert.Equal("TITUS", Game.Label("LabelCarName"));
+				Assert.Equal("2,000", Game.Label("LabelCost"));
+				Assert.Equal("170 km/h", Game.Label("LabelCarStateUp3"));
 
-			Game.Click("BtnRight");
-			Assert.Equal("BENZI", Game.Label("LabelCarName"));
-			Assert.Equal("2,500", Game.Label("LabelCost"));
-			Assert.Equal("250", Game.Label("LabelCarState1"));
-			Assert.Equal("9.5 s", Game.Label("LabelCarStateUp2"));
-			Assert.Equal("180 km/h", Game.Label("LabelCarStateUp3"));
-			Assert.Equal("1.1 Gs", Game.Label("LabelCarStateUp4"));
-			Assert.Equal("0 / 6", Game.Label("LabelCarOwnState"));
+				Game.Click("BtnRight");
+				Assert.Equal("BENZI", Game.Label("LabelCarName"));
+				Assert.Equal("2,500", Game.Label("LabelCost"));
+				Assert.Equal("250", Game.Label("LabelCarState1"));
+				Assert.Equal("9.5 s", Game.Label("LabelCarStateUp2"));
+				Assert.Equal("180 km/h", Game.Label("LabelCarStateUp3"));
+				Assert.Equal("1.1 Gs", Game.Label("LabelCarStateUp4"));
+				Assert.Equal("0 / 6", Game.Label("LabelCarOwnState"));
 
-			Game.Click("BtnLeft");
-			Game.Click("BtnLeft");
-			Assert.Equal("RAZER", Game.Label("LabelCarName"));
-			Assert.Equal("0 / 4", Game.Label("LabelCarOwnState"));
+				Game.Click("BtnLeft");
+				Game.Click("BtnLeft");
+				Assert.Equal("RAZER", Game.Label("LabelCarName"));
+				Assert.Equal("0 / 4", Game.Label("LabelCarOwnState"));
 
-			Game.Click("BtnClassD");
-			Assert.Equal("9,500", Game.Label("LabelCost"));
-			Assert.Equal("0 / 6", Game.Label("LabelCarOwnState"));
+				Game.Click("BtnClassD");
+				Assert.Equal("9,500", Game.Label("LabelCost"));
+				Assert.Equal("0 / 6", Game.Label("LabelCarOwnState"));
 
-			// The class popup, wired to the store as the scene wires it.
-			UIPopupList popup = Game.Find("PopupListClass").GetComponent<UIPopupList>();
-			EventDelegate.Add(popup.onChange, Object.FindObjectOfType<carstore>().OnPopupListClassChanged);
-			popup.value = "CLASS C";
-			Assert.Equal("CELENG", Game.Label("LabelCarName"));
-			Assert.Equal("21,000", Game.Label("LabelCost"));
-			Assert.Equal("190 km/h", Game.Label("LabelCarStateUp3"));
+				// The class popup, wired to the store as the scene wires it.
+				UIPopupList popup = Game.Find("PopupListClass").GetComponent<UIPopupList>();
+				EventDelegate.Add(popup.onChange, Object.FindObjectOfType<carstore>().OnPopupListClassChanged);
+				popup.value = "CLASS C";
+				Assert.Equal("CELENG", Game.Label("LabelCarName"));
+				Assert.Equal("21,000", Game.Label("LabelCost"));
+				Assert.Equal("190 km/h", Game.Label("LabelCarStateUp3"));
+			});
 		}
 
 		[Fact]
 		public void BuyingACarTakesCashSavesAndPlaysTheTour()
 		{
-			NewPlayer(3000);
-			OpenStore();
-			Game.Click("BtnBuyCar");
-			Assert.Equal("MSG_BUY_A_CAR_TITLE", Game.Label("LabelTitle"));
-			Game.Click("BtnYes");
+			InNewRun(() =>
+			{
+				NewPlayer(3000);
+				OpenStore();
+				Game.Click("BtnBuyCar");
+				Assert.Equal("MSG_BUY_A_CAR_TITLE", Game.Label("LabelTitle"));
+				Game.Click("BtnYes");
 
-			Assert.Equal("1,000", Game.Label("BtnCash"));
-			Assert.Equal("1 / 6", Game.Label("LabelCarOwnState"));
-			Assert.Null(Game.Find("BtnBuyCar"));
-			Assert.False(OrbitCam.enabled);
-			Assert.True(Game.Find("StartCameraPath1").GetComponent<CameraPathBezierAnimator>().isPlaying);
-			Game.Wait(30f);
-			Assert.True(OrbitCam.enabled);
-			Assert.Equal(1f, Game.Find("RootMainScreen").GetComponent<UIWidget>().alpha);
+				Assert.Equal("1,000", Game.Label("BtnCash"));
+				Assert.Equal("1 / 6", Game.Label("LabelCarOwnState"));
+				Assert.Null(Game.Find("BtnBuyCar"));
+				Assert.False(OrbitCam.enabled);
+				Assert.True(Game.Find("StartCameraPath1").GetComponent<CameraPathBezierAnimator>().isPlaying);
+				Game.Wait(30f);
+				Assert.True(OrbitCam.enabled);
+				Assert.Equal(1f, Game.Find("RootMainScreen").GetComponent<UIWidget>().alpha);
 
-			Game.Click("BtnBack");
-			Assert.Equal("main", Application.loadedLevelName);
-			SaveData.Instance.Load();
-			Assert.Equal(1000, SaveData.Instance.Cash);
-			Assert.NotNull(SaveData.Instance.CurrentCar);
-			Assert.Equal(101, SaveData.Instance.CurCarUID);
+				Game.Click("BtnBack");
+				Assert.Equal("main", Application.loadedLevelName);
+				SaveData.Instance.Load();
+				Assert.Equal(1000, SaveData.Instance.Cash);
+				Assert.NotNull(SaveData.Instance.CurrentCar);
+				Assert.Equal(101, SaveData.Instance.CurCarUID);
+			});
 		}
 
 		[Theory]
@@ -99,24 +105,27 @@ namespace GameTests
 		[InlineData(2499, 101, 2499)]
 		public void ABoughtCarBecomesCurrentAndShortCashIsRefusedWithTheStore(int cash, int current, int cashLeft)
 		{
-			NewPlayer(cash, 101);
-			OpenStore();
-			Game.Click("BtnRight");
-			Game.Click("BtnBuyCar");
-			Game.Click("BtnYes");
-			if (cash < 2500)
+			InNewRun(() =>
 			{
-				Assert.True(UIInAppStore.Instance.IsShow);
-				Game.Key("Escape");
-			}
-			Game.Wait(30f);
+				NewPlayer(cash, 101);
+				OpenStore();
+				Game.Click("BtnRight");
+				Game.Click("BtnBuyCar");
+				Game.Click("BtnYes");
+				if (cash < 2500)
+				{
+					Assert.True(UIInAppStore.Instance.IsShow);
+					Game.Key("Escape");
+				}
+				Game.Wait(30f);
 
-			Game.Click("BtnBack");
-			Assert.Equal("main", Application.loadedLevelName);
-			SaveData.Instance.Load();
-			Assert.Equal(current, SaveData.Instance.CurCarUID);
-			Assert.Equal(cashLeft, SaveData.Instance.Cash);
-			Assert.Equal(cash >= 2500, SaveData.Instance.GetCarByUID(102) != null);
+				Game.Click("BtnBack");
+				Assert.Equal("main", Application.loadedLevelName);
+				SaveData.Instance.Load();
+				Assert.Equal(current, SaveData.Instance.CurCarUID);
+				Assert.Equal(cashLeft, SaveData.Instance.Cash);
+				Assert.Equal(cash >= 2500, SaveData.Instance.GetCarByUID(102) != null);
+			});
 		}
 
 		[Theory]
@@ -124,29 +133,32 @@ namespace GameTests
 		[InlineData(false)]
 		public void TheRecommendedCarIsOfferedAfterTheTour(bool buy)
 		{
-			NewPlayer(3000, 101);
-			CommonData.Instance.RecommendedCarUID = 102;	// as the result screen leaves it
-			Game.Start("carstore");
-			Assert.Null(Game.Find("RootRecommendBuyCarScreen"));
-			Game.Wait(20f);
-			Assert.Equal(-1, CommonData.Instance.RecommendedCarUID);
-			Assert.Equal("BENZI", Game.Label("RootRecommendBuyCarScreen"));
-
-			if (buy)
+			InNewRun(() =>
 			{
-				Game.Click("BtnRecommendBuyCar");
-				Game.Click("BtnYes");
+				NewPlayer(3000, 101);
+				CommonData.Instance.RecommendedCarUID = 102;	// as the result screen leaves it
+				Game.Start("carstore");
 				Assert.Null(Game.Find("RootRecommendBuyCarScreen"));
-				SaveData.Instance.Load();
-				Assert.Equal(500, SaveData.Instance.Cash);
-				Assert.NotNull(SaveData.Instance.GetCarByUID(102));
-			}
-			else
-			{
-				Game.Click("BtnRecommendNext");
-				Assert.Equal("mapselect", Application.loadedLevelName);
-				Assert.Null(SaveData.Instance.GetCarByUID(102));
-			}
+				Game.Wait(20f);
+				Assert.Equal(-1, CommonData.Instance.RecommendedCarUID);
+				Assert.Equal("BENZI", Game.Label("RootRecommendBuyCarScreen"));
+
+				if (buy)
+				{
+					Game.Click("BtnRecommendBuyCar");
+					Game.Click("BtnYes");
+					Assert.Null(Game.Find("RootRecommendBuyCarScreen"));
+					SaveData.Instance.Load();
+					Assert.Equal(500, SaveData.Instance.Cash);
+					Assert.NotNull(SaveData.Instance.GetCarByUID(102));
+				}
+				else
+				{
+					Game.Click("BtnRecommendNext");
+					Assert.Equal("mapselect", Application.loadedLevelName);
+					Assert.Null(SaveData.Instance.GetCarByUID(102));
+				}
+			});
 		}
 	}
 }

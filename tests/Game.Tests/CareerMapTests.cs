@@ -22,7 +22,6 @@ namespace GameTests
 			}
 			s.Save();
 			s.Load();
-			CommonData.Instance.SeasonScrollOffsets = new[] { float.NaN, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN };
 		}
 
 		/// <summary>From the main menu to the map, declining the tutorial when asked.</summary>
@@ -61,56 +60,62 @@ namespace GameTests
 		[Fact]
 		public void MapShowsSeasonCardsWithStarsLocksAndKeepsTheSwipe()
 		{
-			NewPlayer(3000, 1, 101, 1, 2, 102, 2, 0);
-			SaveData.Instance.SetTrackClearInfo(103, 3, true, false, 60f);	// the race just run: its stars come in animated
-			OpenCareer();
+			InNewRun(() =>
+			{
+				NewPlayer(3000, 1, 101, 1, 2, 102, 2, 0);
+				SaveData.Instance.SetTrackClearInfo(103, 3, true, false, 60f);	// the race just run: its stars come in animated
+				OpenCareer();
 
-			Assert.Equal("3,000", Game.Label("RootCash"));
-			Assert.Equal("9 / 60", Game.Label("RootStarScore"));
-			Assert.Equal("FR speedway", Game.Label("101:stage:101"));
-			Transform full = Card(101), two = Card(102), won = Card(103), fresh = Card(104), locked = Card(201);
-			Assert.True(Shown(full, "RootComplete") && Shown(full, "RootComplete/Star") && !Shown(full, "RootProgress"));
-			Assert.True(Shown(two, "RootProgress/Star2") && !Shown(two, "RootProgress/Star3") && !Shown(two, "RootNew"));
-			Assert.Equal(Vector3.one, two.Find("RootProgress/ProgressStar").localScale);
-			Assert.True(Shown(won, "RootProgress/Star2") && !Shown(won, "RootProgress/Star3"));
-			Assert.True(Shown(fresh, "RootNew") && !Shown(fresh, "RootLocked"));
-			Assert.True(Shown(locked, "RootLocked") && Shown(locked, "RootNecessaryStars"));
-			Assert.Equal("40", Game.Label("LabelNecessaryStar"));
-			Assert.Equal("MC 2000", Game.Label("BtnSeasonUnlock"));
+				Assert.Equal("3,000", Game.Label("RootCash"));
+				Assert.Equal("9 / 60", Game.Label("RootStarScore"));
+				Assert.Equal("FR speedway", Game.Label("101:stage:101"));
+				Transform full = Card(101), two = Card(102), won = Card(103), fresh = Card(104), locked = Card(201);
+				Assert.True(Shown(full, "RootComplete") && Shown(full, "RootComplete/Star") && !Shown(full, "RootProgress"));
+				Assert.True(Shown(two, "RootProgress/Star2") && !Shown(two, "RootProgress/Star3") && !Shown(two, "RootNew"));
+				Assert.Equal(Vector3.one, two.Find("RootProgress/ProgressStar").localScale);
+				Assert.True(Shown(won, "RootProgress/Star2") && !Shown(won, "RootProgress/Star3"));
+				Assert.True(Shown(fresh, "RootNew") && !Shown(fresh, "RootLocked"));
+				Assert.True(Shown(locked, "RootLocked") && Shown(locked, "RootNecessaryStars"));
+				Assert.Equal("40", Game.Label("LabelNecessaryStar"));
+				Assert.Equal("MC 2000", Game.Label("BtnSeasonUnlock"));
 
-			// The player swipes to season 2 and scrolls its list down.
-			UICenterOnChildExt center = Game.Find("SeasonSwipeView").GetComponent<UICenterOnChildExt>();
-			center.centeredObject = Game.Find("TrackScrollViewSeason:2");
-			center.onStartCenter();
-			GameObject page = Game.Find("TrackScrollViewSeason:2");
-			page.transform.localPosition = new Vector3(page.transform.localPosition.x, 250f, 0f);
-			page.GetComponent<UIScrollView>().onStoppedMoving();
-			Assert.Equal("0 / 60", Game.Label("RootStarScore"));
-			Assert.Equal(2, SaveData.Instance.CurSeasonIndex);
+				// The player swipes to season 2 and scrolls its list down.
+				UICenterOnChildExt center = Game.Find("SeasonSwipeView").GetComponent<UICenterOnChildExt>();
+				center.centeredObject = Game.Find("TrackScrollViewSeason:2");
+				center.onStartCenter();
+				GameObject page = Game.Find("TrackScrollViewSeason:2");
+				page.transform.localPosition = new Vector3(page.transform.localPosition.x, 250f, 0f);
+				page.GetComponent<UIScrollView>().onStoppedMoving();
+				Assert.Equal("0 / 60", Game.Label("RootStarScore"));
+				Assert.Equal(2, SaveData.Instance.CurSeasonIndex);
 
-			Game.Click("BtnBack");
-			Assert.Equal("main", Application.loadedLevelName);
-			OpenCareer();
-			Assert.Equal("2", Game.Label("SeasonProgressBar"));
-			Assert.Equal(-1281f, Game.Find("SeasonSwipeView").transform.localPosition.x);
-			Assert.Equal(250f, Game.Find("TrackScrollViewSeason:2").transform.localPosition.y);
+				Game.Click("BtnBack");
+				Assert.Equal("main", Application.loadedLevelName);
+				OpenCareer();
+				Assert.Equal("2", Game.Label("SeasonProgressBar"));
+				Assert.Equal(-1281f, Game.Find("SeasonSwipeView").transform.localPosition.x);
+				Assert.Equal(250f, Game.Find("TrackScrollViewSeason:2").transform.localPosition.y);
+			});
 		}
 
 		[Fact]
 		public void SeasonUnlockTakesCashAndOpensTheSeason()
 		{
-			NewPlayer();
-			OpenCareer();
-			Game.Click("BtnSeason2Unlock");
-			Game.Click("BtnYes");
+			InNewRun(() =>
+			{
+				NewPlayer();
+				OpenCareer();
+				Game.Click("BtnSeason2Unlock");
+				Game.Click("BtnYes");
 
-			Assert.Equal("1,000", Game.Label("RootCash"));
-			Assert.False(SeasonPass(2).gameObject.activeSelf);
-			Transform card = Card(201);
-			Assert.True(Shown(card, "RootNew") && !Shown(card, "RootLocked") && !Shown(card, "RootNecessaryStars"));
-			SaveData.Instance.Load();
-			Assert.Equal(1000, SaveData.Instance.Cash);
-			Assert.Equal(2, SaveData.Instance.UnlockedSeasonIndex);
+				Assert.Equal("1,000", Game.Label("RootCash"));
+				Assert.False(SeasonPass(2).gameObject.activeSelf);
+				Transform card = Card(201);
+				Assert.True(Shown(card, "RootNew") && !Shown(card, "RootLocked") && !Shown(card, "RootNecessaryStars"));
+				SaveData.Instance.Load();
+				Assert.Equal(1000, SaveData.Instance.Cash);
+				Assert.Equal(2, SaveData.Instance.UnlockedSeasonIndex);
+			});
 		}
 
 		[Theory]
@@ -121,21 +126,24 @@ namespace GameTests
 		[InlineData(6, 6000)]
 		public void SeasonUnlockCostsItsPriceAndShortCashIsRefusedWithTheStore(int season, int price)
 		{
-			NewPlayer(price - 1, season - 1);
-			OpenCareer();
-			Game.Click("BtnSeason" + season + "Unlock");
-			Assert.StartsWith("MSG_SEASON_UNLOCK_NOT_ENOUGH_MC", Game.Label("LabelBody"));
-			Game.Click("BtnYes");
-			Assert.True(UIInAppStore.Instance.IsShow);
-			Assert.Equal(season - 1, SaveData.Instance.UnlockedSeasonIndex);
+			InNewRun(() =>
+			{
+				NewPlayer(price - 1, season - 1);
+				OpenCareer();
+				Game.Click("BtnSeason" + season + "Unlock");
+				Assert.StartsWith("MSG_SEASON_UNLOCK_NOT_ENOUGH_MC", Game.Label("LabelBody"));
+				Game.Click("BtnYes");
+				Assert.True(UIInAppStore.Instance.IsShow);
+				Assert.Equal(season - 1, SaveData.Instance.UnlockedSeasonIndex);
 
-			SaveData.Instance.Cash = price;
-			Game.Key("Escape");
-			Game.Click("BtnSeason" + season + "Unlock");
-			Game.Click("BtnYes");
-			SaveData.Instance.Load();
-			Assert.Equal(0, SaveData.Instance.Cash);
-			Assert.Equal(season, SaveData.Instance.UnlockedSeasonIndex);
+				SaveData.Instance.Cash = price;
+				Game.Key("Escape");
+				Game.Click("BtnSeason" + season + "Unlock");
+				Game.Click("BtnYes");
+				SaveData.Instance.Load();
+				Assert.Equal(0, SaveData.Instance.Cash);
+				Assert.Equal(season, SaveData.Instance.UnlockedSeasonIndex);
+			});
 		}
 
 		[Theory]
@@ -179,24 +187,27 @@ namespace GameTests
 		[Fact]
 		public void TrackInfoShowsTheRaceAndStartsItInTheGarage()
 		{
-			NewPlayer(3000, 1, 101, 2, 1);
-			OpenCareer();
-			Game.Click("101:stage:101");
+			InNewRun(() =>
+			{
+				NewPlayer(3000, 1, 101, 2, 1);
+				OpenCareer();
+				Game.Click("101:stage:101");
 
-			Assert.Equal("FR speedway", Game.Label("LabelTrackName"));
-			Assert.Equal("[90EE90]LB_RACERS[-] 8", Game.Label("LabelRacerCount"));
-			Assert.Equal("[90EE90]LB_LAPS[-] 1", Game.Label("LabelLaps"));
-			Assert.Equal("LB_POSITION_2", Game.Label("LabelPosition"));
-			Assert.Equal("MC 400", Game.Label("LabelRank1Reward"));
-			Assert.Equal("MC 200", Game.Label("LabelRank2Reward"));
-			Assert.Equal("MC 100", Game.Label("LabelRank3Reward"));
-			Assert.NotEqual(string.Empty, Game.Label("LabelMission1"));
-			Assert.True(Game.Find("SprStrikethroughMission1") != null && Game.Find("SprStrikethroughMission2") == null);
+				Assert.Equal("FR speedway", Game.Label("LabelTrackName"));
+				Assert.Equal("[90EE90]LB_RACERS[-] 8", Game.Label("LabelRacerCount"));
+				Assert.Equal("[90EE90]LB_LAPS[-] 1", Game.Label("LabelLaps"));
+				Assert.Equal("LB_POSITION_2", Game.Label("LabelPosition"));
+				Assert.Equal("MC 400", Game.Label("LabelRank1Reward"));
+				Assert.Equal("MC 200", Game.Label("LabelRank2Reward"));
+				Assert.Equal("MC 100", Game.Label("LabelRank3Reward"));
+				Assert.NotEqual(string.Empty, Game.Label("LabelMission1"));
+				Assert.True(Game.Find("SprStrikethroughMission1") != null && Game.Find("SprStrikethroughMission2") == null);
 
-			Game.Click("BtnRaceStart");
-			Assert.Equal("garage", Application.loadedLevelName);
-			Assert.Equal(101, CommonData.Instance.CurStage);
-			Assert.Equal(CommonData.GARAGE_MODE.SELECT_CAR, CommonData.Instance.GarageMode);
+				Game.Click("BtnRaceStart");
+				Assert.Equal("garage", Application.loadedLevelName);
+				Assert.Equal(101, CommonData.Instance.CurStage);
+				Assert.Equal(CommonData.GARAGE_MODE.SELECT_CAR, CommonData.Instance.GarageMode);
+			});
 		}
 
 		[Theory]
@@ -204,14 +215,17 @@ namespace GameTests
 		[InlineData(CommonData.TRACK_SELECT_MODE.FROM_GARAGE, "garage")]
 		public void BackGoesWhereTheMapWasOpenedFrom(CommonData.TRACK_SELECT_MODE from, string scene)
 		{
-			NewPlayer();
-			CommonData.Instance.TrackSelectMode = from;
-			Game.Start("mapselect");
-			Game.Click("102:stage:102");
-			Game.Key("Escape");
-			Assert.Null(Game.Find("RootTrackInfo"));
-			Game.Key("Escape");
-			Assert.Equal(scene, Application.loadedLevelName);
+			InNewRun(() =>
+			{
+				NewPlayer();
+				CommonData.Instance.TrackSelectMode = from;
+				Game.Start("mapselect");
+				Game.Click("102:stage:102");
+				Game.Key("Escape");
+				Assert.Null(Game.Find("RootTrackInfo"));
+				Game.Key("Escape");
+				Assert.Equal(scene, Application.loadedLevelName);
+			});
 		}
 	}
 }
