@@ -1,5 +1,7 @@
 // The weapon prefabs' content that the game's art would give them (Resources.Load alone gives blank ones): each weapon
-// model is a BaseWeapon with its firing sound and its bullet, a projectile; the backward weapons lay mines.
+// model is a BaseWeapon, named as the first game weapon (uid 100 on) using it, with its firing sound and its bullet, a
+// projectile; the backward weapons lay mines.
+using System.Linq;
 using UnityEngine;
 
 namespace GameHost
@@ -12,7 +14,7 @@ namespace GameHost
 			bullet.AddComponent<simpleProjectile>();
 			GameObject mine = (GameObject)Resources.Load("parts/weapon/Mine");
 			mine.AddComponent<simpleProjectile>().isMine = true;
-			foreach (WeaponPartInfo info in new WeaponPartSet().dataSet.Values)
+			foreach (WeaponPartInfo info in new WeaponPartSet().dataSet.OrderBy(part => part.Key < 100).Select(part => part.Value))
 			{
 				GameObject model = (GameObject)Resources.Load("parts/weapon/" + info.prefabName);
 				if (model.GetComponents<BaseWeapon>().Length > 0)
