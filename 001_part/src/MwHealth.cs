@@ -83,6 +83,8 @@ public class MwHealth : MonoBehaviour
 		entityInfo.RemoveTarget();
 		baseStage.SendMessage("DestroyAtHealth", gameObject, SendMessageOptions.DontRequireReceiver);
 		SendMessage("BeKilled", gameObject, SendMessageOptions.DontRequireReceiver);
+		// Its follower indicator, now hidden and dropped, stops putting the car back among the followers.
+		GetComponent<FollowerIndicator>().enabled = false;
 		Destroy(gameObject, destroyDelay);
 	}
 }

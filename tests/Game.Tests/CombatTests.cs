@@ -1,0 +1,233 @@
+// Issue 7: combat in the race: weapons, damage, pickups, missions and the HUD.
+using System.Linq;
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests
+{
+	public class CombatTests : GameTest
+	{
+		/// <summary>
+		/// Saves car 101 armed with the given weapon parts (each at capacity level 2) and starts the race on the track
+		/// from the garage, until the start signal.
+		/// </summary>
+		static void Race(int track, params int[] weapons)
+		{
+			Random.InitState(7);
+			SaveData save = SaveData.Instance;
+			save.Load();
+			save.AddNewCar(101);
+			save.CurCarUID = 101;
+			for (int i = 0; i < weapons.Length; i++)
+			{
+				CInvenData data;
+				int item = save.AddItemToInventory(SItemData.PART_TYPE.WEAPON, weapons[i]);
+				save.GetInventoryItemDataByIndex(item, out data);
+				data.arrUpgradeLevels[CInvenData.UPGRADE_TYPE_AMMO_CAPACITY] = 2;
+				save.GetCarByUID(101).arrWeaponIndices[i] = item;
+			}
+			save.Save();
+			CommonData.Instance.CurStage = track;
+			Game.Start("garage");
+			Game.Click("BtnStartRace");
+			Game.Wait(12);
+		}
+
+		static EntityInfo Player { get { return EntityInfo.controlPlayerInfo; } }
+
+		static BaseWeaponController Weapons(EntityInfo car) { return car.GetComponent<CustomizeCarSetting>().weaponController; }
+
+		static EntityInfo Bot(int place) { return EntityInfo.objList.Where(car => !car.isControlPlayer).ElementAt(place); }
+
+		/// <summary>Runs the race until the weapon countdown has ended and the player's first weapon is out.</summary>
+		static void UntilArmed()
+		{
+			while (!Weapons(Player).enableFire || !Weapons(Player).GetCurWeapon().IsSelected)
+			{
+				Engine.Step();
+			}
+		}
+
+		/// <summary>
+		/// Leaves the given cars alone together: the others go far apart, each out of everyone's sight, and each given car
+		/// after the first is put the gap ahead of the one before it, facing the same way.
+		/// </summary>
+		static void Only(float gap, params EntityInfo[] cars)
+		{
+			int far = 1;
+			foreach (EntityInfo car in EntityInfo.objList.Except(cars).ToList())
+			{
+				car.transform.position = new Vector3(1000f * far++, 500f, 0f);
+			}
+			for (int i = 1; i < cars.Length; i++)
+			{
+				cars[i].transform.rotation = cars[0].transform.rotation;
+				cars[i].transform.position = cars[i - 1].transform.position + cars[0].transform.forward * gap;
+			}
+		}
+
+		static string[] Messages()
+		{
+			return Game.Labels().Where(l => l.Contains("UIMessageManager/Message")).Select(l => l.Substring(l.IndexOf(" = ") + 3)).ToArray();
+		}
+
+		[Fact]
+		public void ThePlayersCarTakesItsGarageWeaponsAndFiresOnlyAfterTheCountdown()
+		{
+			InNewRun(() =>
+			{
+				Race(101, 100, 200);
+				BaseWeaponController weapons = Weapons(Player);
+				Assert.Equal(new[] { "MG-001", "RMG-7" }, weapons.weaponSet.Select(w => w.weaponName));
+				Assert.Equal(new[] { 260, 14 }, weapons.weaponSet.Select(w => w.curAmmoCount));
+				Assert.Equal("MG-001", Game.Label("WeaponListInfo(Clone)"));
+				Assert.StartsWith("LB_FIRE_RESTRICT_TIME", Game.Label("WeaponLimitLabel"));
+				Assert.Null(Game.Find("FireButton"));
+				UntilArmed();
+				Assert.Equal("260", Game.Label("ammoCount"));
+				Game.Press("FireButton", true);
+				Game.Press("FireButton", false);
+				Assert.InRange(weapons.weaponSet[0].curAmmoCount, 230, 250);
+				Assert.Equal(weapons.weaponSet[0].curAmmoCount.ToString(), Game.Label("ammoCount"));
+			});
+		}
+
+		[Fact]
+		public void TheFireButtonShootsAtTheCarAheadAndTheChangeAreaSwitchesWeapon()
+		{
+			InNewRun(() =>
+			{
+				Race(101, 100, 200);
+				UntilArmed();
+				EntityInfo target = Bot(0);
+				Only(20f, Player, target);
+				Game.Wait(1);
+				BaseWeaponController weapons = Weapons(Player);
+				Game.Find("FireButton").SendMessage("OnPress", true);
+				Game.Wait(0.5f);
+				simpleProjectile shot = Object.FindObjectsOfType<simpleProjectile>().First(p => p.shooterInstanceID == Player.transform.GetInstanceID());
+				Assert.True(shot.isControlPlayerProjectile);
+				Assert.Same(target, shot.target);
+				Assert.Equal(2f, shot.power);
+				Game.Wait(1.5f);
+				Game.Press("FireButton", false);
+				int shots = 260 - weapons.weaponSet[0].curAmmoCount;
+				Assert.Equal(100f - 2f * shots, weapons.curWeaponEnergy, 3);
+				Assert.True(target.health.curHealth < 100f);
+
+				Game.Press("ColliderChangeWeapon", true);
+				Game.Press("ColliderChangeWeapon", false);
+				Assert.Equal(1, weapons.curWeaponNum);
+				Assert.Equal("RMG-7", Game.Label("WeaponListInfo(Clone)"));
+			});
+		}
+	
+		[Fact]
+		public void ShotsWearACarDownAndAtZeroAPItDiesOnceAndLeavesTheRace()
+		{
+			InNewRun(() =>
+			{
+				Race(101, 100);
+				UntilArmed();
+				EntityInfo target = Bot(0);
+				Only(8f, Player, target);
+				int cars = RankingCalulator.Instance.GetSize();
+				Game.Find("FireButton").SendMessage("OnPress", true);
+				while (target.health.curHealth > 0f)
+				{
+					Assert.True(Weapons(Player).GetCurWeapon().curAmmoCount > 0);
+					Engine.Step();
+				}
+				Assert.DoesNotContain(target, EntityInfo.objList);
+				Assert.False(target.GetComponent<FollowerIndicator>().moIndicator.gameObject.activeSelf);
+				Game.Wait(1f);
+				Assert.Equal(1, SaveData.Instance.KillCount);
+				Assert.Equal(1, Messages().Count(m => m == "MSG_YOU_KILLED"));
+				Game.Wait(2f);
+				Assert.Equal(cars - 1, RankingCalulator.Instance.GetSize());
+				Assert.True(target == null);
+			});
+		}
+
+		[Theory]
+		[InlineData(true, false, 1f)]
+		[InlineData(false, false, 0.3f)]
+		[InlineData(false, true, 1f)]
+		public void AShotFromAnAICarHurtsAnotherAICarAtAThird(bool playerShoots, bool playerHit, float share)
+		{
+			InNewRun(() =>
+			{
+				Race(101, 100);
+				UntilArmed();
+				EntityInfo shooter = playerShoots ? Player : Bot(0), target = playerHit ? Player : Bot(1);
+				Only(8f, shooter, target);
+				Game.Find("FireButton").SendMessage("OnPress", playerShoots);
+				float before = target.health.curHealth;
+				while (target.health.curHealth == before)
+				{
+					Engine.Step();
+				}
+				Assert.Equal(before - 2f * share, target.health.curHealth, 3);
+			});
+		}
+
+		[Fact]
+		public void AnAICarFiresAtTheCarAheadLaysMinesWithoutOneAndRefillsWhenEmpty()
+		{
+			InNewRun(() =>
+			{
+				Race(201, 100);
+				UntilArmed();
+				EntityInfo layer = Bot(1);
+				BaseWeaponController weapons = Weapons(layer);
+				Assert.Equal(new[] { false, false, true }, weapons.weaponSet.Select(w => w.isMineType));
+				Only(8f, layer, Player);
+				Game.Wait(3f);
+				Assert.True(Player.health.curHealth < 100f);
+				Assert.Equal(0, weapons.curWeaponNum);
+				Assert.True(weapons.GetCurWeapon().curAmmoCount < weapons.GetCurWeapon().ammoCount);
+
+				Only(70f, layer, Player);
+				Game.Wait(1f);
+				Only(8f, layer);
+				Game.Wait(4f);
+				Assert.Equal(2, weapons.curWeaponNum);
+				BaseWeapon mine = weapons.GetCurWeapon();
+				Assert.True(mine.curAmmoCount < mine.ammoCount);
+				mine.curAmmoCount = 0;
+				weapons.enableFire = false;
+				float emptied = Time.time;
+				while (mine.curAmmoCount == 0)
+				{
+					Engine.Step();
+				}
+				Assert.InRange(Time.time - emptied, 10f, 11f);
+				// 70 % of the capacity, truncated.
+				Assert.InRange(mine.curAmmoCount, mine.ammoCount * 7 / 10 - 1, mine.ammoCount * 7 / 10);
+			});
+		}
+
+		[Fact]
+		public void ThePlayersLockOnMakesTheAICarAheadSwerveUntilItEnds()
+		{
+			InNewRun(() =>
+			{
+				Race(101, 100);
+				UntilArmed();
+				EntityInfo target = Bot(0);
+				Only(30f, Player, target);
+				Game.Wait(2f);
+				Assert.Same(target, Player.GetComponent<playerSearchTarget>().GetTarget());
+				Assert.NotEqual(0f, target.GetComponent<IRDSUnityCarAIController>().steering);
+				Assert.Equal("VIPER", Game.Label("NameInfo2(Clone)"));
+				Assert.NotNull(Game.Find("TargetInfo3(Clone)"));
+
+				Only(30f, Player);
+				Game.Wait(1f);
+				Assert.Null(Player.GetComponent<playerSearchTarget>().GetTarget());
+				Assert.Equal(0f, target.GetComponent<IRDSUnityCarAIController>().steering);
+			});
+		}
+	}
+}
