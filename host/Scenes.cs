@@ -18,9 +18,21 @@ namespace GameHost
 			{ "garage", new[] { typeof(garage) } },
 			{ "carstore", new[] { typeof(carstore) } },
 			{ "mapselect", new[] { typeof(mapselect) } },
-			{ "loadscreen", new[] { typeof(loadscreen) } },
+			{ "loadscreen", new[] { typeof(loadscreen), typeof(UILoadingScreen) } },
 			{ "resultScene", new[] { typeof(ResultStage) } },
 		};
+
+		/// <summary>A track scene's race scripts: they share the stage object, where they find each other.</summary>
+		private static readonly Type[] StageScripts = { typeof(CustomStageStarter), typeof(BaseStage), typeof(SettingsMenuEx) };
+
+		/// <summary>The track scenes: the scene of each track in TrackSet, and its low-spec "_low" scene.</summary>
+		static Scenes()
+		{
+			foreach (TrackInfo track in new TrackSet().career)
+			{
+				Table[track.sceneName] = Table[track.sceneName + "_low"] = StageScripts.Concat(new[] { typeof(UIGameMenu), typeof(UIGameSettings) }).ToArray();
+			}
+		}
 
 		/// <summary>The scripts the current scene started, in the order of its line.</summary>
 		public static readonly List<MonoBehaviour> Scripts = new List<MonoBehaviour>();
@@ -48,15 +60,44 @@ namespace GameHost
 			Camera camera = cam.AddComponent<Camera>();
 			camera.orthographic = true;
 			cam.AddComponent<UICamera>();
+			GameObject manager = StageScripts.All(scripts.Contains) ? BuildTrack() : null;
+			List<GameObject> made = new List<GameObject>();
 			foreach (Type type in scripts)
 			{
-				GameObject go = new GameObject(type.Name);
-				go.SetActive(false);
+				GameObject go = StageScripts.Contains(type) ? made.FirstOrDefault(g => g.GetComponent<CustomStageStarter>()) : null;
+				if (go == null)
+				{
+					go = new GameObject(type.Name);
+					go.SetActive(false);
+					made.Add(go);
+				}
 				MonoBehaviour script = (MonoBehaviour)go.AddComponent(type);
+				if (script is CustomStageStarter)
+				{
+					((CustomStageStarter)script).manager = manager.GetComponent<IRDSManager>();
+				}
 				FillSceneReferences(script);
 				Scripts.Add(script);
-				go.SetActive(true);
 			}
+			made.ForEach(go => go.SetActive(true));
+		}
+
+		/// <summary>
+		/// What a track scene holds besides its scripts: the race setup the racing AI reads, the main camera with its chase
+		/// camera, and the racing AI's manager, switched off until the stage starts the race. Gives the manager's object.
+		/// </summary>
+		private static GameObject BuildTrack()
+		{
+			new GameObject("IRDSLevelLoadVariables").AddComponent<IRDSLevelLoadVariables>();
+			GameObject cam = new GameObject("Main Camera");
+			cam.tag = "MainCamera";
+			cam.AddComponent<Camera>();
+			cam.AddComponent<CarCameras>();
+			GameObject manager = new GameObject("IRDSManager");
+			manager.SetActive(false);
+			manager.AddComponent<IRDSManager>();
+			manager.AddComponent<IRDSStatistics>();
+			return manager;
 		}
 
 		/// <summary>

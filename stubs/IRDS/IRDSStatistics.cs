@@ -8,7 +8,7 @@ using UnityEngine;
 public class IRDSStatistics : MonoBehaviour
 {
 	/// <summary>The game's own components a car prefab carries, added by name after the package's, in this order.</summary>
-	public static string[] CarComponents = { "EntityInfo", "IRDSNavigateTWaypoints", "IRDSUnityCarAIController", "RankingIndicator" };
+	public static string[] CarComponents = { "EntityInfo", "IRDSNavigateTWaypoints", "IRDSUnityCarAIController", "RankingIndicator", "MwHealth", "CarDiffuseColorSetter", "CustomizeCarSetting" };
 
 	private static bool sCanRace;
 	private static IRDSCarControllerAI sCurrentCar;

@@ -71,7 +71,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		private readonly Dictionary<string, object> mValues = new Dictionary<string, object>();
-		public Shader shader;
+		public Shader shader = new Shader();
 		public int renderQueue = 2000;
 		public Material() { }
 		public Material(Shader shader) { this.shader = shader; }
@@ -379,7 +379,7 @@ namespace UnityEngine
 	public class Terrain : Behaviour
 	{
 		public static Terrain activeTerrain { get { return (Terrain)Object.FindObjectOfType(typeof(Terrain)); } }
-		public TerrainData terrainData;
+		public TerrainData terrainData = new TerrainData();
 		public float basemapDistance, detailObjectDistance, treeDistance, heightmapPixelError = 5f;
 		public bool castShadows;
 		public int lightmapIndex = -1;

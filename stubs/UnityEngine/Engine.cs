@@ -137,6 +137,23 @@ namespace UnityEngine
 			return true;
 		}
 
+		/// <summary>A new script's serialized arrays and lists are empty, never null, as the engine's serializer makes them.</summary>
+		internal static void EmptySerializedLists(Component c)
+		{
+			for (Type t = c.GetType(); c is MonoBehaviour && t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					Type ft = f.FieldType;
+					bool list = ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
+					if (list && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && f.GetValue(c) == null)
+					{
+						f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+					}
+				}
+			}
+		}
+
 		internal static void ComponentAdded(Component c)
 		{
 			Behaviour b = c as Behaviour;

@@ -94,6 +94,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
+			Engine.EmptySerializedLists(c);
 			c.mGameObject = this;
 			mComponents.Add(c);
 			Engine.ComponentAdded(c);

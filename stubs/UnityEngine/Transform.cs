@@ -1,5 +1,6 @@
 // Stand-in for the engine's (Unity 4) Transform: hierarchy, local and world position, rotation and scale with
-// real maths, Find/FindChild/GetChild and enumeration. Find of a path that nobody made makes it blank.
+// real maths, Find/FindChild/GetChild and enumeration. Find of a path that nobody made, or GetChild past a placeholder's
+// children, makes it blank.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -52,7 +53,15 @@ namespace UnityEngine
 
 		public Transform root { get { Transform t = this; while (t.mParent != null) t = t.mParent; return t; } }
 		public int childCount { get { return mChildren.Count; } }
-		public Transform GetChild(int i) { return mChildren[i]; }
+		/// <summary>The i-th child; a placeholder is given blank children up to it.</summary>
+		public Transform GetChild(int i)
+		{
+			while (gameObject.isPlaceholder && mChildren.Count <= i)
+			{
+				Find("Child" + mChildren.Count);
+			}
+			return mChildren[i];
+		}
 		public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
 		public int GetSiblingIndex() { return mParent == null ? 0 : mParent.mChildren.IndexOf(this); }
 		public void SetAsLastSibling() { if (mParent != null) { mParent.mChildren.Remove(this); mParent.mChildren.Add(this); } }
