@@ -10,7 +10,7 @@ namespace GameHost
 {
 	public static class Scenes
 	{
-		/// <summary>Scene name to the script types its objects start with, one object per type.</summary>
+		/// <summary>Scene name to the script types its objects start with, one object per type (a track's stage scripts share one).</summary>
 		public static readonly Dictionary<string, Type[]> Table = new Dictionary<string, Type[]>
 		{
 			{ "preparescreen", new[] { typeof(preparescreen) } },
@@ -72,9 +72,12 @@ namespace GameHost
 					made.Add(go);
 				}
 				MonoBehaviour script = (MonoBehaviour)go.AddComponent(type);
-				if (script is CustomStageStarter)
+				CustomStageStarter stage = script as CustomStageStarter;
+				if (stage != null)
 				{
-					((CustomStageStarter)script).manager = manager.GetComponent<IRDSManager>();
+					stage.manager = manager.GetComponent<IRDSManager>();
+					// The car raced when the save has none (the tutorial on a first run): the first car.
+					stage.playerCarChasisNum = 101;
 				}
 				FillSceneReferences(script);
 				Scripts.Add(script);
