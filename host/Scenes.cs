@@ -16,10 +16,24 @@ namespace GameHost
 			{ "preparescreen", new[] { typeof(preparescreen) } },
 			{ "main", new[] { typeof(main) } },
 			{ "garage", new[] { typeof(garage) } },
-			{ "carstore", new[] { typeof(carstore) } },
-			{ "mapselect", new[] { typeof(mapselect) } },
+			{ "carstore", new[] { typeof(carstore), typeof(UIInAppStore) } },
+			{ "mapselect", new[] { typeof(mapselect), typeof(UIInAppStore) } },
 			{ "loadscreen", new[] { typeof(loadscreen), typeof(UILoadingScreen) } },
-			{ "resultScene", new[] { typeof(ResultStage) } },
+			{ "resultScene", new[] { typeof(Camera), typeof(UIAchievementMessage), typeof(ResultStage) } },
+		};
+
+		/// <summary>Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank.</summary>
+		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
+		{
+			{ "resultScene", new[] { "RankListScrollView/RankListGrid" } },
+			{ "mapselect", Enumerable.Range(1, 6).Select(n => "TrackScrollViewSeason:" + n + "/TrackListRoot/RootSeasonPass").ToArray() },
+		};
+
+		/// <summary>Buttons that the scenes wire to a handler not named On{Button} or On{Button}Clicked: button, handler.</summary>
+		public static readonly Dictionary<string, string> Handlers = new Dictionary<string, string>
+		{
+			{ "BtnCloudData", "OnBtnSwitchToCloudData" },
+			{ "BtnLocalData", "OnBtnKeepLocalData" },
 		};
 
 		/// <summary>A track scene's race scripts: they share the stage object, where they find each other.</summary>
@@ -60,6 +74,10 @@ namespace GameHost
 			Camera camera = cam.AddComponent<Camera>();
 			camera.orthographic = true;
 			cam.AddComponent<UICamera>();
+			foreach (string path in Content.ContainsKey(scene) ? Content[scene] : new string[0])
+			{
+				root.transform.Find(path);
+			}
 			GameObject manager = StageScripts.All(scripts.Contains) ? BuildTrack() : null;
 			List<GameObject> made = new List<GameObject>();
 			foreach (Type type in scripts)
@@ -71,16 +89,23 @@ namespace GameHost
 					go.SetActive(false);
 					made.Add(go);
 				}
-				MonoBehaviour script = (MonoBehaviour)go.AddComponent(type);
+				MonoBehaviour script = go.AddComponent(type) as MonoBehaviour;
 				CustomStageStarter stage = script as CustomStageStarter;
-				if (stage != null)
+				if (script == null)
 				{
-					stage.manager = manager.GetComponent<IRDSManager>();
-					// The car raced when the save has none (the tutorial on a first run): the first car.
-					stage.playerCarChasisNum = 101;
+					go.tag = "MainCamera";	// a Camera in a line is the scene's own 3D camera
 				}
-				FillSceneReferences(script);
-				Scripts.Add(script);
+				else
+				{
+					if (stage != null)
+					{
+						stage.manager = manager.GetComponent<IRDSManager>();
+						// The car raced when the save has none (the tutorial on a first run): the first car.
+						stage.playerCarChasisNum = 101;
+					}
+					FillSceneReferences(script);
+					Scripts.Add(script);
+				}
 			}
 			made.ForEach(go => go.SetActive(true));
 		}
