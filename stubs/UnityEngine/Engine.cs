@@ -71,10 +71,10 @@ namespace UnityEngine
 		internal static IEnumerable<GameObject> AllObjects() { return sObjects.Where(g => !g.mDestroyed).ToArray(); }
 		internal static IEnumerable<GameObject> Roots() { return sObjects.Where(g => !g.mDestroyed && g.transform.parent == null).ToArray(); }
 
-		/// <summary>A type by name, among the assemblies loaded beside the engine's (a run may load the game more than once).</summary>
+		/// <summary>A type by name, first among the assemblies loaded beside the engine's (a run may load the game more than once).</summary>
 		public static Type FindType(string name)
 		{
-			foreach (Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Engine).Assembly).Assemblies)
+			foreach (Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Engine).Assembly).Assemblies.Concat(AppDomain.CurrentDomain.GetAssemblies()))
 			{
 				Type t = a.GetType(name);
 				if (t != null)
