@@ -192,6 +192,9 @@ namespace GameTests
 		{
 			InNewRun(() =>
 			{
+				SaveCar();
+				SaveData.Instance.CurrentCar.arrWeaponIndices[0] = SaveData.Instance.AddItemToInventory(SItemData.PART_TYPE.WEAPON, 1);
+				SaveData.Instance.Save();
 				EnterRace(track);
 				DriveLap(Player);
 				Assert.Equal(scene, Application.loadedLevelName);
@@ -200,6 +203,7 @@ namespace GameTests
 				Assert.Equal(1, ResultData.Instance.myRank);
 				Assert.Equal(Player.driverName, ResultData.Instance.resultList[0].name);
 				Assert.Equal(CommonData.Instance.GetTrackData(track).botCount + 1, ResultData.Instance.resultList.Count);
+				Assert.Equal(track == 108 ? null : new[] { 1 }, ResultData.Instance.weaponNumSet?.Select(w => w.weaponNum));
 				Assert.Equal(1, SaveData.Instance.GetTrackClearInfo(track).rank);
 				Assert.Equal(3000 + ResultData.Instance.basicRewardCash, SaveData.Instance.Cash);
 				Assert.True(ResultData.Instance.basicRewardCash > 0);
