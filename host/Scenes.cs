@@ -22,6 +22,21 @@ namespace GameHost
 			{ "resultScene", new[] { typeof(ResultStage) } },
 		};
 
+		/// <summary>Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank.</summary>
+		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
+		{
+			{ "garage", new[] { "RootShopList/ShopListScrollView/ShopListGrid", "RootAssemblyList/AssemblyListScrollView/AssemblyListGrid", "RootPaintList/PaintListScrollView/PaintListGrid", "RootUpgradeMenuWeapons/WeaponListScrollView/WeaponListGrid" } },
+		};
+
+		/// <summary>
+		/// Scene name to the change events its editor wires: "control=handler", the control's onChange (a toggle or popup
+		/// list under the UI root) calling the scene script's handler.
+		/// </summary>
+		public static readonly Dictionary<string, string[]> OnChange = new Dictionary<string, string[]>
+		{
+			{ "garage", new[] { "CheckboxAllCar=OnCheckAllCarToggled", "CheckboxRandomColor=OnCheckRandomColorToggled", "PopupListClass=OnPopupListClassChanged" } },
+		};
+
 		/// <summary>The scripts the current scene started, in the order of its line.</summary>
 		public static readonly List<MonoBehaviour> Scripts = new List<MonoBehaviour>();
 
@@ -48,6 +63,10 @@ namespace GameHost
 			Camera camera = cam.AddComponent<Camera>();
 			camera.orthographic = true;
 			cam.AddComponent<UICamera>();
+			foreach (string path in Content.ContainsKey(scene) ? Content[scene] : new string[0])
+			{
+				root.transform.Find(path);
+			}
 			foreach (Type type in scripts)
 			{
 				GameObject go = new GameObject(type.Name);
@@ -56,6 +75,11 @@ namespace GameHost
 				FillSceneReferences(script);
 				Scripts.Add(script);
 				go.SetActive(true);
+			}
+			foreach (string[] wire in (OnChange.ContainsKey(scene) ? OnChange[scene] : new string[0]).Select(w => w.Split('=')))
+			{
+				Component control = root.GetComponentsInChildren<Transform>(true).First(t => t.name == wire[0]).GetComponents<MonoBehaviour>().First(c => c.GetType().GetField("onChange") != null);
+				((List<EventDelegate>)control.GetType().GetField("onChange").GetValue(control)).Add(new EventDelegate(Scripts.First(c => c.GetType().GetMethod(wire[1]) != null), wire[1]));
 			}
 		}
 

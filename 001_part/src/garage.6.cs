@@ -269,9 +269,9 @@ public partial class garage : MonoBehaviour
                             
                             // The item is erased from the inventory only after it has been
                             // unmounted, so a sale never leaves a car pointing at a deleted
-                            // inventory index. A part that is not mounted anywhere makes
-                            // UnmountItem return false, so that part is not sold by this branch.
-                            if( UnmountItem( inventoryIndex ) )
+                            // inventory index. A part that is not mounted anywhere needs no
+                            // unmount.
+                            if( ! SaveData.Instance.IsInUse( inventoryIndex ) || UnmountItem( inventoryIndex ) )
                             {
                                 if( SaveData.Instance.EraseItemFromInventory(
                                     inventoryIndex ) )

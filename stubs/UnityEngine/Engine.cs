@@ -139,10 +139,28 @@ namespace UnityEngine
 
 		internal static void ComponentAdded(Component c)
 		{
+			EmptySerializedLists(c);
 			Behaviour b = c as Behaviour;
 			if (b != null && c.gameObject.activeInHierarchy)
 			{
 				Wake(b);
+			}
+		}
+
+		/// <summary>The engine's serializer leaves no serialized string, array or list of a script null: a new script has them empty.</summary>
+		private static void EmptySerializedLists(Component c)
+		{
+			for (Type t = c.GetType(); c is MonoBehaviour && t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					Type ft = f.FieldType;
+					bool list = ft.IsArray && ft.GetArrayRank() == 1 || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
+					if ((list || ft == typeof(string)) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && f.GetValue(c) == null)
+					{
+						f.SetValue(c, ft == typeof(string) ? string.Empty : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+					}
+				}
 			}
 		}
 
