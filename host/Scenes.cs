@@ -22,6 +22,13 @@ namespace GameHost
 			{ "resultScene", new[] { typeof(ResultStage) } },
 		};
 
+		/// <summary>Buttons that the scenes wire to a handler not named On{Button} or On{Button}Clicked: button, handler.</summary>
+		public static readonly Dictionary<string, string> Handlers = new Dictionary<string, string>
+		{
+			{ "BtnCloudData", "OnBtnSwitchToCloudData" },
+			{ "BtnLocalData", "OnBtnKeepLocalData" },
+		};
+
 		/// <summary>Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank.</summary>
 		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
 		{
