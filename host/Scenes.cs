@@ -15,7 +15,7 @@ namespace GameHost
 		{
 			{ "preparescreen", new[] { typeof(preparescreen) } },
 			{ "main", new[] { typeof(main) } },
-			{ "garage", new[] { typeof(garage) } },
+			{ "garage", new[] { typeof(garage), typeof(UIInAppStore) } },
 			{ "carstore", new[] { typeof(carstore) } },
 			{ "mapselect", new[] { typeof(mapselect) } },
 			{ "loadscreen", new[] { typeof(loadscreen) } },
@@ -29,10 +29,14 @@ namespace GameHost
 			{ "BtnLocalData", "OnBtnKeepLocalData" },
 		};
 
-		/// <summary>Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank.</summary>
+		/// <summary>
+		/// Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank; a path
+		/// ending in ":Type" holds that script of the game (a label with the script that fills it).
+		/// </summary>
 		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
 		{
-			{ "garage", new[] { "RootShopList/ShopListScrollView/ShopListGrid", "RootAssemblyList/AssemblyListScrollView/AssemblyListGrid", "RootPaintList/PaintListScrollView/PaintListGrid", "RootUpgradeMenuWeapons/WeaponListScrollView/WeaponListGrid" } },
+			{ "garage", new[] { "RootShopList/ShopListScrollView/ShopListGrid", "RootAssemblyList/AssemblyListScrollView/AssemblyListGrid", "RootPaintList/PaintListScrollView/PaintListGrid", "RootUpgradeMenuWeapons/WeaponListScrollView/WeaponListGrid",
+				"RootBoosts/RootPowerPackage/LabelRemainTime:RefreshPowerPackage", "RootBoosts/RootDoubleReward/LabelRemainTime:RefreshDoubleReward" } },
 		};
 
 		/// <summary>
@@ -70,9 +74,13 @@ namespace GameHost
 			Camera camera = cam.AddComponent<Camera>();
 			camera.orthographic = true;
 			cam.AddComponent<UICamera>();
-			foreach (string path in Content.ContainsKey(scene) ? Content[scene] : new string[0])
+			foreach (string[] path in (Content.ContainsKey(scene) ? Content[scene] : new string[0]).Select(p => p.Split(':')))
 			{
-				root.transform.Find(path);
+				Transform t = root.transform.Find(path[0]);
+				if (path.Length > 1)
+				{
+					t.gameObject.AddComponent(typeof(main).Assembly.GetType(path[1]));
+				}
 			}
 			foreach (Type type in scripts)
 			{
