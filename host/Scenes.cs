@@ -16,10 +16,10 @@ namespace GameHost
 			{ "preparescreen", new[] { typeof(preparescreen) } },
 			{ "main", new[] { typeof(main) } },
 			{ "garage", new[] { typeof(garage), typeof(UIInAppStore) } },
-			{ "carstore", new[] { typeof(carstore) } },
-			{ "mapselect", new[] { typeof(mapselect) } },
+			{ "carstore", new[] { typeof(carstore), typeof(UIInAppStore) } },
+			{ "mapselect", new[] { typeof(mapselect), typeof(UIInAppStore) } },
 			{ "loadscreen", new[] { typeof(loadscreen) } },
-			{ "resultScene", new[] { typeof(ResultStage) } },
+			{ "resultScene", new[] { typeof(Camera), typeof(UIAchievementMessage), typeof(ResultStage) } },
 		};
 
 		/// <summary>Buttons that the scenes wire to a handler not named On{Button} or On{Button}Clicked: button, handler.</summary>
@@ -31,12 +31,14 @@ namespace GameHost
 
 		/// <summary>
 		/// Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank; a path
-		/// ending in ":Type" holds that script of the game (a label with the script that fills it).
+		/// ending in "#Type" holds that script of the game (a label with the script that fills it).
 		/// </summary>
 		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
 		{
+			{ "resultScene", new[] { "RankListScrollView/RankListGrid" } },
+			{ "mapselect", Enumerable.Range(1, 6).Select(n => "TrackScrollViewSeason:" + n + "/TrackListRoot/RootSeasonPass").ToArray() },
 			{ "garage", new[] { "RootShopList/ShopListScrollView/ShopListGrid", "RootAssemblyList/AssemblyListScrollView/AssemblyListGrid", "RootPaintList/PaintListScrollView/PaintListGrid", "RootUpgradeMenuWeapons/WeaponListScrollView/WeaponListGrid",
-				"RootBoosts/RootPowerPackage/LabelRemainTime:RefreshPowerPackage", "RootBoosts/RootDoubleReward/LabelRemainTime:RefreshDoubleReward" } },
+				"RootBoosts/RootPowerPackage/LabelRemainTime#RefreshPowerPackage", "RootBoosts/RootDoubleReward/LabelRemainTime#RefreshDoubleReward" } },
 		};
 
 		/// <summary>
@@ -74,7 +76,7 @@ namespace GameHost
 			Camera camera = cam.AddComponent<Camera>();
 			camera.orthographic = true;
 			cam.AddComponent<UICamera>();
-			foreach (string[] path in (Content.ContainsKey(scene) ? Content[scene] : new string[0]).Select(p => p.Split(':')))
+			foreach (string[] path in (Content.ContainsKey(scene) ? Content[scene] : new string[0]).Select(p => p.Split('#')))
 			{
 				Transform t = root.transform.Find(path[0]);
 				if (path.Length > 1)
@@ -86,9 +88,16 @@ namespace GameHost
 			{
 				GameObject go = new GameObject(type.Name);
 				go.SetActive(false);
-				MonoBehaviour script = (MonoBehaviour)go.AddComponent(type);
-				FillSceneReferences(script);
-				Scripts.Add(script);
+				MonoBehaviour script = go.AddComponent(type) as MonoBehaviour;
+				if (script == null)
+				{
+					go.tag = "MainCamera";	// a Camera in a line is the scene's own 3D camera
+				}
+				else
+				{
+					FillSceneReferences(script);
+					Scripts.Add(script);
+				}
 				go.SetActive(true);
 			}
 			foreach (string[] wire in (OnChange.ContainsKey(scene) ? OnChange[scene] : new string[0]).Select(w => w.Split('=')))

@@ -139,7 +139,7 @@ namespace UnityEngine
 
 		internal static void ComponentAdded(Component c)
 		{
-			EmptySerializedLists(c);
+			SerializedDefaults(c);
 			Behaviour b = c as Behaviour;
 			if (b != null && c.gameObject.activeInHierarchy)
 			{
@@ -147,18 +147,29 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The engine's serializer leaves no serialized string, array or list of a script null: a new script has them empty.</summary>
-		private static void EmptySerializedLists(Component c)
+		/// <summary>A new script's serialized strings, arrays and lists start empty, not null, as the engine's serializer makes them.</summary>
+		private static void SerializedDefaults(Component c)
 		{
-			for (Type t = c.GetType(); c is MonoBehaviour && t != typeof(MonoBehaviour); t = t.BaseType)
+			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					Type ft = f.FieldType;
-					bool list = ft.IsArray && ft.GetArrayRank() == 1 || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
-					if ((list || ft == typeof(string)) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && f.GetValue(c) == null)
+					bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly;
+					if (!serialized || f.GetValue(c) != null)
 					{
-						f.SetValue(c, ft == typeof(string) ? string.Empty : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+						continue;
+					}
+					if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1)
+					{
+						f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+					}
+					else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+					{
+						f.SetValue(c, Activator.CreateInstance(f.FieldType));
+					}
+					else if (f.FieldType == typeof(string))
+					{
+						f.SetValue(c, string.Empty);
 					}
 				}
 			}
