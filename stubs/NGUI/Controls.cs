@@ -133,7 +133,7 @@ public class UIPopupList : MonoBehaviour
 
 	public List<string> items = new List<string>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	[SerializeField] string mValue;
+	[SerializeField] string mValue = "";
 
 	public string value
 	{

@@ -147,7 +147,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>A new script's serialized strings, arrays and lists start empty, not null, as the engine's serializer makes them.</summary>
+		/// <summary>A new script's serialized arrays and lists start empty, not null, as the engine's serializer makes them.</summary>
 		private static void SerializedDefaults(Component c)
 		{
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
@@ -166,10 +166,6 @@ namespace UnityEngine
 					else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
 					{
 						f.SetValue(c, Activator.CreateInstance(f.FieldType));
-					}
-					else if (f.FieldType == typeof(string))
-					{
-						f.SetValue(c, string.Empty);
 					}
 				}
 			}
