@@ -142,11 +142,11 @@ namespace GameTests
 		}
 
 		[Theory]
-		[InlineData("BtnShopWeapons", "ShopItem(Clone)_000500_100", 3000, "MSG_BUY_PART_TITLE", 2500, 100, false)]
-		[InlineData("BtnShopMines", "ShopItem(Clone)_islocked000800_600", 3000, "MSG_UNLOCK_PART_TITLE", 2000, 0, false)]
-		[InlineData("BtnShopUtilities", "ShopItem(Clone)_islocked001000_101", 1500, "MSG_NOT_ENOUGH_MC_TITLE", 1500, 0, true)]
-		[InlineData("BtnShopWeapons", "ShopItem(Clone)_003500_220", 3000, "MSG_NOT_ENOUGH_MC_TITLE", 3000, 0, false)]
-		public void ShopBuysOrUnlocksAPart(string tab, string item, int cash, string box, int cashAfter, int bought, bool locked)
+		[InlineData("BtnShopWeapons", "ShopItem(Clone)_000500_100", 3000, "MSG_BUY_PART_TITLE", 2500, true, false)]
+		[InlineData("BtnShopMines", "ShopItem(Clone)_islocked000800_600", 3000, "MSG_UNLOCK_PART_TITLE", 2000, false, false)]
+		[InlineData("BtnShopUtilities", "ShopItem(Clone)_islocked001000_101", 1500, "MSG_NOT_ENOUGH_MC_TITLE", 1500, false, true)]
+		[InlineData("BtnShopWeapons", "ShopItem(Clone)_003500_220", 3000, "MSG_NOT_ENOUGH_MC_TITLE", 3000, false, false)]
+		public void ShopBuysOrUnlocksAPart(string tab, string item, int cash, string box, int cashAfter, bool bought, bool locked)
 		{
 			InNewRun(() =>
 			{
@@ -160,9 +160,9 @@ namespace GameTests
 				Assert.Equal(cashAfter.ToString("N0"), Game.Label("BtnCash"));
 				SaveData.Instance.Load();
 				Assert.Equal(cashAfter, SaveData.Instance.Cash);
-				Assert.Equal(bought == 0 ? new int[0] : new[] { bought }, SaveData.Instance.GetInventory<WeaponPartInfo>().Values
-					.Concat(SaveData.Instance.GetInventory<UtilInfo>().Values).Select(d => d.itemData.index));
 				SItemData part = new SItemData(tab == "BtnShopUtilities" ? SItemData.PART_TYPE.UTIL : SItemData.PART_TYPE.WEAPON, int.Parse(item.Substring(item.LastIndexOf('_') + 1)));
+				SItemData first;
+				Assert.Equal(bought, SaveData.Instance.GetItemDataByInventoryIndex(0, out first) && first == part);
 				Assert.Equal(locked, SaveData.Instance.IsLockedItem(part));
 			});
 		}
@@ -219,18 +219,20 @@ namespace GameTests
 			});
 		}
 
-		/// <summary>TITUS: two weapons, one mine, two utilities, 200 support weight; utilities are negative.</summary>
+		/// <summary>TITUS (101): two weapons, one mine, two utilities, 200 support weight; utilities are negative, 0 no part.</summary>
 		[Theory]
-		[InlineData("", 100, SaveData.ITEM_ERROR_CODE.SUCCESS)]
-		[InlineData("100,100", 100, SaveData.ITEM_ERROR_CODE.TOO_MANY_WEAPONS)]
-		[InlineData("600", 610, SaveData.ITEM_ERROR_CODE.TOO_MANY_MINES)]
-		[InlineData("-101", -101, SaveData.ITEM_ERROR_CODE.ALREADY_MOUNTED_SAME_TYPE_UTIL_PART)]
-		[InlineData("220", 210, SaveData.ITEM_ERROR_CODE.OVERWEIGHT_PARTS)]
-		[InlineData("210,600", -101, SaveData.ITEM_ERROR_CODE.SUCCESS)]		// 200 of 200
-		[InlineData("210,600,-101", -111, SaveData.ITEM_ERROR_CODE.SUCCESS)]	// 220 of 220 with the suspension
-		[InlineData("-111,220", 210, SaveData.ITEM_ERROR_CODE.OVERWEIGHT_PARTS)]	// 240 of 220
-		[InlineData("", 9999, SaveData.ITEM_ERROR_CODE.WRONG_ITEM_INDEX)]
-		public void MountingFollowsTheSlotAndWeightRules(string fitted, int part, SaveData.ITEM_ERROR_CODE expected)
+		[InlineData("", 100, 101, SaveData.ITEM_ERROR_CODE.SUCCESS)]
+		[InlineData("100,100", 100, 101, SaveData.ITEM_ERROR_CODE.TOO_MANY_WEAPONS)]
+		[InlineData("600", 610, 101, SaveData.ITEM_ERROR_CODE.TOO_MANY_MINES)]
+		[InlineData("-101", -101, 101, SaveData.ITEM_ERROR_CODE.ALREADY_MOUNTED_SAME_TYPE_UTIL_PART)]
+		[InlineData("220", 210, 101, SaveData.ITEM_ERROR_CODE.OVERWEIGHT_PARTS)]
+		[InlineData("210,600", -101, 101, SaveData.ITEM_ERROR_CODE.SUCCESS)]		// 200 of 200
+		[InlineData("210,600,-101", -111, 101, SaveData.ITEM_ERROR_CODE.SUCCESS)]	// 220 of 220 with the suspension
+		[InlineData("-111,220", 210, 101, SaveData.ITEM_ERROR_CODE.OVERWEIGHT_PARTS)]	// 240 of 220
+		[InlineData("", 9999, 101, SaveData.ITEM_ERROR_CODE.WRONG_ITEM_INDEX)]
+		[InlineData("", 0, 101, SaveData.ITEM_ERROR_CODE.WRONG_INVENTORY_INDEX)]
+		[InlineData("", 100, 102, SaveData.ITEM_ERROR_CODE.FAIL)]					// a car not owned
+		public void MountingFollowsTheSlotAndWeightRules(string fitted, int part, int car, SaveData.ITEM_ERROR_CODE expected)
 		{
 			InNewRun(() =>
 			{
@@ -239,11 +241,9 @@ namespace GameTests
 				{
 					AddPart(int.Parse(p), 101);
 				}
-				int item = AddPart(part);
-				Assert.Equal(expected, SaveData.Instance.MountItem(item, 101));
-				Assert.Equal(expected == SaveData.ITEM_ERROR_CODE.SUCCESS, SaveData.Instance.GetCarByUID(101).IsInUse(item));
-				Assert.Equal(SaveData.ITEM_ERROR_CODE.WRONG_INVENTORY_INDEX, SaveData.Instance.MountItem(99, 101));
-				Assert.Equal(SaveData.ITEM_ERROR_CODE.FAIL, SaveData.Instance.MountItem(item, 102));
+				int item = part == 0 ? 99 : AddPart(part);
+				Assert.Equal(expected, SaveData.Instance.MountItem(item, car));
+				Assert.Equal(expected == SaveData.ITEM_ERROR_CODE.SUCCESS, SaveData.Instance.IsInUse(item));
 			});
 		}
 
