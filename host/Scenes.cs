@@ -22,13 +22,6 @@ namespace GameHost
 			{ "resultScene", new[] { typeof(Camera), typeof(UIAchievementMessage), typeof(ResultStage) } },
 		};
 
-		/// <summary>Buttons that the scenes wire to a handler not named On{Button} or On{Button}Clicked: button, handler.</summary>
-		public static readonly Dictionary<string, string> Handlers = new Dictionary<string, string>
-		{
-			{ "BtnCloudData", "OnBtnSwitchToCloudData" },
-			{ "BtnLocalData", "OnBtnKeepLocalData" },
-		};
-
 		/// <summary>
 		/// Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank; a path
 		/// ending in "#Type" holds that script of the game (a label with the script that fills it).
@@ -39,6 +32,13 @@ namespace GameHost
 			{ "mapselect", Enumerable.Range(1, 6).Select(n => "TrackScrollViewSeason:" + n + "/TrackListRoot/RootSeasonPass").ToArray() },
 			{ "garage", new[] { "RootShopList/ShopListScrollView/ShopListGrid", "RootAssemblyList/AssemblyListScrollView/AssemblyListGrid", "RootPaintList/PaintListScrollView/PaintListGrid", "RootUpgradeMenuWeapons/WeaponListScrollView/WeaponListGrid",
 				"RootBoosts/RootPowerPackage/LabelRemainTime#RefreshPowerPackage", "RootBoosts/RootDoubleReward/LabelRemainTime#RefreshDoubleReward" } },
+		};
+
+		/// <summary>Buttons that the scenes wire to a handler not named On{Button} or On{Button}Clicked: button, handler.</summary>
+		public static readonly Dictionary<string, string> Handlers = new Dictionary<string, string>
+		{
+			{ "BtnCloudData", "OnBtnSwitchToCloudData" },
+			{ "BtnLocalData", "OnBtnKeepLocalData" },
 		};
 
 		/// <summary>
