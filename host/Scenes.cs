@@ -15,18 +15,23 @@ namespace GameHost
 		{
 			{ "preparescreen", new[] { typeof(preparescreen) } },
 			{ "main", new[] { typeof(main) } },
-			{ "garage", new[] { typeof(garage) } },
+			{ "garage", new[] { typeof(garage), typeof(UIInAppStore) } },
 			{ "carstore", new[] { typeof(carstore), typeof(UIInAppStore) } },
 			{ "mapselect", new[] { typeof(mapselect), typeof(UIInAppStore) } },
 			{ "loadscreen", new[] { typeof(loadscreen), typeof(UILoadingScreen) } },
 			{ "resultScene", new[] { typeof(Camera), typeof(UIAchievementMessage), typeof(ResultStage) } },
 		};
 
-		/// <summary>Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank.</summary>
+		/// <summary>
+		/// Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank; a path
+		/// ending in "#Type" holds that script of the game (a label with the script that fills it).
+		/// </summary>
 		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
 		{
 			{ "resultScene", new[] { "RankListScrollView/RankListGrid" } },
 			{ "mapselect", Enumerable.Range(1, 6).Select(n => "TrackScrollViewSeason:" + n + "/TrackListRoot/RootSeasonPass").ToArray() },
+			{ "garage", new[] { "RootShopList/ShopListScrollView/ShopListGrid", "RootAssemblyList/AssemblyListScrollView/AssemblyListGrid", "RootPaintList/PaintListScrollView/PaintListGrid", "RootUpgradeMenuWeapons/WeaponListScrollView/WeaponListGrid",
+				"RootBoosts/RootPowerPackage/LabelRemainTime#RefreshPowerPackage", "RootBoosts/RootDoubleReward/LabelRemainTime#RefreshDoubleReward" } },
 		};
 
 		/// <summary>Buttons that the scenes wire to a handler not named On{Button} or On{Button}Clicked: button, handler.</summary>
@@ -34,6 +39,15 @@ namespace GameHost
 		{
 			{ "BtnCloudData", "OnBtnSwitchToCloudData" },
 			{ "BtnLocalData", "OnBtnKeepLocalData" },
+		};
+
+		/// <summary>
+		/// Scene name to the change events its editor wires: "control=handler", the control's onChange (a toggle or popup
+		/// list under the UI root) calling the scene script's handler.
+		/// </summary>
+		public static readonly Dictionary<string, string[]> OnChange = new Dictionary<string, string[]>
+		{
+			{ "garage", new[] { "CheckboxAllCar=OnCheckAllCarToggled", "CheckboxRandomColor=OnCheckRandomColorToggled", "PopupListClass=OnPopupListClassChanged" } },
 		};
 
 		/// <summary>A track scene's race scripts: they share the stage object, where they find each other.</summary>
@@ -74,9 +88,13 @@ namespace GameHost
 			Camera camera = cam.AddComponent<Camera>();
 			camera.orthographic = true;
 			cam.AddComponent<UICamera>();
-			foreach (string path in Content.ContainsKey(scene) ? Content[scene] : new string[0])
+			foreach (string[] path in (Content.ContainsKey(scene) ? Content[scene] : new string[0]).Select(p => p.Split('#')))
 			{
-				root.transform.Find(path);
+				Transform t = root.transform.Find(path[0]);
+				if (path.Length > 1)
+				{
+					t.gameObject.AddComponent(typeof(main).Assembly.GetType(path[1]));
+				}
 			}
 			GameObject manager = StageScripts.All(scripts.Contains) ? BuildTrack() : null;
 			List<GameObject> made = new List<GameObject>();
@@ -108,6 +126,11 @@ namespace GameHost
 				}
 			}
 			made.ForEach(go => go.SetActive(true));
+			foreach (string[] wire in (OnChange.ContainsKey(scene) ? OnChange[scene] : new string[0]).Select(w => w.Split('=')))
+			{
+				Component control = root.GetComponentsInChildren<Transform>(true).First(t => t.name == wire[0]).GetComponents<MonoBehaviour>().First(c => c.GetType().GetField("onChange") != null);
+				((List<EventDelegate>)control.GetType().GetField("onChange").GetValue(control)).Add(new EventDelegate(Scripts.First(c => c.GetType().GetMethod(wire[1]) != null), wire[1]));
+			}
 		}
 
 		/// <summary>
