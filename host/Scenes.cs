@@ -10,23 +10,28 @@ namespace GameHost
 {
 	public static class Scenes
 	{
-		/// <summary>Scene name to the script types its objects start with, one object per type.</summary>
+		/// <summary>Scene name to the script types its objects start with, one object per type (a track's stage scripts share one).</summary>
 		public static readonly Dictionary<string, Type[]> Table = new Dictionary<string, Type[]>
 		{
 			{ "preparescreen", new[] { typeof(preparescreen) } },
 			{ "main", new[] { typeof(main) } },
-			{ "garage", new[] { typeof(garage) } },
+			{ "garage", new[] { typeof(garage), typeof(UIInAppStore) } },
 			{ "carstore", new[] { typeof(carstore), typeof(UIInAppStore) } },
 			{ "mapselect", new[] { typeof(mapselect), typeof(UIInAppStore) } },
-			{ "loadscreen", new[] { typeof(loadscreen) } },
+			{ "loadscreen", new[] { typeof(loadscreen), typeof(UILoadingScreen) } },
 			{ "resultScene", new[] { typeof(Camera), typeof(UIAchievementMessage), typeof(ResultStage) } },
 		};
 
-		/// <summary>Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank.</summary>
+		/// <summary>
+		/// Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank; a path
+		/// ending in "#Type" holds that script of the game (a label with the script that fills it).
+		/// </summary>
 		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
 		{
 			{ "resultScene", new[] { "RankListScrollView/RankListGrid" } },
 			{ "mapselect", Enumerable.Range(1, 6).Select(n => "TrackScrollViewSeason:" + n + "/TrackListRoot/RootSeasonPass").ToArray() },
+			{ "garage", new[] { "RootShopList/ShopListScrollView/ShopListGrid", "RootAssemblyList/AssemblyListScrollView/AssemblyListGrid", "RootPaintList/PaintListScrollView/PaintListGrid", "RootUpgradeMenuWeapons/WeaponListScrollView/WeaponListGrid",
+				"RootBoosts/RootPowerPackage/LabelRemainTime#RefreshPowerPackage", "RootBoosts/RootDoubleReward/LabelRemainTime#RefreshDoubleReward" } },
 		};
 
 		/// <summary>Buttons that the scenes wire to a handler not named On{Button} or On{Button}Clicked: button, handler.</summary>
@@ -35,6 +40,27 @@ namespace GameHost
 			{ "BtnCloudData", "OnBtnSwitchToCloudData" },
 			{ "BtnLocalData", "OnBtnKeepLocalData" },
 		};
+
+		/// <summary>
+		/// Scene name to the change events its editor wires: "control=handler", the control's onChange (a toggle or popup
+		/// list under the UI root) calling the scene script's handler.
+		/// </summary>
+		public static readonly Dictionary<string, string[]> OnChange = new Dictionary<string, string[]>
+		{
+			{ "garage", new[] { "CheckboxAllCar=OnCheckAllCarToggled", "CheckboxRandomColor=OnCheckRandomColorToggled", "PopupListClass=OnPopupListClassChanged" } },
+		};
+
+		/// <summary>A track scene's race scripts: they share the stage object, where they find each other.</summary>
+		private static readonly Type[] StageScripts = { typeof(CustomStageStarter), typeof(BaseStage), typeof(SettingsMenuEx) };
+
+		/// <summary>The track scenes: the scene of each track in TrackSet, and its low-spec "_low" scene.</summary>
+		static Scenes()
+		{
+			foreach (TrackInfo track in new TrackSet().career)
+			{
+				Table[track.sceneName] = Table[track.sceneName + "_low"] = StageScripts.Concat(new[] { typeof(UIGameMenu), typeof(UIGameSettings) }).ToArray();
+			}
+		}
 
 		/// <summary>The scripts the current scene started, in the order of its line.</summary>
 		public static readonly List<MonoBehaviour> Scripts = new List<MonoBehaviour>();
@@ -63,26 +89,67 @@ namespace GameHost
 			Camera camera = cam.AddComponent<Camera>();
 			camera.orthographic = true;
 			cam.AddComponent<UICamera>();
-			foreach (string path in Content.ContainsKey(scene) ? Content[scene] : new string[0])
+			foreach (string[] path in (Content.ContainsKey(scene) ? Content[scene] : new string[0]).Select(p => p.Split('#')))
 			{
-				root.transform.Find(path);
+				Transform t = root.transform.Find(path[0]);
+				if (path.Length > 1)
+				{
+					t.gameObject.AddComponent(typeof(main).Assembly.GetType(path[1]));
+				}
 			}
+			GameObject manager = StageScripts.All(scripts.Contains) ? BuildTrack() : null;
+			List<GameObject> made = new List<GameObject>();
 			foreach (Type type in scripts)
 			{
-				GameObject go = new GameObject(type.Name);
-				go.SetActive(false);
+				GameObject go = StageScripts.Contains(type) ? made.FirstOrDefault(g => g.GetComponent<CustomStageStarter>()) : null;
+				if (go == null)
+				{
+					go = new GameObject(type.Name);
+					go.SetActive(false);
+					made.Add(go);
+				}
 				MonoBehaviour script = go.AddComponent(type) as MonoBehaviour;
+				CustomStageStarter stage = script as CustomStageStarter;
 				if (script == null)
 				{
 					go.tag = "MainCamera";	// a Camera in a line is the scene's own 3D camera
 				}
 				else
 				{
+					if (stage != null)
+					{
+						stage.manager = manager.GetComponent<IRDSManager>();
+						// The car raced when the save has none (the tutorial on a first run): the first car.
+						stage.playerCarChasisNum = 101;
+					}
 					FillSceneReferences(script);
 					Scripts.Add(script);
 				}
-				go.SetActive(true);
 			}
+			made.ForEach(go => go.SetActive(true));
+			foreach (string[] wire in (OnChange.ContainsKey(scene) ? OnChange[scene] : new string[0]).Select(w => w.Split('=')))
+			{
+				Component control = root.GetComponentsInChildren<Transform>(true).First(t => t.name == wire[0]).GetComponents<MonoBehaviour>().First(c => c.GetType().GetField("onChange") != null);
+				((List<EventDelegate>)control.GetType().GetField("onChange").GetValue(control)).Add(new EventDelegate(Scripts.First(c => c.GetType().GetMethod(wire[1]) != null), wire[1]));
+			}
+		}
+
+		/// <summary>
+		/// What a track scene holds besides its scripts: the race setup the racing AI reads, the main camera with its chase
+		/// camera, and the racing AI's manager, switched off until the stage starts the race. Gives the manager's object.
+		/// </summary>
+		private static GameObject BuildTrack()
+		{
+			new GameObject("IRDSLevelLoadVariables").AddComponent<IRDSLevelLoadVariables>();
+			GameObject cam = new GameObject("Main Camera");
+			cam.tag = "MainCamera";
+			cam.AddComponent<Camera>();
+			cam.AddComponent<CarCameras>();
+			GameObject manager = new GameObject("IRDSManager");
+			manager.SetActive(false);
+			manager.AddComponent<IRDSManager>();
+			manager.AddComponent<IRDSStatistics>();
+			return manager;
 		}
 
 		/// <summary>
