@@ -50,6 +50,9 @@ namespace GameHost
 			{ "garage", new[] { "CheckboxAllCar=OnCheckAllCarToggled", "CheckboxRandomColor=OnCheckRandomColorToggled", "PopupListClass=OnPopupListClassChanged" } },
 		};
 
+		/// <summary>A track scene's HUD: the fire button under the UI camera, where the stage and its starter both look for it.</summary>
+		private static readonly string[] TrackHud = { "Camera/RootFireButton/FireButton" };
+
 		/// <summary>A track scene's race scripts: they share the stage object, where they find each other.</summary>
 		private static readonly Type[] StageScripts = { typeof(CustomStageStarter), typeof(BaseStage), typeof(SettingsMenuEx) };
 
@@ -59,6 +62,7 @@ namespace GameHost
 			foreach (TrackInfo track in new TrackSet().career)
 			{
 				Table[track.sceneName] = Table[track.sceneName + "_low"] = StageScripts.Concat(new[] { typeof(UIGameMenu), typeof(UIGameSettings) }).ToArray();
+				Content[track.sceneName] = Content[track.sceneName + "_low"] = TrackHud;
 			}
 		}
 

@@ -1,6 +1,7 @@
 // Stand-in for iRDS's IRDSStatistics (racing AI race state): the can-race flag, the lap count and the drivers. On
 // the race manager's object it starts the race when that object is switched on, as the package does: it lays the
-// track and makes the player's car and the AI cars named in IRDSLevelLoadVariables (game classes, reached by name).
+// track and makes the player's car and the AI cars named in IRDSLevelLoadVariables (game classes, reached by name),
+// each with its body's collider.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -8,7 +9,10 @@ using UnityEngine;
 public class IRDSStatistics : MonoBehaviour
 {
 	/// <summary>The game's own components a car prefab carries, added by name after the package's, in this order.</summary>
-	public static string[] CarComponents = { "EntityInfo", "IRDSNavigateTWaypoints", "IRDSUnityCarAIController", "RankingIndicator", "MwHealth", "CarDiffuseColorSetter", "CustomizeCarSetting" };
+	public static string[] CarComponents = { "MwHealth", "BumperCrasher", "EntityInfo", "IRDSNavigateTWaypoints", "IRDSUnityCarAIController", "RankingIndicator", "CarDiffuseColorSetter", "CustomizeCarSetting", "FollowerIndicator" };
+	/// <summary>Then the player's car or an AI car carries its weapon controller and target search; the player's, the HUD's fire indicator.</summary>
+	public static string[] PilotComponents = { "playerSearchTarget", "playerWeaponController", "FireIndicator" };
+	public static string[] AIComponents = { "AISearchTarget", "AIWeaponController" };
 
 	private static bool sCanRace;
 	private static IRDSCarControllerAI sCurrentCar;
@@ -74,7 +78,13 @@ public class IRDSStatistics : MonoBehaviour
 		ai.SetDriverName(driver);
 		car.AddComponent<Drivetrain>();
 		car.AddComponent<Axles>();
-		foreach (string component in CarComponents)
+		// The body's collider, on the cars' layer, that shots and the player's aim find.
+		car.layer = LayerMask.NameToLayer("Car");
+		GameObject body = new GameObject("Collider") { layer = car.layer };
+		body.transform.SetParent(car.transform, false);
+		body.AddComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 4.5f);
+		body.AddComponent("CollisionData");
+		foreach (string component in CarComponents.Concat(pilot ? PilotComponents : AIComponents))
 		{
 			car.AddComponent(component);
 		}

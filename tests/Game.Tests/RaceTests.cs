@@ -250,6 +250,11 @@ namespace GameTests
 			{
 				EnterRace(112);
 				Assert.Equal(99, Object.FindObjectOfType<CustomStageStarter>().totalLaps);
+				// The bots, lined up on the grid, hold their fire: only the timer removes cars here.
+				foreach (EntityInfo bot in Bots)
+				{
+					bot.GetComponent<AIWeaponController>().enabled = false;
+				}
 				Game.Wait(61f);
 				Assert.Equal(5, Bots.Count());
 				Game.Wait(2f);
