@@ -542,10 +542,8 @@ namespace UnityEngine
 				{
 					sInvokes.Remove(i);
 				}
-				if (i.Owner.gameObject.activeInHierarchy)
-				{
-					Call(i.Owner, i.Method);
-				}
+				// As in the engine, an invoke runs even while its object is switched off.
+				Call(i.Owner, i.Method);
 			}
 		}
 

@@ -229,5 +229,132 @@ namespace GameTests
 				Assert.Equal(0f, target.GetComponent<IRDSUnityCarAIController>().steering);
 			});
 		}
+	
+		/// <summary>A pickup of the kind and value put on the track, and touched by the player's car.</summary>
+		static Item Touch(Item.Type type, float value)
+		{
+			GameObject go = new GameObject("Item");
+			go.AddComponent<SphereCollider>().isTrigger = true;
+			Item item = go.AddComponent<Item>();
+			item.type = type;
+			item.value = value;
+			item.regenTime = 5f;
+			Engine.Step();
+			Player.SendMessage("OnTriggerEnter", go.collider);
+			return item;
+		}
+
+		[Fact]
+		public void APickupIsTakenOnTouchAndComesBackAfterItsTime()
+		{
+			InNewRun(() =>
+			{
+				Race(101, 100);
+				UntilArmed();
+				Only(8f, Player);
+				BaseWeapon mg = Weapons(Player).GetCurWeapon();
+				mg.curAmmoCount = 100;
+				Item ammo = Touch(Item.Type.AmmoUpPercent, 50f);
+				Assert.Equal(230, mg.curAmmoCount);
+				Assert.False(ammo.gameObject.activeSelf);
+				Player.SendMessage("OnTriggerEnter", ammo.collider);
+				Assert.Equal(230, mg.curAmmoCount);
+				Game.Wait(1f);
+				Assert.Contains("MSG_AMMO_UP", Messages());
+				Game.Wait(4.5f);
+				Assert.True(ammo.gameObject.activeSelf);
+			});
+		}
+
+		[Theory]
+		[InlineData(0, 50f, 100f, 230f)]
+		[InlineData(0, 500f, 250f, 260f)]
+		[InlineData(1, 25f, 40f, 65f)]
+		[InlineData(1, 80f, 40f, 100f)]
+		public void APickupAddsItsShareOfTheCapacityUpToTheFull(int kind, float value, float before, float after)
+		{
+			InNewRun(() =>
+			{
+				Race(101, 100);
+				UntilArmed();
+				BaseWeapon mg = Weapons(Player).GetCurWeapon();
+				mg.curAmmoCount = (int)before;
+				Player.health.curHealth = before;
+				Touch((Item.Type)kind, value);
+				Assert.Equal(after, kind == 0 ? mg.curAmmoCount : Player.health.curHealth);
+			});
+		}
+
+		[Fact]
+		public void RamsCountTowardTheRamMissionUntilItIsCleared()
+		{
+			InNewRun(() =>
+			{
+				Race(101, 100);
+				Collider other = Bot(0).transform.Find("Collider").collider;
+				for (int i = 0; i < 3; i++)
+				{
+					Player.SendMessage("OnCollisionEnter", new Collision { collider = other, relativeVelocity = new Vector3(0f, 0f, i == 1 ? 25f : 5f) });
+				}
+				Game.Wait(0.5f);
+				Assert.Equal(new[] { "MSG_RAM_ATTACK 1 / 3", "MSG_POWER_RAM_ATTACK 2 / 3", "MSG_RAM_ATTACK 3 / 3" }, Messages());
+				Assert.True(Object.FindObjectOfType<BaseStage>().isMission1Clear);
+				Assert.Equal(3, SaveData.Instance.RamCount);
+				Game.Wait(3f);
+				Assert.Equal(new[] { "MSG_MISSION_CLEARED" }, Messages());
+			});
+		}
+
+		[Theory]
+		[InlineData(1.5f, true)]
+		[InlineData(2.5f, false)]
+		public void HitsCloserThanTwoSecondsApartMakeTheStreakOfTheHitMission(float gap, bool cleared)
+		{
+			InNewRun(() =>
+			{
+				Race(101, 100);
+				BaseStage stage = Object.FindObjectOfType<BaseStage>();
+				for (int i = 0; i < 10; i++)
+				{
+					stage.HitProjectileAttack();
+					Game.Wait(gap);
+				}
+				Assert.Equal(cleared, stage.isMission2Clear);
+			});
+		}
+
+		[Fact]
+		public void PassingCarsCountTowardTheOvertakeMission()
+		{
+			InNewRun(() =>
+			{
+				Race(102);
+				Transform start = IRDSWPManager.wayPointsRace[0];
+				Player.transform.position = start.position - start.forward * 30f;
+				Game.Wait(1f);
+				Player.transform.position = start.position + start.forward * 2f;
+				Game.Wait(0.5f);
+				Assert.Equal(new[] { "MSG_OVERTAKE 1 / 3", "MSG_OVERTAKE 2 / 3", "MSG_OVERTAKE 3 / 3" }, Messages());
+				Assert.True(Object.FindObjectOfType<BaseStage>().isMission2Clear);
+			});
+		}
+
+		[Theory]
+		[InlineData(109, 1, 1)]
+		[InlineData(109, 0, 0)]
+		[InlineData(102, 3, 1)]
+		public void KillingTheNamedRacerOrAnyRacerClearsItsMission(int track, int victim, int mission)
+		{
+			InNewRun(() =>
+			{
+				Race(track, 100);
+				UntilArmed();
+				EntityInfo target = Bot(victim);
+				BaseStage stage = Object.FindObjectOfType<BaseStage>();
+				Assert.Equal(track == 109 ? 2 : 0, Game.Labels().Count(l => l.EndsWith(" = [ffcc00]LB_TARGET[-]")));
+				target.health.OnDamage(1000f, Vector3.forward, Player.transform.GetInstanceID(), false);
+				Assert.Equal(mission == 1, stage.isMission1Clear);
+			});
+		}
 	}
 }
