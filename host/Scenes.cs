@@ -14,7 +14,7 @@ namespace GameHost
 		public static readonly Dictionary<string, Type[]> Table = new Dictionary<string, Type[]>
 		{
 			{ "preparescreen", new[] { typeof(preparescreen) } },
-			{ "main", new[] { typeof(main) } },
+			{ "main", new[] { typeof(main), typeof(UIGameSettings), typeof(UIInAppStore) } },
 			{ "garage", new[] { typeof(garage) } },
 			{ "carstore", new[] { typeof(carstore) } },
 			{ "mapselect", new[] { typeof(mapselect) } },

@@ -1,5 +1,5 @@
-// Stand-in for Prime31's Play Game Services plugin: nobody is signed in unless a test signs a user in; unlocked
-// achievements are recorded in a list a test can read.
+// Stand-in for Prime31's Play Game Services plugin: nobody is signed in unless a test signs a user in; sign-in answers
+// on the next frame; unlocked achievements are recorded in a list a test can read.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,9 +42,21 @@ namespace Prime31
 		/// <summary>The ids of the achievements unlocked so far, in order.</summary>
 		public static readonly List<string> UnlockedAchievements = new List<string>();
 
+		/// <summary>The answer comes on the next frame, as the plugin's sign-in answers later, not within the call.</summary>
 		public static void authenticate()
 		{
-			GPGManager.Authenticated(sPlayer != null, sPlayer != null ? string.Empty : "not signed in");
+			UnityEngine.GameObject go = new UnityEngine.GameObject("PlayGameServicesReply");
+			UnityEngine.Object.DontDestroyOnLoad(go);
+			go.AddComponent<Reply>();
+		}
+
+		private class Reply : UnityEngine.MonoBehaviour
+		{
+			void Update()
+			{
+				Destroy(gameObject);
+				GPGManager.Authenticated(sPlayer != null, sPlayer != null ? string.Empty : "not signed in");
+			}
 		}
 
 		public static void signOut() { sPlayer = null; }
