@@ -93,11 +93,11 @@ namespace Prime31
 
 		private static string CloudPath { get { return System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "cloud-" + sPlayer.playerId); } }
 
-		/// <summary>For tests only: a user signs in, and the sign-in succeeds.</summary>
+		/// <summary>For tests only: a user signs in, and the sign-in succeeds at once.</summary>
 		public static void TestSignIn(string name, string playerId)
 		{
 			sPlayer = new GPGPlayerInfo { name = name, playerId = playerId };
-			authenticate();
+			GPGManager.Authenticated(true, string.Empty);
 		}
 	}
 }

@@ -71,7 +71,6 @@ namespace GameTests
 			{
 				Game.Start("preparescreen");
 				PlayGameServices.TestSignIn("Ann", "id-ann");
-				Game.Wait(0.1f);
 				Assert.Equal("id-ann", SaveData.Instance.PlayerID);
 			});
 			InNewRun(() =>
@@ -162,7 +161,6 @@ namespace GameTests
 				if (!atBoot)
 				{
 					PlayGameServices.TestSignIn("Bob", "id-bob");
-					Game.Wait(0.1f);
 				}
 				Assert.Equal(expectedName, Text("BtnPlayerInfo"));
 				Assert.Null(Text("UIMessageBox/LabelTitle"));

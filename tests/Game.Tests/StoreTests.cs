@@ -40,7 +40,6 @@ namespace GameTests
 				Assert.False(UIMessageBox.IsShow);
 				Assert.Equal(3000, SaveData.Instance.Cash);
 				Unibiller.TestCompletePurchase(Prefix + "mcunit1v2");
-				Game.Wait(0.1f);
 				Assert.Equal("MSG_PURCHASE_COMPLETE_TITLE", Text("UIMessageBox/LabelTitle"));
 				Assert.Equal("13,000", Text("RootCashBar/LabelCash"));
 				Assert.Equal("13,000", Text("RootStatusBar/BtnCash"));
@@ -131,7 +130,6 @@ namespace GameTests
 				Assert.Equal(1, attempts);
 				Assert.False(UIMessageBox.IsShow);
 				Unibiller.TestCompletePurchase(Prefix + "classabundle");
-				Game.Wait(0.1f);
 				Assert.Equal("LB_OWNED", Text("BundleItemA/Price"));
 				Assert.Equal("263,000", Text("RootStatusBar/BtnCash"));
 				Assert.Equal("MSG_PURCHASE_COMPLETE_TITLE", Text("UIMessageBox/LabelTitle"));
