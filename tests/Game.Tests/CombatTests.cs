@@ -230,8 +230,8 @@ namespace GameTests
 			});
 		}
 	
-		/// <summary>A pickup of the kind and value put on the track, and touched by the player's car.</summary>
-		static Item Touch(Item.Type type, float value)
+		/// <summary>A pickup of the kind and value put on the track, and touched by a car, the player's unless told.</summary>
+		static Item Touch(Item.Type type, float value, EntityInfo car = null)
 		{
 			GameObject go = new GameObject("Item");
 			go.AddComponent<SphereCollider>().isTrigger = true;
@@ -240,7 +240,7 @@ namespace GameTests
 			item.value = value;
 			item.regenTime = 5f;
 			Engine.Step();
-			Player.SendMessage("OnTriggerEnter", go.collider);
+			(car ?? Player).SendMessage("OnTriggerEnter", go.collider);
 			return item;
 		}
 
@@ -354,6 +354,63 @@ namespace GameTests
 				Assert.Equal(track == 109 ? 2 : 0, Game.Labels().Count(l => l.EndsWith(" = [ffcc00]LB_TARGET[-]")));
 				target.health.OnDamage(1000f, Vector3.forward, Player.transform.GetInstanceID(), false);
 				Assert.Equal(mission == 1, stage.isMission1Clear);
+			});
+		}
+	
+		[Fact]
+		public void TheMissionItemClearsTheItemMissionForThePlayerOnly()
+		{
+			InNewRun(() =>
+			{
+				Race(401, 100);
+				Item item = Touch(Item.Type.Mission, 0f, Bot(0));
+				Assert.False(Object.FindObjectOfType<BaseStage>().isMission1Clear);
+				Assert.False(item.gameObject.activeSelf);
+				Game.Wait(5.5f);
+				Player.SendMessage("OnTriggerEnter", item.collider);
+				Assert.True(Object.FindObjectOfType<BaseStage>().isMission1Clear);
+			});
+		}
+
+		[Theory]
+		[InlineData(111, 60f, 0f, 2, true)]
+		[InlineData(111, 40f, 0f, 2, false)]
+		[InlineData(108, 100f, 0f, 1, true)]
+		[InlineData(108, 100f, 140f, 1, false)]
+		public void TheAPLeftAndTheRaceTimeMissionsAreJudgedAtTheFinish(int track, float ap, float wait, int mission, bool cleared)
+		{
+			InNewRun(() =>
+			{
+				Race(track, 100);
+				Only(8f, Player);
+				Player.health.curHealth = ap;
+				Game.Wait(wait);
+				for (int lap = 0; lap < CommonData.Instance.GetTrackData(track).lapCount; lap++)
+				{
+					RaceTests.DriveLap(Player);
+				}
+				Game.Wait(3f);
+				TrackClearInfo info = SaveData.Instance.GetTrackClearInfo(track);
+				Assert.Equal(cleared, mission == 1 ? info.achievement1 : info.achievement2);
+			});
+		}
+
+		[Theory]
+		[InlineData(0, "VIPER  20m")]
+		[InlineData(1, "VIPER  66ft")]
+		public void TheHudShowsTheCrosshairAndWarnsOfTheCarBehindInTheSpeedUnit(int unit, string warning)
+		{
+			InNewRun(() =>
+			{
+				GameSettings.Instance.SpeedUnit = (GameSettings.SPEED_UNIT)unit;
+				Race(101, 100);
+				UntilArmed();
+				Assert.NotNull(Game.Find("FireIndicator(Clone)"));
+				Assert.Equal("260", Game.Label("ammoCount"));
+				Only(8f, Player);
+				Bot(0).transform.position = Camera.main.transform.position - Camera.main.transform.forward * 20f;
+				Game.Wait(0.5f);
+				Assert.Equal(warning, Game.Label("FollowerIndicator(Clone)"));
 			});
 		}
 	}
