@@ -67,6 +67,7 @@ namespace GameTests
 			}
 		}
 
+		/// <summary>The in-race messages shown now, top first.</summary>
 		static string[] Messages()
 		{
 			return Game.Labels().Where(l => l.Contains("UIMessageManager/Message")).Select(l => l.Substring(l.IndexOf(" = ") + 3)).ToArray();
