@@ -1,7 +1,7 @@
 // Stand-in for the engine's (Unity 4) runtime services: Time, Application (scene loads through the host's builder),
 // Input (the host presses a key for a frame; axes read 0), Screen (1280x720), QualitySettings, RenderSettings,
-// SystemInfo, Physics (a ray hits colliders' boxes; nothing is simulated), Debug, Resources (missing art is a blank placeholder), PlayerPrefs and the
-// yield instructions.
+// SystemInfo, Physics (a ray hits colliders' boxes; nothing is simulated), Debug, Resources (missing art is a blank
+// placeholder), PlayerPrefs and the yield instructions.
 using System;
 using System.Collections.Generic;
 using System.IO;
