@@ -24,7 +24,8 @@ namespace GameHost
 
 		/// <summary>
 		/// Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank; a path
-		/// ending in "#Type" holds that script of the game (a label with the script that fills it).
+		/// ending in "#Type" holds that script of the game (a label with the script that fills it), and "#field=value"
+		/// after it sets one of the script's fields.
 		/// </summary>
 		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
 		{
@@ -50,8 +51,12 @@ namespace GameHost
 			{ "garage", new[] { "CheckboxAllCar=OnCheckAllCarToggled", "CheckboxRandomColor=OnCheckRandomColorToggled", "PopupListClass=OnPopupListClassChanged" } },
 		};
 
-		/// <summary>A track scene's HUD: the fire button under the UI camera, where the stage and its starter both look for it.</summary>
-		private static readonly string[] TrackHud = { "Camera/RootFireButton/FireButton" };
+		/// <summary>
+		/// A track scene's HUD: the fire button under the UI camera, where the stage and its starter both look for it; the
+		/// brake icon on the weapon-change area; the booster images.
+		/// </summary>
+		private static readonly string[] TrackHud = { "Camera/RootFireButton/FireButton", "Camera/ColliderChangeWeapon#BrakeIndicator",
+			"Camera/RootBoosters/DoubleReward#BoosterImageHelper", "Camera/RootBoosters/PowerPackage#BoosterImageHelper#boosterType=POWER_PACKAGE" };
 
 		/// <summary>A track scene's race scripts: they share the stage object, where they find each other.</summary>
 		private static readonly Type[] StageScripts = { typeof(CustomStageStarter), typeof(BaseStage), typeof(SettingsMenuEx) };
@@ -98,7 +103,15 @@ namespace GameHost
 				Transform t = root.transform.Find(path[0]);
 				if (path.Length > 1)
 				{
-					t.gameObject.AddComponent(typeof(main).Assembly.GetType(path[1]));
+					t.gameObject.SetActive(false);
+					MonoBehaviour script = (MonoBehaviour)t.gameObject.AddComponent(typeof(main).Assembly.GetType(path[1]));
+					foreach (string[] set in path.Skip(2).Select(f => f.Split('=')))
+					{
+						FieldInfo field = script.GetType().GetField(set[0]);
+						field.SetValue(script, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, set[1]) : Convert.ChangeType(set[1], field.FieldType));
+					}
+					FillSceneReferences(script);
+					t.gameObject.SetActive(true);
 				}
 			}
 			GameObject manager = StageScripts.All(scripts.Contains) ? BuildTrack() : null;

@@ -414,5 +414,26 @@ namespace GameTests
 				Assert.Equal(warning, Game.Label("FollowerIndicator(Clone)"));
 			});
 		}
+	
+		[Fact]
+		public void TheHudShowsTheBrakeIconWhilePressedAndTheBoosterImagesByTheSave()
+		{
+			InNewRun(() =>
+			{
+				SaveData.Instance.Load();
+				SaveData.Instance.StartDoubleRewardFor1Time();
+				SaveData.Instance.Save();
+				Race(101, 100);
+				Assert.Equal("bg_booster2", Game.Find("RootBoosters/DoubleReward").GetComponent<UISprite>().spriteName);
+				Assert.Equal("bg_booster", Game.Find("RootBoosters/PowerPackage").GetComponent<UISprite>().spriteName);
+				GameObject area = Game.Find("ColliderChangeWeapon");
+				area.SendMessage("OnPress", true);
+				GameObject icon = area.GetComponent<BrakeIndicator>().parentGameObject.transform.GetChild(0).gameObject;
+				Assert.True(icon.activeSelf);
+				area.SendMessage("OnPress", false);
+				Game.Wait(0.5f);
+				Assert.False(icon.activeSelf);
+			});
+		}
 	}
 }
