@@ -179,8 +179,7 @@ namespace GameHost
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
-					if (!serialized || !typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || (UnityEngine.Object)f.GetValue(script) != null)
+					if (!Engine.IsSerialized(f) || !typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || (UnityEngine.Object)f.GetValue(script) != null)
 					{
 						continue;
 					}

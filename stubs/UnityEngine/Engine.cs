@@ -148,6 +148,12 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Whether the engine's serializer keeps a script's field: public or [SerializeField], neither [NonSerialized] nor readonly.</summary>
+		public static bool IsSerialized(FieldInfo f)
+		{
+			return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly;
+		}
+
 		/// <summary>A new script's serialized arrays and lists start empty, not null, as the engine's serializer makes them.</summary>
 		private static void SerializedDefaults(Component c)
 		{
@@ -155,8 +161,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly;
-					if (!serialized || f.GetValue(c) != null)
+					if (!IsSerialized(f) || f.GetValue(c) != null)
 					{
 						continue;
 					}
@@ -375,8 +380,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false) || !(source is MonoBehaviour);
-					if (!serialized || f.IsNotSerialized || f.IsInitOnly)
+					if (source is MonoBehaviour ? !IsSerialized(f) : f.IsNotSerialized || f.IsInitOnly)
 					{
 						continue;
 					}
