@@ -48,20 +48,31 @@ namespace GameHost
 		/// <summary>
 		/// Clicks the first active object of that name, as NGUI delivers a click: its OnClick receivers (UIButton.onClick,
 		/// UIEventListener.onClick, the scripts' own OnClick). A scene button that the scene would have wired in its
-		/// editor to the scene script's On{Name} or On{Name}Clicked handler calls that handler.
+		/// editor to the scene script's On{Name} or On{Name}Clicked handler calls that handler. What the player can't
+		/// click (a hidden object, a disabled button) is not clicked.
 		/// </summary>
 		public static void Click(string name)
 		{
 			GameObject go = Find(name);
+			bool hidden = go == null && Resources.FindObjectsOfTypeAll(typeof(Transform)).Any(t => Named((Transform)t, name));
+			if (hidden || (go != null && go.GetComponents<UIButton>().Any(b => !b.enabled || !b.isEnabled)))
+			{
+				throw NothingNamed(name);
+			}
 			if (go != null && go.GetComponents<MonoBehaviour>().Any(HasClickReceiver))
 			{
 				go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			}
 			else if (!CallSceneHandler(name))
 			{
-				throw new InvalidOperationException("nothing to click named " + name + " in " + Application.loadedLevelName);
+				throw NothingNamed(name);
 			}
 			Settle(SettleSeconds);
+		}
+
+		private static InvalidOperationException NothingNamed(string name)
+		{
+			return new InvalidOperationException("nothing to click named " + name + " in " + Application.loadedLevelName);
 		}
 
 		private static bool HasClickReceiver(MonoBehaviour b)
@@ -101,7 +112,12 @@ namespace GameHost
 		/// <summary>Presses (down) or releases the first active object of that name, as NGUI delivers a touch: OnPress.</summary>
 		public static void Press(string name, bool down)
 		{
-			Find(name).SendMessage("OnPress", down, SendMessageOptions.DontRequireReceiver);
+			GameObject go = Find(name);
+			if (go == null)
+			{
+				throw NothingNamed(name);
+			}
+			go.SendMessage("OnPress", down, SendMessageOptions.DontRequireReceiver);
 			Settle(SettleSeconds);
 		}
 
@@ -110,12 +126,17 @@ namespace GameHost
 		{
 			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			{
-				if ((t.name == name || PathOf(t).EndsWith("/" + name)) && t.gameObject.activeInHierarchy)
+				if (Named(t, name) && t.gameObject.activeInHierarchy)
 				{
 					return t.gameObject;
 				}
 			}
 			return null;
+		}
+
+		private static bool Named(Transform t, string name)
+		{
+			return t.name == name || PathOf(t).EndsWith("/" + name);
 		}
 
 		/// <summary>Every active label as "path = text", in the order the objects were made.</summary>

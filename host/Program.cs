@@ -17,9 +17,17 @@ namespace GameHost
 			{
 				Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Directory.GetCurrentDirectory(), "game-data"));
 			}
-			foreach (string line in Game.Run(args))
+			try
 			{
-				Console.WriteLine(line);
+				foreach (string line in Game.Run(args))
+				{
+					Console.WriteLine(line);
+				}
+			}
+			catch (InvalidOperationException e)
+			{
+				Console.Error.WriteLine(e.Message);
+				return 1;
 			}
 			return 0;
 		}

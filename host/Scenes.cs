@@ -30,9 +30,10 @@ namespace GameHost
 		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
 		{
 			{ "resultScene", new[] { "RankListScrollView/RankListGrid" } },
-			{ "mapselect", Enumerable.Range(1, 6).Select(n => "TrackScrollViewSeason:" + n + "/TrackListRoot/RootSeasonPass").ToArray() },
-			{ "garage", new[] { "RootShopList/ShopListScrollView/ShopListGrid", "RootAssemblyList/AssemblyListScrollView/AssemblyListGrid", "RootPaintList/PaintListScrollView/PaintListGrid", "RootUpgradeMenuWeapons/WeaponListScrollView/WeaponListGrid",
-				"RootBoosts/RootPowerPackage/LabelRemainTime#RefreshPowerPackage", "RootBoosts/RootDoubleReward/LabelRemainTime#RefreshDoubleReward" } },
+			{ "carstore", "ABCDE".Select(c => "RootMainScreen/BtnClass" + c).ToArray() },
+			{ "mapselect", Enumerable.Range(1, 6).Select(n => "TrackScrollViewSeason:" + n + "/TrackListRoot/RootSeasonPass").Concat(new[] { "RootTrackInfo/RootMainWindow/BtnRaceStart" }).ToArray() },
+			{ "garage", new[] { "RootBoosts/RootMainWindow/BtnStartRace", "RootShopList/ShopListScrollView/ShopListGrid", "RootAssemblyList/AssemblyListScrollView/AssemblyListGrid", "RootPaintList/PaintListScrollView/PaintListGrid", "RootUpgradeMenuWeapons/WeaponListScrollView/WeaponListGrid",
+				"RootBoosts/RootPowerPackage/LabelRemainTime#RefreshPowerPackage", "RootBoosts/RootDoubleReward/LabelRemainTime#RefreshDoubleReward" }.Concat("ABCDE".Select(c => "RootMainScreen/BtnClass" + c)).ToArray() },
 		};
 
 		/// <summary>Buttons that the scenes wire to a handler not named On{Button} or On{Button}Clicked: button, handler.</summary>
@@ -40,6 +41,8 @@ namespace GameHost
 		{
 			{ "BtnCloudData", "OnBtnSwitchToCloudData" },
 			{ "BtnLocalData", "OnBtnKeepLocalData" },
+			{ "BtnUnlockSeasons", "OnBtnUnlockAllSeasons" },
+			{ "BtnPlayerInfo", "OnBtnUserName" },
 		};
 
 		/// <summary>

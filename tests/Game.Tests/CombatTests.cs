@@ -29,7 +29,9 @@ namespace GameTests
 			}
 			save.Save();
 			CommonData.Instance.CurStage = track;
+			CommonData.Instance.GarageMode = CommonData.GARAGE_MODE.SELECT_CAR;
 			Game.Start("garage");
+			Game.Click("BtnNext");
 			Game.Click("BtnStartRace");
 			Game.Wait(12);
 		}
@@ -329,7 +331,7 @@ namespace GameTests
 		{
 			InNewRun(() =>
 			{
-				Race(102);
+				Race(102, 100);
 				Transform start = IRDSWPManager.wayPointsRace[0];
 				Player.transform.position = start.position - start.forward * 30f;
 				Game.Wait(1f);

@@ -421,7 +421,11 @@ namespace GameTests
 					Advertisement.TestMakeReady();
 				}
 				Game.Click("BtnNext");
-				Game.Click("BtnDoubleReward");
+				Assert.Equal(ready, Game.Find("BtnDoubleReward").GetComponent<UIButton>().isEnabled);
+				if (ready)
+				{
+					Game.Click("BtnDoubleReward");
+				}
 				Advertisement.TestFinish(result);
 				Game.Wait(1);
 				Assert.Equal(doubled, SaveData.Instance.IsDoubleReward());

@@ -122,7 +122,7 @@ namespace GameTests
 			InNewRun(() =>
 			{
 				Game.Start("preparescreen");
-				Game.Click("BtnUserName");
+				Game.Click("BtnPlayerInfo");
 				Assert.Equal("ACE", Text("RootInfo/LabelName"));
 				Assert.Equal("1 / " + ItemManager.Instance.GetCarList().Count, Text("LabelCarsOwned"));
 				Assert.Equal("2", Text("LabelKill"));
@@ -248,12 +248,12 @@ namespace GameTests
 			{
 				Game.Start("preparescreen");
 				Game.Click("BtnUnlockAllPaints");
-				Game.Click("BtnUnlockAllSeasons");
+				Game.Click("BtnUnlockSeasons");
 				Assert.Equal("LOCK PAINTS", Text("BtnUnlockAllPaints"));
 				Assert.Equal("LOCK SEASONS", Text("BtnUnlockSeasons"));
 				Assert.True(SaveData.Instance.IsUnlockedAllPaintsTemporary());
 				Assert.True(CommonData.Instance.IsUnlockedAllSeasonsTemporary());
-				Game.Click("BtnUnlockAllSeasons");
+				Game.Click("BtnUnlockSeasons");
 				Assert.Equal("UNLOCK SEASONS", Text("BtnUnlockSeasons"));
 				SaveData.Instance.Cash = 99999;
 				SaveData.Instance.Save();

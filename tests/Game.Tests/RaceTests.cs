@@ -115,9 +115,13 @@ namespace GameTests
 			InNewRun(() =>
 			{
 				SaveCar();
+				SaveData.Instance.MountItem(SaveData.Instance.AddItemToInventory(SItemData.PART_TYPE.WEAPON, 100), 101);
+				SaveData.Instance.Save();
 				CommonData.Instance.CurStage = 101;
 				CommonData.Instance.LevelName = "newScene3";
+				CommonData.Instance.GarageMode = CommonData.GARAGE_MODE.SELECT_CAR;
 				Game.Start("garage");
+				Game.Click("BtnNext");
 				Game.Click("BtnStartRace");
 				Assert.Equal("newScene3", Application.loadedLevelName);
 				Assert.False(IRDSStatistics.GetCanRace());

@@ -100,9 +100,6 @@ namespace GameTests
 				Advertisement.TestFinish(ShowResult.Finished);
 				Assert.Equal(cash + ResultData.GetAdReward(1), SaveData.Instance.Cash);
 				Assert.Null(Game.Find("BtnWatchAds"));
-				Game.Click("BtnWatchAds");
-				Advertisement.TestFinish(ShowResult.Finished);
-				Assert.Equal(cash + 200, SaveData.Instance.Cash);
 			});
 		}
 

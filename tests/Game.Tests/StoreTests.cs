@@ -84,6 +84,7 @@ namespace GameTests
 				int attempts = 0;
 				Unibiller.onPurchaseFailed += e => attempts++;
 				Game.Start("preparescreen");
+				Game.Click("BtnStore");
 				Game.Click("BtnCarPacks");
 				Game.Click("BtnClassE");
 				Assert.Equal(1, attempts);
@@ -106,6 +107,7 @@ namespace GameTests
 				Unibiller.TestRestoreSucceeds = succeeds;
 				Unibiller.TestRestoredIds.Add(Prefix + "classa");
 				Game.Start("preparescreen");
+				Game.Click("BtnStore");
 				Game.Click("BtnCarPacks");
 				Game.Click("BtnRestore");
 				Assert.Equal(succeeds, SaveData.Instance.IsOwnedCarPack(CarChasisInfo.CAR_CLASS.A));
