@@ -156,7 +156,7 @@ namespace GameHost
 
 		/// <summary>
 		/// What a track scene holds besides its scripts: the race setup the racing AI reads, the main camera with its chase
-		/// camera, and the racing AI's manager, switched off until the stage starts the race. Gives the manager's object.
+		/// camera and quality tier, and the racing AI's manager, switched off until the stage starts the race. Gives the manager's object.
 		/// </summary>
 		private static GameObject BuildTrack()
 		{
@@ -165,6 +165,7 @@ namespace GameHost
 			cam.tag = "MainCamera";
 			cam.AddComponent<Camera>();
 			cam.AddComponent<CarCameras>();
+			cam.AddComponent<QualityManager>();
 			GameObject manager = new GameObject("IRDSManager");
 			manager.SetActive(false);
 			manager.AddComponent<IRDSManager>();

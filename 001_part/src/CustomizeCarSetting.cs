@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Sets up one race car from its data: chassis, paint and weapons. The player's car takes them
+/// Sets up one race car from its data: chassis, AP, paint and weapons. The player's car takes them
 /// from the save and shows its shop model until the race view takes over; a bot takes them from
 /// its BotInfo. Weapons stay unable to fire until the stage activates them. In the race the car
 /// picks up the items it touches; the player's car also tells the stage of its rams and overtakes.
@@ -50,6 +50,13 @@ public class CustomizeCarSetting : MonoBehaviour
 		if (isPlayer)
 		{
 			SetupPlayerWeapons(stageStarter);
+			SCar car = SaveData.Instance.CurrentCar;
+			SetupHealth(car == null ? 0 : car.arrUpgradeLevels[0], CommonData.Instance.IsPowerPackage ? 1 : 0, car == null ? new List<int>() : car.listUtilIndices.ConvertAll(index =>
+			{
+				SItemData itemData;
+				SaveData.Instance.GetItemDataByInventoryIndex(index, out itemData);
+				return itemData.index;
+			}));
 			colorSetter.SetColor(stageStarter.playerColorNum);
 
 			// The shop model sits on the car and is the only one drawn until the stage switches.
@@ -76,7 +83,27 @@ public class CustomizeCarSetting : MonoBehaviour
 				WeaponAttacher.AttachWeapon(transform, weaponController.weaponSet, botInfo.weaponNumSet[i], i);
 			}
 			colorSetter.SetColor(botInfo.diffuseTextureNum);
+			SetupHealth(botInfo.apUpgradeLevel, 0, botInfo.utilNumSet ?? new List<int>());
 		}
+	}
+
+	/// <summary>
+	/// Sets the car's maximum and current AP as the garage shows them: the AP of its upgrade row (a
+	/// row up with the power package), plus each AP-Up part's percent of the row at its level, rounded up.
+	/// </summary>
+	void SetupHealth(int apLevel, int powerPackage, List<int> utilNums)
+	{
+		float ap = carChasisInfo.updradeList[apLevel + powerPackage].GetValue(0);
+		foreach (int utilNum in utilNums)
+		{
+			UtilInfo util = (UtilInfo)ItemManager.Instance.GetItemByIndex(SItemData.PART_TYPE.UTIL, utilNum);
+			if (util.type == UtilInfo.Type.AP_Up)
+			{
+				ap += Mathf.Ceil(carChasisInfo.updradeList[apLevel].GetValue(0) * (util.value / 100.0f));
+			}
+		}
+		health.maxHealth = ap;
+		health.curHealth = ap;
 	}
 
 	void OnTriggerEnter(Collider other)

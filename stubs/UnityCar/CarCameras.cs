@@ -1,4 +1,5 @@
-// Stand-in for UnityCar's CarCameras (chase camera): keeps its target and settings; moves no camera.
+// Stand-in for UnityCar's CarCameras (chase camera): keeps its target and settings; each frame it puts its camera
+// distance behind and height above the target, looking along the target's forward. No damping, no other views.
 using UnityEngine;
 
 public class CarCameras : MonoBehaviour
@@ -13,4 +14,13 @@ public class CarCameras : MonoBehaviour
 	public float distance = 6f;
 	public float yawAngle;
 	public Cameras mycamera;
+
+	void LateUpdate()
+	{
+		if (target != null)
+		{
+			transform.position = target.position - target.forward * distance + Vector3.up * height;
+			transform.rotation = target.rotation;
+		}
+	}
 }

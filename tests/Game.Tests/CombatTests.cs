@@ -75,6 +75,55 @@ namespace GameTests
 			return Game.Labels().Where(l => l.Contains("UIMessageManager/Message")).Select(l => l.Substring(l.IndexOf(" = ") + 3)).ToArray();
 		}
 
+		/// <summary>Saves car 101 at AP level 1 (430) with an AP-Up part (10%) fitted.</summary>
+		static void SaveUpgradedCar()
+		{
+			SaveData save = SaveData.Instance;
+			save.Load();
+			save.AddNewCar(101);
+			save.CurCarUID = 101;
+			save.GetCarByUID(101).arrUpgradeLevels[0] = 1;
+			save.MountItem(save.AddItemToInventory(SItemData.PART_TYPE.UTIL, 101), 101);
+			save.Save();
+		}
+
+		/// <summary>The bot on track 111 raced at AP level 1: BENZI, 430 AP.</summary>
+		static EntityInfo UpgradedBot()
+		{
+			CustomStageStarter starter = Object.FindObjectOfType<CustomStageStarter>();
+			return EntityInfo.objList.First(car => !car.isControlPlayer && starter.botMap[car.GetComponent<IRDSCarControllerAI>().GetDriverName()].apUpgradeLevel == 1);
+		}
+
+		[Fact]
+		public void EachCarStartsTheRaceWithTheAPOfItsUpgradesAndParts()
+		{
+			InNewRun(() =>
+			{
+				SaveUpgradedCar();
+				Game.Start("garage");
+				Assert.StartsWith("430[00FF00]+43[-]", Game.Label("LabelCarStateUp1"));
+				Race(111, 100);
+				Assert.Equal(new[] { 473f, 473f }, new[] { Player.health.maxHealth, Player.health.curHealth });
+				Assert.Equal(430f, UpgradedBot().health.maxHealth);
+			});
+		}
+
+		[Fact]
+		public void DamageThatACarWithMoreAPSurvivesKillsOneWithLess()
+		{
+			InNewRun(() =>
+			{
+				SaveUpgradedCar();
+				Race(111, 100);
+				EntityInfo bot = UpgradedBot();
+				Player.health.OnDamage(450f, Vector3.forward, bot.transform.GetInstanceID(), false);
+				bot.health.OnDamage(450f, Vector3.forward, Player.transform.GetInstanceID(), false);
+				Assert.Equal(23f, Player.health.curHealth);
+				Assert.False(Player.health.alreadyDestroyQueued);
+				Assert.True(bot.health.alreadyDestroyQueued);
+			});
+		}
+
 		[Fact]
 		public void ThePlayersCarTakesItsGarageWeaponsAndFiresOnlyAfterTheCountdown()
 		{
@@ -117,7 +166,7 @@ namespace GameTests
 				Game.Press("FireButton", false);
 				int shots = 260 - weapons.weaponSet[0].curAmmoCount;
 				Assert.Equal(100f - 2f * shots, weapons.curWeaponEnergy, 3);
-				Assert.True(target.health.curHealth < 100f);
+				Assert.True(target.health.curHealth < target.health.maxHealth);
 
 				Game.Press("ColliderChangeWeapon", true);
 				Game.Press("ColliderChangeWeapon", false);
@@ -187,7 +236,7 @@ namespace GameTests
 				Assert.Equal(new[] { false, false, true }, weapons.weaponSet.Select(w => w.isMineType));
 				Only(8f, layer, Player);
 				Game.Wait(3f);
-				Assert.True(Player.health.curHealth < 100f);
+				Assert.True(Player.health.curHealth < Player.health.maxHealth);
 				Assert.Equal(0, weapons.curWeaponNum);
 				Assert.True(weapons.GetCurWeapon().curAmmoCount < weapons.GetCurWeapon().ammoCount);
 
@@ -272,8 +321,8 @@ namespace GameTests
 		[Theory]
 		[InlineData(0, 50f, 100f, 230f)]
 		[InlineData(0, 500f, 250f, 260f)]
-		[InlineData(1, 25f, 40f, 65f)]
-		[InlineData(1, 80f, 40f, 100f)]
+		[InlineData(1, 25f, 40f, 140f)]
+		[InlineData(1, 80f, 300f, 400f)]
 		public void APickupAddsItsShareOfTheCapacityUpToTheFull(int kind, float value, float before, float after)
 		{
 			InNewRun(() =>
@@ -354,7 +403,7 @@ namespace GameTests
 				UntilArmed();
 				EntityInfo target = Bot(victim);
 				BaseStage stage = Object.FindObjectOfType<BaseStage>();
-				Assert.Equal(track == 109 ? 2 : 0, Game.Labels().Count(l => l.EndsWith(" = [ffcc00]LB_TARGET[-]")));
+				Assert.Equal(track == 109 ? 2 : 0, Resources.FindObjectsOfTypeAll(typeof(UILabel)).Count(l => ((UILabel)l).text == "[ffcc00]LB_TARGET[-]"));
 				target.health.OnDamage(1000f, Vector3.forward, Player.transform.GetInstanceID(), false);
 				Assert.Equal(mission == 1, stage.isMission1Clear);
 			});
@@ -386,7 +435,7 @@ namespace GameTests
 			{
 				Race(track, 100);
 				Only(8f, Player);
-				Player.health.curHealth = ap;
+				Player.health.curHealth = Player.health.maxHealth * ap / 100f;
 				Game.Wait(wait);
 				for (int lap = 0; lap < CommonData.Instance.GetTrackData(track).lapCount; lap++)
 				{

@@ -110,6 +110,21 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void TheRaceTakesTheQualityTierPickedInSettings()
+		{
+			InNewRun(() =>
+			{
+				Game.Start("main");
+				Game.Click("BtnSettings");
+				Game.Click("BtnLow");
+				Game.Click("BtnClose");
+				EnterRace(101);
+				Assert.Equal(MwQuality.Low, QualityManager.quality);
+				Assert.Equal(220f, Camera.main.layerCullDistances[(int)GameObjectLayer.Car]);
+			});
+		}
+
+		[Fact]
 		public void TheRaceStartsAfterTheCameraTour()
 		{
 			InNewRun(() =>
