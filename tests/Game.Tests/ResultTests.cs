@@ -259,6 +259,30 @@ namespace GameTests
 			});
 		}
 
+		[Theory]
+		[InlineData(106, 141, "AP-Up R")]
+		[InlineData(509, 113, "Suspension III")]
+		public void AUtilityRewardIsShownAndThenSoldInTheShop(int track, int part, string name)
+		{
+			InNewRun(() =>
+			{
+				NewPlayer();
+				EndRace(track, 1);
+				Show();
+				Assert.Equal(name, Game.Label("LabelItemName"));
+				Game.Start("main");
+				Game.Click("BtnGarage");
+				Game.Click("BtnShop");
+				Game.Click("BtnShopUtilities");
+				string item = "ShopItem(Clone)_" + ItemManager.Instance.GetItemByIndex(SItemData.PART_TYPE.UTIL, part).price.ToString("D6") + "_" + part;
+				Game.Click(item);
+				Game.Click(item);
+				Game.Click("BtnYes");
+				SaveData.Instance.Load();
+				Assert.Equal(new SItemData(SItemData.PART_TYPE.UTIL, part), SaveData.Instance.GetInventory<UtilInfo>().Values.Single().itemData);
+			});
+		}
+
 		/// <summary>A player with the first car, on this test's data folder.</summary>
 		private static void NewPlayer()
 		{
