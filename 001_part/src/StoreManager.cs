@@ -109,6 +109,10 @@ public class StoreManager : MonoBehaviour
 		{
 			SaveData.Instance.SetOwnedCarPack(CarChasisInfo.CAR_CLASS.ALL);
 		}
+		if (name == "doublereward")
+		{
+			SaveData.Instance.StartDoubleRewardFor1Time();
+		}
 
 		SaveData.Instance.Save(string.Empty);
 	}

@@ -77,6 +77,22 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void ADoubleRewardPurchaseStartsItAndIsSaved()
+		{
+			InNewRun(() =>
+			{
+				Game.Start("preparescreen");
+				Unibiller.TestCompletePurchase(Prefix + "doublereward");
+				Assert.True(SaveData.Instance.IsDoubleReward());
+			});
+			InNewRun(() =>
+			{
+				SaveData.Instance.Load();
+				Assert.True(SaveData.Instance.IsDoubleReward());
+			});
+		}
+
+		[Fact]
 		public void AnOwnedPackIsNotBoughtAgain()
 		{
 			InNewRun(() =>
