@@ -269,6 +269,11 @@ public partial class garage : MonoBehaviour {
 	
 	void RefreshOwnStateLabel()
 	{
+		CarChasisInfo carInfo = ItemManager.Instance.GetCarData( mCurCarUID );
+		if( carInfo != null )
+		{
+			mLbOwnState.text = GetOwnedCarCountFromClass( carInfo.carClass ) + " / " + ItemManager.Instance.GetCarList( carInfo.carClass ).Count;
+		}
 	}
 	
 	int GetOwnedCarCountFromClass( CarChasisInfo.CAR_CLASS carClass )

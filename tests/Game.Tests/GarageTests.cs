@@ -219,6 +219,21 @@ namespace GameTests
 			});
 		}
 
+		[Theory]
+		[InlineData("BtnClassD", "1 / 6")]
+		[InlineData("BtnClassC", "0 / 5")]
+		public void AClassButtonShowsTheClassOwnedCount(string button, string count)
+		{
+			InNewRun(() =>
+			{
+				Prepare(3000, 101, 102, 201);
+				OpenGarage();
+				Assert.Equal("2 / 6", Game.Label("LabelOwnState"));
+				Game.Click(button);
+				Assert.Equal(count, Game.Label("LabelOwnState"));
+			});
+		}
+
 		/// <summary>TITUS (101): two weapons, one mine, two utilities, 200 support weight; utilities are negative, 0 no part.</summary>
 		[Theory]
 		[InlineData("", 100, 101, SaveData.ITEM_ERROR_CODE.SUCCESS)]
