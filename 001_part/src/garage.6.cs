@@ -188,7 +188,11 @@ public partial class garage : MonoBehaviour
                     case SItemData.PART_TYPE.MIN:
                         // The weapon model is removed for the slot that was just freed, before the
                         // slot UI is refreshed.
-                        DestroyCurMachineWeaponModelBySlotIndex( mountSlot );
+                        if( ( ItemManager.Instance.GetItemByIndex( itemData.type, itemData.index ) as WeaponPartInfo ).directionType
+                            == WeaponPartInfo.DirectionType.Foward )
+                        {
+                            DestroyCurMachineWeaponModelBySlotIndex( mountSlot );
+                        }
                         RefreshWeaponSlot();
                         break;
                     

@@ -234,6 +234,25 @@ namespace GameTests
 			});
 		}
 
+		[Fact]
+		public void UnmountingAMineKeepsTheGunsModel()
+		{
+			InNewRun(() =>
+			{
+				Prepare(3000, 101);
+				AddPart(100, 101);
+				AddPart(600, 101);
+				OpenGarage();
+				Assert.NotNull(Game.Find("WeaponSlot0"));
+				Game.Click("BtnAssembly");
+				Game.Click("BtnAssemblyMines");
+				Game.Click("InvenItem(Clone)_inuse_600");
+				Game.Click("BtnItemInfoLeft");
+				Assert.NotNull(Game.Find("WeaponSlot0"));
+				Assert.Equal(-1, SaveData.Instance.GetCarByUID(101).arrMineIndices[0]);
+			});
+		}
+
 		/// <summary>TITUS (101): two weapons, one mine, two utilities, 200 support weight; utilities are negative, 0 no part.</summary>
 		[Theory]
 		[InlineData("", 100, 101, SaveData.ITEM_ERROR_CODE.SUCCESS)]
