@@ -1031,6 +1031,7 @@ public class ResultStage : MonoBehaviour
         if (targetCarUID != -1)
         {
             CommonData.Instance.RecommendedCarUID = targetCarUID;
+            CommonData.Instance.TutorialMode = false;
             LoadCarStoreScene();
         }
         else

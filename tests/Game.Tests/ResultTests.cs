@@ -283,6 +283,26 @@ namespace GameTests
 			});
 		}
 
+		[Fact]
+		public void AfterTheTutorialTheCarStoreLeadsToTheCareersOwnTracks()
+		{
+			InNewRun(() =>
+			{
+				NewPlayer();
+				CommonData.Instance.TutorialMode = true;
+				EndRace(101, 2);
+				Show();
+				Game.Click("BtnNext");
+				Game.Wait(20f);
+				Game.Click("BtnRecommendNext");
+				Game.Click("102:stage:102");
+				Assert.Equal("Af desert", Game.Label("LabelTrackName"));
+				Game.Click("BtnRaceStart");
+				Assert.Equal("garage", Application.loadedLevelName);
+				Assert.Equal(102, CommonData.Instance.GetTrackData(CommonData.Instance.CurStage).UID);
+			});
+		}
+
 		/// <summary>A player with the first car, on this test's data folder.</summary>
 		private static void NewPlayer()
 		{
