@@ -219,6 +219,40 @@ namespace GameTests
 			});
 		}
 
+		[Theory]
+		[InlineData("BtnClassD", "1 / 6")]
+		[InlineData("BtnClassC", "0 / 5")]
+		public void AClassButtonShowsTheClassOwnedCount(string button, string count)
+		{
+			InNewRun(() =>
+			{
+				Prepare(3000, 101, 102, 201);
+				OpenGarage();
+				Assert.Equal("2 / 6", Game.Label("LabelOwnState"));
+				Game.Click(button);
+				Assert.Equal(count, Game.Label("LabelOwnState"));
+			});
+		}
+
+		[Fact]
+		public void UnmountingAMineKeepsTheGunsModel()
+		{
+			InNewRun(() =>
+			{
+				Prepare(3000, 101);
+				AddPart(100, 101);
+				AddPart(600, 101);
+				OpenGarage();
+				Assert.NotNull(Game.Find("WeaponSlot0"));
+				Game.Click("BtnAssembly");
+				Game.Click("BtnAssemblyMines");
+				Game.Click("InvenItem(Clone)_inuse_600");
+				Game.Click("BtnItemInfoLeft");
+				Assert.NotNull(Game.Find("WeaponSlot0"));
+				Assert.Equal(-1, SaveData.Instance.GetCarByUID(101).arrMineIndices[0]);
+			});
+		}
+
 		/// <summary>TITUS (101): two weapons, one mine, two utilities, 200 support weight; utilities are negative, 0 no part.</summary>
 		[Theory]
 		[InlineData("", 100, 101, SaveData.ITEM_ERROR_CODE.SUCCESS)]
