@@ -186,8 +186,8 @@ public partial class garage : MonoBehaviour
                 switch( (SItemData.PART_TYPE)itemData.type )
                 {
                     case SItemData.PART_TYPE.MIN:
-                        // The weapon model is removed for the slot that was just freed, before the
-                        // slot UI is refreshed.
+                        // A forward weapon's model is removed for the slot that was just freed (a mine's
+                        // slot is not a forward slot), before the slot UI is refreshed.
                         if( ( ItemManager.Instance.GetItemByIndex( itemData.type, itemData.index ) as WeaponPartInfo ).directionType
                             == WeaponPartInfo.DirectionType.Foward )
                         {

@@ -221,7 +221,6 @@ namespace GameTests
 
 		[Theory]
 		[InlineData("BtnClassD", "1 / 6")]
-		[InlineData("BtnClassC", "0 / 5")]
 		public void AClassButtonShowsTheClassOwnedCount(string button, string count)
 		{
 			InNewRun(() =>

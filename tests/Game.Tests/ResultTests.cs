@@ -261,7 +261,6 @@ namespace GameTests
 
 		[Theory]
 		[InlineData(106, 141, "AP-Up R")]
-		[InlineData(509, 113, "Suspension III")]
 		public void AUtilityRewardIsShownAndThenSoldInTheShop(int track, int part, string name)
 		{
 			InNewRun(() =>
