@@ -22,6 +22,9 @@ namespace GameHost
 			{ "resultScene", new[] { typeof(Camera), typeof(UIAchievementMessage), typeof(ResultStage) } },
 		};
 
+		/// <summary>The class buttons of the garage's and the car store's main screen.</summary>
+		private static readonly IEnumerable<string> ClassButtons = "ABCDE".Select(c => "RootMainScreen/BtnClass" + c);
+
 		/// <summary>
 		/// Scene name to paths under its UI root that the scene nests (a grid inside its scroll view), made blank; a path
 		/// ending in "#Type" holds that script of the game (a label with the script that fills it), and "#field=value"
@@ -30,10 +33,10 @@ namespace GameHost
 		public static readonly Dictionary<string, string[]> Content = new Dictionary<string, string[]>
 		{
 			{ "resultScene", new[] { "RankListScrollView/RankListGrid" } },
-			{ "carstore", "ABCDE".Select(c => "RootMainScreen/BtnClass" + c).ToArray() },
+			{ "carstore", ClassButtons.ToArray() },
 			{ "mapselect", Enumerable.Range(1, 6).Select(n => "TrackScrollViewSeason:" + n + "/TrackListRoot/RootSeasonPass").Concat(new[] { "RootTrackInfo/RootMainWindow/BtnRaceStart" }).ToArray() },
 			{ "garage", new[] { "RootBoosts/RootMainWindow/BtnStartRace", "RootShopList/ShopListScrollView/ShopListGrid", "RootAssemblyList/AssemblyListScrollView/AssemblyListGrid", "RootPaintList/PaintListScrollView/PaintListGrid", "RootUpgradeMenuWeapons/WeaponListScrollView/WeaponListGrid",
-				"RootBoosts/RootPowerPackage/LabelRemainTime#RefreshPowerPackage", "RootBoosts/RootDoubleReward/LabelRemainTime#RefreshDoubleReward" }.Concat("ABCDE".Select(c => "RootMainScreen/BtnClass" + c)).ToArray() },
+				"RootBoosts/RootPowerPackage/LabelRemainTime#RefreshPowerPackage", "RootBoosts/RootDoubleReward/LabelRemainTime#RefreshDoubleReward" }.Concat(ClassButtons).ToArray() },
 		};
 
 		/// <summary>Buttons that the scenes wire to a handler not named On{Button} or On{Button}Clicked: button, handler.</summary>

@@ -50,8 +50,9 @@ public class CustomizeCarSetting : MonoBehaviour
 		if (isPlayer)
 		{
 			SetupPlayerWeapons(stageStarter);
-			SCar car = SaveData.Instance.CurrentCar;
-			SetupHealth(car == null ? 0 : car.arrUpgradeLevels[0], CommonData.Instance.IsPowerPackage ? 1 : 0, car == null ? new List<int>() : car.listUtilIndices.ConvertAll(index =>
+			// Without a saved car (the tutorial) the chassis is stock: level 0, no parts.
+			SCar car = SaveData.Instance.CurrentCar ?? new SCar();
+			SetupHealth(car.arrUpgradeLevels[0], CommonData.Instance.IsPowerPackage ? 1 : 0, car.listUtilIndices.ConvertAll(index =>
 			{
 				SItemData itemData;
 				SaveData.Instance.GetItemDataByInventoryIndex(index, out itemData);
