@@ -942,6 +942,7 @@ public class BaseStage : MonoBehaviour
                 {
                     UIMessageManager.Instance.AddItem(string.Format(Localization.Get("MSG_MISSION_CLEARED"), 1), 3f);
                     isMission1Clear = true;
+                    MasterAudio.PlaySound("ui_missionClear");
                 }
                 break;
             case 2:
@@ -949,10 +950,10 @@ public class BaseStage : MonoBehaviour
                 {
                     UIMessageManager.Instance.AddItem(string.Format(Localization.Get("MSG_MISSION_CLEARED"), 2), 3f);
                     isMission2Clear = true;
+                    MasterAudio.PlaySound("ui_missionClear");
                 }
                 break;
         }
-        MasterAudio.PlaySound("ui_missionClear");
     }
 
     public void CheckApRemainMission()
@@ -1115,7 +1116,7 @@ public class BaseStage : MonoBehaviour
                 isMission1Clear == false)
             {
                 UIMessageManager.Instance.AddItem(Localization.Get(isPower ? "MSG_POWER_RAM_ATTACK" : "MSG_RAM_ATTACK") + " " + ramAttackCount + " / " + _trackInfo.mission1int, 3f);
-                if (_trackInfo.mission1int == (int)ramAttackCount)
+                if (_trackInfo.mission1int <= (int)ramAttackCount)
                 {
                     MissionClear(1);
                 }
@@ -1124,7 +1125,7 @@ public class BaseStage : MonoBehaviour
                 isMission2Clear == false)
             {
                 UIMessageManager.Instance.AddItem(Localization.Get(isPower ? "MSG_POWER_RAM_ATTACK" : "MSG_RAM_ATTACK") + " " + ramAttackCount + " / " + _trackInfo.mission2int, 3f);
-                if (_trackInfo.mission2int == (int)ramAttackCount)
+                if (_trackInfo.mission2int <= (int)ramAttackCount)
                 {
                     MissionClear(2);
                 }
@@ -1307,7 +1308,7 @@ public class BaseStage : MonoBehaviour
                 for (int i = 0; i < EntityInfo.objList.Count; ++i)
                 {
                     EntityInfo newTarget = EntityInfo.objList[i];
-                    if (newTarget == null)
+                    if (newTarget == null || newTarget.health.curHealth <= 0.0f)
                         continue;
                     if (newTarget.isControlPlayer == true)
                         continue;

@@ -180,10 +180,11 @@ public class BaseWeapon : MonoBehaviour
 
         }
 
-        // Beam weapons always get a capacity of 100, whatever the inspector sets.
+        // Beam weapons always get a capacity of 100, whatever the inspector sets, and start full.
         if (weaponType == EWeaponType.BEAM_TYPE)
         {
             ammoCount = 100;
+            curAmmoCount = ammoCount;
         }
 
         if( QualityManager.quality <= MwQuality.Low ) {
@@ -744,7 +745,8 @@ public class BaseWeapon : MonoBehaviour
             // Here entityInfo must already be set by FirstWeaponActivate, or this throws.
             if (audio && audio.loop && entityInfo.isControlPlayer)
             {
-                MasterAudio.PlaySound3DFollowTransformAndForget(audio.clip.name, _tr);
+                // Kept, so StopLoopFX can stop the loop when the trigger is released.
+                loopSoundResult = MasterAudio.PlaySound3DFollowTransform(audio.clip.name, _tr);
             }
         }
         else

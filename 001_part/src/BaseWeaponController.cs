@@ -223,16 +223,18 @@ public class BaseWeaponController : MonoBehaviour
     public virtual float GetAverageWeaponDistance()
     {
         float result = 0;
+        int selectedCount = 0;
         foreach (BaseWeapon weapon in weaponSet)
         {
             if (weapon.IsSelected)
             {
                 result += weapon.range;
+                selectedCount++;
             }
         }
-        // Divides by the total count, not just the selected weapons. For example, one selected
-        // weapon with range 100 out of 2 gives 50, and an empty list gives NaN.
-        return result / weaponSet.Count;
+        // The average of the selected weapons only: one selected weapon with range 100 out of 2
+        // gives 100, and none selected gives 0.
+        return selectedCount == 0 ? 0 : result / selectedCount;
     }
 
     public void WeaponAiming( Vector3 pos )

@@ -59,9 +59,9 @@ public class BumperCrasher : MonoBehaviour
 		Renderer[] rendererList = GetComponentsInChildren<Renderer>();
 		foreach(Renderer renderer in rendererList)
 		{
-			// sharedMaterials is used, so SetFloat later changes the shared material for every
-			// renderer that uses it, not just this car.
-			Material[] materialList = renderer.sharedMaterials;
+			// materials gives this renderer its own copies, so SetFloat later changes this car only,
+			// not every renderer that shares the asset.
+			Material[] materialList = renderer.materials;
 			foreach(Material material in materialList)
 			{
 				if(material.shader.name.Contains("Car Paint Medium Detail Decal")

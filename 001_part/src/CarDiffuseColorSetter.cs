@@ -148,11 +148,10 @@ public class CarDiffuseColorSetter : MonoBehaviour
                 Material brakeLight3D = MwUtil.FindMaterialByContainWord(transform, "brake_lights");
                 brakeMat = brakeLight3D;
             }
-            // Brake intensity is written only at night, so switching back to day leaves the night
-            // value on this material.
-            if (brakeMat && isNight)
+            // Brake intensity is the night value at night and 0 by day, as with BrakeLights.
+            if (brakeMat)
             {
-                brakeMat.SetFloat("_Intensity", nightBreakLightValue);
+                brakeMat.SetFloat("_Intensity", isNight ? nightBreakLightValue : 0);
             }
 
             if (isNight == true)

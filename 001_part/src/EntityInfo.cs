@@ -288,13 +288,13 @@ public class EntityInfo : MonoBehaviour {
 			if (isControlPlayer == false) {
 				var wCnt = 0;	
 				for (var i = 0; i < objList.Count; ++i) {
-					if (objList[i].isEndRace == true) {
+					if (objList[i].isEndRace == true && objList[i].isControlPlayer == false) {
 						wCnt++;	
 					}
 				}
 				
-				// Counts every finished car, the player included, against the list size minus one,
-				// so all enemies are treated as finished once that many are done.
+				// Counts the finished enemies, the player left out, against the list size minus
+				// one, so all enemies are finished once that many are done.
 				var length = (objList.Count - 1);
 				if ((wCnt >= length) && (baseStage)) {
 					baseStage.OnProcessAllEnemyEndRace();

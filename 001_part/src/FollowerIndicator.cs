@@ -34,7 +34,7 @@ public class FollowerIndicator : MonoBehaviour
 
 	public static void SetSpeedUnitString( GameSettings.SPEED_UNIT speedUnit )
 	{
-		// KPH gets metres; any other unit gets feet.
+		// km/h gets metres; any other unit gets feet.
 		if ( speedUnit == GameSettings.SPEED_UNIT.KMPH )
 		{
 			sSpeedUnitStr = "m";

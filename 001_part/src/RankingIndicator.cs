@@ -115,6 +115,8 @@ public class RankingIndicator : PropergateListener
 			this.targetIndicatorList[this.curTargetIndicatorIndex].GetComponent<CircleTargetAnimator>().SetRatio(aimRatio);
 		}
 		wasTarget = true;
+		// A TargetOff still pending from a LockOff would clear the lock just set.
+		CancelInvoke("TargetOff");
 		// Fades the name panel in to full alpha over 0.15 s.
 		StartCoroutine(HideTargetLabel(1f, 0.15f, Time.time));
 	}
@@ -122,6 +124,7 @@ public class RankingIndicator : PropergateListener
 	public void SetPrevPlayer()
 	{
 		prevPlayer = true;
+		CancelInvoke("PrevOff");
 		StartCoroutine(HideTargetLabel(1f, 0.15f, Time.time));
 	}
 
@@ -165,6 +168,9 @@ public class RankingIndicator : PropergateListener
 			sp.color = color;
 			yield return null;
 		}
+		label2.color = targetColor;
+		sliderForeground.color = targetColor;
+		sliderBackground.color = targetColor;
 	}
 
 	private void TargetOff()
@@ -298,7 +304,8 @@ public class RankingIndicator : PropergateListener
 		rankingCalulator.UpdateDistance(this, ai.GetPosition());
 		float num = Vector3.Distance(this.mainCamera.transform.position, this._tr.position);
 		entityInfo.distanceToCamera = num;
-		if (!isVisible)
+		// The controlled car has no widgets; it returns below whatever its visibility.
+		if (!isVisible && !entityInfo.isControlPlayer)
 		{
 			if (indicator.activeSelf)
 			{

@@ -118,9 +118,9 @@ public class SCar
 		
 		for(int i = 0; i < UPGRADE_TYPE_COUNT; ++i)
 		{
-			// Each level is capped to the chassis maximum for its slot before the v13 shift below,
-			// so an old level is checked against the wrong slot's maximum.
-			retCar.arrUpgradeLevels[i] = Math.Min(br.ReadInt32(), cci.GetMaxUpgradeLevel(i));
+			// Each level is capped to the chassis maximum of the slot it ends in: before v13 that
+			// is the next slot, after the shift below.
+			retCar.arrUpgradeLevels[i] = Math.Min(br.ReadInt32(), cci.GetMaxUpgradeLevel(version < 13 ? i + 1 : i));
 		}
 
 		// v13 미만 버전 보정

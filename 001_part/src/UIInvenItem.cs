@@ -104,6 +104,8 @@ public class UIInvenItem : MonoBehaviour
 	
 	public void SetSelection(bool isSelected)
 	{
+		mIsSelected = isSelected;
+
 		if(isSelected)
 		{
 			// deselect other parts

@@ -282,7 +282,7 @@ public class UILoadingScreen : MonoBehaviour
 		mRILblTrackName.text = trackName;
 
 		// A racer count of zero shows only the track name and the LB_LEARN_TO_DRIVE text; every
-		// other detail is hidden.
+		// other detail is hidden until a later call with racers shows it again.
 		if (racerCount == 0)
 		{
 			mRILblRacerCount.text = Localization.Get("LB_LEARN_TO_DRIVE");
@@ -301,6 +301,18 @@ public class UILoadingScreen : MonoBehaviour
 		}
 		else
 		{
+			NGUITools.SetActive(mRILblConstraint.gameObject, true);
+			NGUITools.SetActive(mRILblLaps.gameObject, true);
+			NGUITools.SetActive(mRILblRaceType.gameObject, true);
+			NGUITools.SetActive(mRISprMission1.gameObject, true);
+			NGUITools.SetActive(mRISprMission2.gameObject, true);
+			NGUITools.SetActive(mRILblMission1.gameObject, true);
+			NGUITools.SetActive(mRILblMission2.gameObject, true);
+			NGUITools.SetActive(mRILblTipOfToday.gameObject, true);
+			for (int i = 0; i < 3; ++i)
+				NGUITools.SetActive(mRISprStars[i].gameObject, true);
+			NGUITools.SetActive(mRILblPosition.gameObject, true);
+
 			mRILblConstraint.text = constraint;
 			mRILblRacerCount.text = LABEL_COLOR + Localization.Get("LB_RACERS") + "[-] " + racerCount.ToString();
 			// Zero laps leaves the laps label blank.
@@ -372,6 +384,7 @@ public class UILoadingScreen : MonoBehaviour
 		IsShow = false;
 		
 		NGUITools.SetActive(mLoadingScreenRoot, false);
+		NGUITools.SetActive(mLoadingScreenRaceInfoRoot, false);
 	}
 
 	// Loading gauge

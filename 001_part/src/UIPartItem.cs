@@ -21,6 +21,8 @@ public class UIPartItem : MonoBehaviour
 	
 	public void SetSelection(bool isSelected)
 	{
+		mIsSelected = isSelected;
+
 		if(isSelected)
 		{
 			// deselect other parts

@@ -95,6 +95,8 @@ public class UIWeaponUpItem : MonoBehaviour
 
     public void SetSelection(bool isSelected)
     {
+        mIsSelected = isSelected;
+
         if (isSelected == true)
         {
             // Every sibling must have a UIWeaponUpItem or GetComponent returns null and the call

@@ -770,8 +770,8 @@ public class carstore : MonoBehaviour
             }
 
             ChangeSelectedCarFromClass(CarChasisInfo.CAR_CLASS.A);
-            // Only the owned-count label is refreshed here, not the full UI.
-            RefreshOwnStateLabel();
+            // The car changed, so the whole UI is refreshed.
+            RefreshAllUI();
         }
     }
 
@@ -786,7 +786,7 @@ public class carstore : MonoBehaviour
             }
 
             ChangeSelectedCarFromClass(CarChasisInfo.CAR_CLASS.B);
-            RefreshOwnStateLabel();
+            RefreshAllUI();
         }
     }
 
@@ -801,7 +801,7 @@ public class carstore : MonoBehaviour
             }
 
             ChangeSelectedCarFromClass(CarChasisInfo.CAR_CLASS.C);
-            RefreshOwnStateLabel();
+            RefreshAllUI();
         }
     }
 
@@ -816,7 +816,7 @@ public class carstore : MonoBehaviour
             }
 
             ChangeSelectedCarFromClass(CarChasisInfo.CAR_CLASS.D);
-            RefreshOwnStateLabel();
+            RefreshAllUI();
         }
     }
 
@@ -831,7 +831,7 @@ public class carstore : MonoBehaviour
             }
 
             ChangeSelectedCarFromClass(CarChasisInfo.CAR_CLASS.E);
-            RefreshOwnStateLabel();
+            RefreshAllUI();
         }
     }
 

@@ -345,7 +345,7 @@ public partial class garage : MonoBehaviour
                 return;
 
             ChangeSelectedCarFromClass(CarChasisInfo.CAR_CLASS.A);
-            RefreshOwnStateLabel();
+            RefreshAllUI();
         }
     }
     
@@ -358,7 +358,7 @@ public partial class garage : MonoBehaviour
                 return;
 
             ChangeSelectedCarFromClass(CarChasisInfo.CAR_CLASS.B);
-            RefreshOwnStateLabel();
+            RefreshAllUI();
         }
     }
     
@@ -371,7 +371,7 @@ public partial class garage : MonoBehaviour
                 return;
 
             ChangeSelectedCarFromClass(CarChasisInfo.CAR_CLASS.C);
-            RefreshOwnStateLabel();
+            RefreshAllUI();
         }
     }
     
@@ -384,7 +384,7 @@ public partial class garage : MonoBehaviour
                 return;
 
             ChangeSelectedCarFromClass(CarChasisInfo.CAR_CLASS.D);
-            RefreshOwnStateLabel();
+            RefreshAllUI();
         }
     }
     
@@ -397,7 +397,7 @@ public partial class garage : MonoBehaviour
                 return;
 
             ChangeSelectedCarFromClass(CarChasisInfo.CAR_CLASS.E);
-            RefreshOwnStateLabel();
+            RefreshAllUI();
         }
     }
 

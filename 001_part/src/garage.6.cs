@@ -91,9 +91,9 @@ public partial class garage : MonoBehaviour
                                         
                                         if( errCode2 == SaveData.ITEM_ERROR_CODE.SUCCESS )
                                         {
-                                            // The confirmed replacement does not call
-                                            // RefreshUtilSlot or ShowItemInfoPanel, unlike the
-                                            // direct success path.
+                                            // The confirmed replacement refreshes the utility
+                                            // slots and the item panel, as the direct success path.
+                                            RefreshUtilSlot();
                                             SaveData.Instance.Save( string.Empty );
                                             
                                             SetListInvenItemInUse( goPartItem );
@@ -106,6 +106,8 @@ public partial class garage : MonoBehaviour
                                             }
                                             
                                             RefreshDashboard();
+                                            
+                                            ShowItemInfoPanel( true );
                                         }
                                     }
                                 } );

@@ -316,6 +316,8 @@ public partial class garage : MonoBehaviour
 	}
 
 	void ShowBoosts() {
+		// A hide still running would turn the reopened window off.
+		StopCoroutine("HideBoostsWindow");
 		StartCoroutine("ShowBoostsWindow");
 	}
 

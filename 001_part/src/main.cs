@@ -97,6 +97,13 @@ public class main : MonoBehaviour
 
         mCarModelRoot = CommonData.Instance.CarModelRoot;
 
+        // Loads the save only when it is not loaded yet, so repeat visits do not reload it. It
+        // comes before the ID check, which reads and may save it.
+        if (!SaveData.Instance.IsLoaded)
+        {
+            SaveData.Instance.Load();
+        }
+
         // If sign-in has not finished, the same ID check runs later in AuthenticateSuccess. If it
         // has, it runs here, and a conflict is only flagged so the intro can show it after the UI
         // appears.
@@ -124,12 +131,6 @@ public class main : MonoBehaviour
         }
 
         GameSettings.Instance.Save();
-
-        // Loads the save only when it is not loaded yet, so repeat visits do not reload it.
-        if (!SaveData.Instance.IsLoaded)
-        {
-            SaveData.Instance.Load();
-        }
 
         InitCar();
         QualitySettings.lodBias = 2.0f;

@@ -240,6 +240,7 @@ public class playerWeaponController : BaseWeaponController
         // Cancels a pending hide so rapid switches keep the label shown a full second after the
         // last switch.
         CancelInvoke("TweakWeaponLabelColorHide");
+        CancelInvoke("RepositionCalcFalse");
         isNeedLabelRepositionCalc = true;
         TweakWeaponLabelColorUnhide();
         Invoke("TweakWeaponLabelColorHide", 1f);
@@ -578,6 +579,13 @@ public class playerWeaponController : BaseWeaponController
 
                     RankingIndicator rankIndi = target.GetComponent<RankingIndicator>();
                     
+                    // The previous target is released before the new one is locked, so LockOff
+                    // does not clear the new lock.
+                    if (oldLockOnCar && oldLockOnCar != useAICon)
+                    {
+                        LockOff();
+                    }
+
                     aimTime += Time.deltaTime;
                     // Ratio grows from 0 to 1 as aimTime reaches the weapon's AimTime, and is
                     // clamped there.
@@ -589,11 +597,6 @@ public class playerWeaponController : BaseWeaponController
                     useAICon.LockOn(aimDistance * aimDistance);
 
                     searcher.SetTarget(target);
-
-                    if (oldLockOnCar && oldLockOnCar != useAICon)
-                    {
-                        LockOff();
-                    }
 
                     if (useAICon)
                         oldLockOnCar = useAICon;

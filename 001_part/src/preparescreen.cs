@@ -165,8 +165,9 @@ public class preparescreen : MonoBehaviour
 		{
 			// The 0.01 floor keeps the log above zero before progress starts to report.
 			float num = Mathf.Max(mAsync.progress, 0.01f);
-			// Checking allowSceneActivation makes sure the hide coroutine starts only once.
-			if (num >= 1f && !mAsync.allowSceneActivation)
+			// A held-back load stops at 0.9. Checking allowSceneActivation makes sure the hide
+			// coroutine starts only once.
+			if (num >= 0.9f && !mAsync.allowSceneActivation)
 			{
 				mIsLoading = false;
 				StartCoroutine("StartHideUI");
@@ -227,5 +228,7 @@ public class preparescreen : MonoBehaviour
 		string text = string.Empty;
 		text = "main";
 		mAsync = Application.LoadLevelAsync(text);
+		// The scene is held back until StartHideUI has faded out.
+		mAsync.allowSceneActivation = false;
 	}
 }

@@ -69,6 +69,12 @@ public class simpleProjectile : BaseProjectile {
 		forward = tr.forward;
 		spawnTime = Time.time;
 		prevPos = tr.position;
+		// A pooled projectile that died with a destroyTime hid its children; they show again.
+		if (alreadyKilled && destroyTime != 0) {
+			foreach (Transform child in transform) {
+				if (!child.GetComponent<DoNotDesoroyBulletImmediatly>()) child.gameObject.SetActive(true);
+			}
+		}
 		alreadyKilled = false;
 		destroyed = false;
 		if (particle) particle.enableEmission = true;

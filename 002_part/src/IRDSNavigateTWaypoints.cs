@@ -122,7 +122,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 						thisCar.listSpeedContainer[i] = thisCar.GetMaxSpeed( i, IRDSWPManager.areaWaypointsChange, IRDSWPManager.wayPointsRace );
 					}else
 					{
-						if ( ( i > thisCar.firstWaypointSpdRest && i < thisCar.lastWaypointSpdRest ) || ( i > thisCar.firstWaypointSpdRest || i < thisCar.lastWaypointSpdRest ) )
+						if ( ( i > thisCar.firstWaypointSpdRest && i < thisCar.lastWaypointSpdRest ) || ( thisCar.firstWaypointSpdRest > thisCar.lastWaypointSpdRest && ( i > thisCar.firstWaypointSpdRest || i < thisCar.lastWaypointSpdRest ) ) )
 							thisCar.listSpeedContainer[i] = thisCar.spdLimit;
 					}
 				}
@@ -133,7 +133,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 						thisCar.listSpeedContainer[i] = thisCar.GetMaxSpeed( i, IRDSWPManager.areaWaypointsChange, IRDSWPManager.wayPointsRace );
 					}else
 					{
-						if ( ( i > thisCar.firstWaypointSpdRest && i < thisCar.lastWaypointSpdRest ) || ( i > thisCar.firstWaypointSpdRest || i < thisCar.lastWaypointSpdRest ) )
+						if ( ( i > thisCar.firstWaypointSpdRest && i < thisCar.lastWaypointSpdRest ) || ( thisCar.firstWaypointSpdRest > thisCar.lastWaypointSpdRest && ( i > thisCar.firstWaypointSpdRest || i < thisCar.lastWaypointSpdRest ) ) )
 							thisCar.listSpeedContainer[i] = thisCar.spdLimit;
 					}
 				}
@@ -146,7 +146,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 						thisCar.listSpeedContainer[i] = thisCar.GetMaxSpeed( i, IRDSWPManager.areaWaypointsChange, IRDSWPManager.wayPointsRace );
 					}else
 					{
-						if ( ( i > thisCar.firstWaypointSpdRest && i < thisCar.lastWaypointSpdRest ) || ( i > thisCar.firstWaypointSpdRest || i < thisCar.lastWaypointSpdRest ) )
+						if ( ( i > thisCar.firstWaypointSpdRest && i < thisCar.lastWaypointSpdRest ) || ( thisCar.firstWaypointSpdRest > thisCar.lastWaypointSpdRest && ( i > thisCar.firstWaypointSpdRest || i < thisCar.lastWaypointSpdRest ) ) )
 							thisCar.listSpeedContainer[i] = thisCar.spdLimit;
 					}
 				}
@@ -230,7 +230,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 		{
 			if ( thisCar.yellowFlag )
 			{
-				if ( ( currentWaypoints > thisCar.firstWaypointSpdRest && currentWaypoints < thisCar.lastWaypointSpdRest ) || ( currentWaypoints > thisCar.firstWaypointSpdRest || currentWaypoints < thisCar.lastWaypointSpdRest ) )
+				if ( ( currentWaypoints > thisCar.firstWaypointSpdRest && currentWaypoints < thisCar.lastWaypointSpdRest ) || ( thisCar.firstWaypointSpdRest > thisCar.lastWaypointSpdRest && ( currentWaypoints > thisCar.firstWaypointSpdRest || currentWaypoints < thisCar.lastWaypointSpdRest ) ) )
 				{
 					thisCar.listSpeedContainer[currentWaypoints] = thisCar.spdLimit;
 					thisCar.listSpeedContainer[currentWaypointPrev] = thisCar.spdLimit;

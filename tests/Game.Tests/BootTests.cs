@@ -82,6 +82,20 @@ namespace GameTests
 				Assert.Equal(83.5f, info.bestLapTime);
 			});
 		}
+
+		[Fact]
+		public void ACarFromASaveBeforeVersion13MovesItsLevelsUpASlotWithinThatSlotsMaximum()
+		{
+			InNewRun(() =>
+			{
+				// Car 101 goes to AP 3, acceleration 4, speed 4, grip 3; a file before v13 starts at acceleration.
+				SCar old = new SCar { carUID = 101, arrUpgradeLevels = new[] { 4, 4, 3, 0, 0 } };
+				MemoryStream stream = new MemoryStream();
+				old.Write(new BinaryWriter(stream));
+				stream.Position = 0;
+				Assert.Equal(new[] { 0, 4, 4, 3, 0 }, SCar.Read(new BinaryReader(stream), 12).arrUpgradeLevels);
+			});
+		}
 	}
 }
 

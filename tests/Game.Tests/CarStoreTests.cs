@@ -58,6 +58,7 @@ namespace GameTests
 				Assert.Equal("0 / 4", Game.Label("LabelCarOwnState"));
 
 				Game.Click("BtnClassD");
+				Assert.Equal("PYTHON", Game.Label("LabelCarName"));
 				Assert.Equal("9,500", Game.Label("LabelCost"));
 				Assert.Equal("0 / 6", Game.Label("LabelCarOwnState"));
 

@@ -176,6 +176,24 @@ namespace GameTests
 		}
 	
 		[Fact]
+		public void AShotTheRangeEndedShowsItsTrailAgainWhenThePoolFiresItOnceMore()
+		{
+			InNewRun(() =>
+			{
+				Race(101, 100);
+				// The bullet's art: a trail that stays a moment after the shot has died.
+				GameObject bullet = (GameObject)Resources.Load("parts/weapon/Bullet");
+				bullet.GetComponent<simpleProjectile>().destroyTime = 0.5f;
+				new GameObject("Trail").transform.parent = bullet.transform;
+				UntilArmed();
+				Game.Press("FireButton", true);
+				simpleProjectile[] flying = Object.FindObjectsOfType<simpleProjectile>().Where(p => !p.alreadyKilled).ToArray();
+				Assert.NotEmpty(flying);
+				Assert.All(flying, p => Assert.True(p.transform.GetChild(0).gameObject.activeSelf));
+			});
+		}
+
+		[Fact]
 		public void ShotsWearACarDownAndAtZeroAPItDiesOnceAndLeavesTheRace()
 		{
 			InNewRun(() =>

@@ -220,8 +220,29 @@ namespace GameTests
 		}
 
 		[Theory]
+		[InlineData("BtnShop", "BtnShopWeapons", "ShopItem(Clone)_000500_100", "MSG_BUY_PART_TITLE")]
+		[InlineData("BtnAssembly", "BtnAssemblyWeapons", "InvenItem(Clone)_100", null)]
+		public void APadControllerConfirmsTheItemATouchSelected(string screen, string tab, string item, string box)
+		{
+			InNewRun(() =>
+			{
+				Prepare(3000, 101);
+				AddPart(100);
+				OpenGarage();
+				Game.Click(screen);
+				Game.Click(tab);
+				Game.Click(item);
+				UICamera.currentScheme = UICamera.ControlScheme.Controller;
+				Game.Press(item, true);
+				Game.Press(item, false);
+				Assert.Equal(box, BoxTitle);
+				Assert.Equal(box == null, SaveData.Instance.IsInUse(0));
+			});
+		}
+
+		[Theory]
 		[InlineData("BtnClassD", "1 / 6")]
-		public void AClassButtonShowsTheClassOwnedCount(string button, string count)
+		public void AClassButtonShowsTheFirstCarOfTheClassAndItsOwnedCount(string button, string count)
 		{
 			InNewRun(() =>
 			{
@@ -230,6 +251,7 @@ namespace GameTests
 				Assert.Equal("2 / 6", Game.Label("LabelOwnState"));
 				Game.Click(button);
 				Assert.Equal(count, Game.Label("LabelOwnState"));
+				Assert.Equal("PYTHON", CarName);
 			});
 		}
 

@@ -189,6 +189,8 @@ namespace GameTests
 			InNewRun(() =>
 			{
 				EnterRace(104);
+				// The player's car out of the camera's view, as its renderer reports it.
+				Player.SendMessage("BecameInvisible");
 				EntityInfo last = Bots.Last();
 				Assert.Equal(1, Rank(Player));
 				Assert.Same(last.GetComponent<RankingIndicator>(), RankingCalulator.Instance.GetLastPlayrer());
@@ -201,6 +203,24 @@ namespace GameTests
 				Assert.False(last.isEndRace);
 				DriveLap(last);
 				Assert.True(last.isEndRace);
+				Assert.Empty(Debug.Errors);
+			});
+		}
+
+		[Fact]
+		public void OnAYellowFlagOnlyTheRestrictedZoneIsSlowed()
+		{
+			InNewRun(() =>
+			{
+				EnterRace(101);
+				IRDSCarControllerAI car = Bots.First().GetComponent<IRDSCarControllerAI>();
+				car.yellowFlag = true;
+				car.firstWaypointSpdRest = 2;
+				car.lastWaypointSpdRest = 5;
+				car.spdLimit = 10f;
+				DriveLap(Bots.First());
+				// The zone's waypoints 3 and 4, and the two its look-ahead reaches from there.
+				Assert.Equal(new[] { 3, 4, 5, 6 }, Enumerable.Range(0, car.listSpeedContainer.Length).Where(i => car.listSpeedContainer[i] == 10f));
 			});
 		}
 
@@ -259,6 +279,17 @@ namespace GameTests
 				Game.Settle(3f);
 				Assert.Equal("resultScene", Application.loadedLevelName);
 				Assert.Equal(8, ResultData.Instance.myRank);
+			});
+			InNewRun(() =>
+			{
+				EnterRace(101);
+				DriveLap(Player);
+				foreach (EntityInfo bot in Bots.Skip(1))
+				{
+					DriveLap(bot);
+				}
+				Assert.Equal("newScene3", Application.loadedLevelName);
+				Assert.Equal(string.Empty, Game.Label("MiniTimer"));
 			});
 		}
 
