@@ -8,7 +8,7 @@ public class AIWeaponController : BaseWeaponController
 	
 	int mask;
 	Transform _tr;
-	float aimingDistanceSqrt;
+	float aimingDistanceSqr;
 	
 	// Use this for initialization
 	void Start () {
@@ -16,7 +16,7 @@ public class AIWeaponController : BaseWeaponController
 		targetManager = GetComponent<AISearchTarget>();
 		
 		// Squared so Update can compare against sqrMagnitude without a square root.
-		aimingDistanceSqrt = targetManager.aimingDistance * targetManager.aimingDistance;
+		aimingDistanceSqr = targetManager.aimingDistance * targetManager.aimingDistance;
 		
 		mask = 0;
 		// Only the Default layer is raycast; the & 31 keeps the shift within 0..31, so a -1 from
@@ -116,10 +116,9 @@ public class AIWeaponController : BaseWeaponController
 			SetNonMineWeapon();
 			
 			Vector3 tarPos = target._tr.position;
-			float distance = Vector3.Distance(transform.position, tarPos);			
-			float distanceSqrt = (transform.position - tarPos).sqrMagnitude;
+			float distanceSqr = (transform.position - tarPos).sqrMagnitude;
 			
-			if(distanceSqrt < aimingDistanceSqrt)
+			if(distanceSqr < aimingDistanceSqr)
 			{
 				if(enableFire)
 				{
