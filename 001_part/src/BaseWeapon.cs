@@ -428,8 +428,8 @@ public class BaseWeapon : MonoBehaviour
 
         if (isEnableShell)
         {
-            Transform obj = PoolManager.Pools["Shell"].Spawn(this.shell.transform, shellPoint.position, spawnPoint.rotation);
-            GameObject shell = obj.gameObject;
+            Transform shellTransform = PoolManager.Pools["Shell"].Spawn(this.shell.transform, shellPoint.position, spawnPoint.rotation);
+            GameObject shell = shellTransform.gameObject;
             // The shell is thrown horizontally away from the vehicle centre and inherits the
             // vehicle's velocity. This needs Rigidbody components on both the shell and the root.
             Vector3 throwVec = (shellPoint.transform.position - _tr.root.position);
@@ -757,23 +757,23 @@ public class BaseWeapon : MonoBehaviour
                 {
                     MasterAudio.AudioGroupInfo group = MasterAudio.GetGroupInfo(audio.clip.name);
 
-                    // The name says stopped, but this counts the sources that are playing. When
+                    // This counts the sources that are playing. When
                     // all are busy, the last one is stopped to free a voice.
-                    int stoppedCount = 0;
+                    int playingCount = 0;
                     for (int i = 0; i < group.Sources.Count; i++)
                     {
                         MasterAudio.AudioInfo info = group.Sources[i];
 
                         if (info.Source.isPlaying)
                         {
-                            stoppedCount++;
+                            playingCount++;
                         }
                     }
-                    if (group.Sources.Count == stoppedCount)
+                    if (group.Sources.Count == playingCount)
                     {
-                        // If the group has no sources, stoppedCount - 1 is -1 and this indexes out
+                        // If the group has no sources, playingCount - 1 is -1 and this indexes out
                         // of range.
-                        group.Sources[stoppedCount - 1].Variation.Stop();
+                        group.Sources[playingCount - 1].Variation.Stop();
                     }
 
                     
