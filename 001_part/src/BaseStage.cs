@@ -83,7 +83,7 @@ public class BaseStage : MonoBehaviour
 
         if (CommonData.Instance.TutorialMode)
         {
-			GameObject obj = Instantiate(Resources.Load("RootTutorial") as GameObject, Vector3.zero, Quaternion.identity) as GameObject;
+			Instantiate(Resources.Load("RootTutorial") as GameObject, Vector3.zero, Quaternion.identity);
         }
 
 
@@ -725,8 +725,7 @@ public class BaseStage : MonoBehaviour
                     {
                         int prevStarScore = SaveData.Instance.StarScore;
 
-                        float raceTime = raceTimeOfCurrentPlayerDriver;
-                        float recordTime = raceTime;
+                        float recordTime = raceTimeOfCurrentPlayerDriver;
                         // && binds tighter than ||. A COURSE or SPEED race that ended without
                         // finishing, or any ELIMINATION race, stores 99999 as its record time.
                         if ((_trackInfo.raceType == TrackInfo.RACE_TYPE.COURSE || _trackInfo.raceType == TrackInfo.RACE_TYPE.SPEED) && !endType
@@ -776,7 +775,7 @@ public class BaseStage : MonoBehaviour
                             float bonusRate = SaveData.Instance.DailyBonusRateValue;
                             // The bonus is added on top of the total before doubling. A reward of
                             // 2000 at rate 0.5 becomes 3000, and 6000 with double reward on.
-                            correctedReward += (int)((float)correctedReward * bonusRate);
+                            correctedReward += (int)(correctedReward * bonusRate);
                             ResultData.Instance.dailyBonusRate = bonusRate;
                         }
 						if (CommonData.Instance.IsDoubleReward)
@@ -971,7 +970,7 @@ public class BaseStage : MonoBehaviour
                 float apRatio = EntityInfo.controlPlayer.GetComponent<MwHealth>().GetApRatio();
                 // The AP ratio is scaled to percent and must be strictly above the target. A ratio
                 // of 0.45 clears a target of 40 but not one of 45.
-                if (_trackInfo.mission1int < (EntityInfo.controlPlayer.GetComponent<MwHealth>().GetApRatio()*100.0f))
+                if (_trackInfo.mission1int < (apRatio*100.0f))
                 {
                     MissionClear(1);
                 }
@@ -979,7 +978,7 @@ public class BaseStage : MonoBehaviour
             else if (_trackInfo.mission2type == TrackInfo.MISSION_TYPE.REMAIN_AP && isMission2Clear == false)
             {
                 float apRatio = EntityInfo.controlPlayer.GetComponent<MwHealth>().GetApRatio();
-                if (_trackInfo.mission2int < (EntityInfo.controlPlayer.GetComponent<MwHealth>().GetApRatio()*100.0f))
+                if (_trackInfo.mission2int < (apRatio*100.0f))
                 {
                     MissionClear(2);
                 }
@@ -1116,7 +1115,7 @@ public class BaseStage : MonoBehaviour
                 isMission1Clear == false)
             {
                 UIMessageManager.Instance.AddItem(Localization.Get(isPower ? "MSG_POWER_RAM_ATTACK" : "MSG_RAM_ATTACK") + " " + ramAttackCount + " / " + _trackInfo.mission1int, 3f);
-                if (_trackInfo.mission1int <= (int)ramAttackCount)
+                if (_trackInfo.mission1int <= ramAttackCount)
                 {
                     MissionClear(1);
                 }
@@ -1125,7 +1124,7 @@ public class BaseStage : MonoBehaviour
                 isMission2Clear == false)
             {
                 UIMessageManager.Instance.AddItem(Localization.Get(isPower ? "MSG_POWER_RAM_ATTACK" : "MSG_RAM_ATTACK") + " " + ramAttackCount + " / " + _trackInfo.mission2int, 3f);
-                if (_trackInfo.mission2int <= (int)ramAttackCount)
+                if (_trackInfo.mission2int <= ramAttackCount)
                 {
                     MissionClear(2);
                 }
