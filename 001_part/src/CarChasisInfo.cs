@@ -68,10 +68,10 @@ public class CarChasisInfo : BasePartInfo
 		
 		// The paint names must be separated by a comma and a space exactly; a bare comma leaves
 		// the names joined together in one entry.
-		string[] strArray = Regex.Split(strPaintList, ", ");
-		foreach(string str in strArray)
+		string[] paintNames = Regex.Split(strPaintList, ", ");
+		foreach(string paintName in paintNames)
 		{
-			paintList.Add(str.Trim());
+			paintList.Add(paintName.Trim());
 		}
 		
 		this.spdLevelUpCount = spdLevelUpCount;
