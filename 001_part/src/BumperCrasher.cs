@@ -75,15 +75,13 @@ public class BumperCrasher : MonoBehaviour
 					}
 					if(material.HasProperty("_Reflection"))
 					{
-						float value = material.GetFloat("_Reflection");
-						materialData.originReflectionPower = value;
+						materialData.originReflectionPower = material.GetFloat("_Reflection");
 						materialData.hasReflection = true;
 					}
 					
 					if(material.HasProperty("_FrezPow"))
 					{
-						float value = material.GetFloat("_FrezPow");
-						materialData.originFresnelPower = value;
+						materialData.originFresnelPower = material.GetFloat("_FrezPow");
 						materialData.hasFresnel = true;
 					}
 					
