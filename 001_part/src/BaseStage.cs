@@ -334,9 +334,9 @@ public class BaseStage : MonoBehaviour
 
     private void ChangeLogoPanelDepth()
     {
-        Transform fadeOutRoot = MwUtil.FindChildRecursive(mTrUIRoot, "RootLogo");
+        Transform rootLogo = MwUtil.FindChildRecursive(mTrUIRoot, "RootLogo");
 
-        UIPanel panel = fadeOutRoot.GetComponent<UIPanel>();
+        UIPanel panel = rootLogo.GetComponent<UIPanel>();
 
         if (panel != null)
         {
@@ -1467,8 +1467,8 @@ public class BaseStage : MonoBehaviour
 
         if (gameMode == CustomStageStarter.GameMode.SPEED_RACE)
         {
-           Transform trans = MwUtil.FindChildRecursive(cameraGO.transform.parent, "ColliderChangeWeapon");
-           BrakeIndicator brakeIndicator = trans.GetComponentsInChildren<BrakeIndicator>(true)[0];
+           Transform colliderChangeWeapon = MwUtil.FindChildRecursive(cameraGO.transform.parent, "ColliderChangeWeapon");
+           BrakeIndicator brakeIndicator = colliderChangeWeapon.GetComponentsInChildren<BrakeIndicator>(true)[0];
            if (brakeIndicator != null)
            {
                Destroy(brakeIndicator);
