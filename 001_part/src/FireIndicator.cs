@@ -32,31 +32,29 @@ public class FireIndicator : MonoBehaviour {
 
 	void Awake() {
 		curAimNum = 0;
-
-		curAimNum = 0;
 		normalColor	= new Color32(198, 255, 255, 255);
 		selectedColor	= new Color32(198, 100, 100, 255);
 		
-		var uiRoot = (Transform)null;
+		Transform uiRoot = null;
 
 		var list = UIRoot.list;
 		// Uses the last UI root whose child camera is orthographic; if none qualifies, uiRoot
 		// stays null.
-		foreach (var it in list)
+		foreach (var root in list)
 		{
-			var tmpCam = it.gameObject.GetComponentInChildren<Camera> ();
-			if(tmpCam.orthographic != true)
+			var cam = root.gameObject.GetComponentInChildren<Camera> ();
+			if(cam.orthographic != true)
 			{
 				continue;
 			}
 
-			uiRoot = it.transform;
+			uiRoot = root.transform;
 		}
-		var tmp = MwUtil.FindChildRecursive(uiRoot, "ui_move");
+		var hud = MwUtil.FindChildRecursive(uiRoot, "ui_move");
 
-		if (tmp != null)
+		if (hud != null)
 		{
-			hudPanel = tmp.gameObject;
+			hudPanel = hud.gameObject;
 		}
 
 		var prefList = new List<string>();
@@ -70,17 +68,17 @@ public class FireIndicator : MonoBehaviour {
 		// The crosshair at each index must match a weapon AimingType value, since curAimNum
 		// indexes this list.
 		for (var i = 0; i < prefList.Count; ++i) {
-			var obj1 = Resources.Load(prefList[i]) as GameObject;
+			var crosshairPrefab = Resources.Load(prefList[i]) as GameObject;
 			
 			//crosshairListを見て表示を切り替える。
-			var prefab1 = NGUITools.AddChild(hudPanel, obj1);
-			crosshairList.Add(prefab1.GetComponent<Crosshair>());
+			var crosshair = NGUITools.AddChild(hudPanel, crosshairPrefab);
+			crosshairList.Add(crosshair.GetComponent<Crosshair>());
 			crosshairList[i].SetActive(false);
 		}
 
-		var obj2 = Resources.Load("GUI/Templates/WeaponInfo") as GameObject;
+		var weaponInfoPrefab = Resources.Load("GUI/Templates/WeaponInfo") as GameObject;
 		
-		weaponInfo      =  NGUITools.AddChild(hudPanel, obj2);
+		weaponInfo      =  NGUITools.AddChild(hudPanel, weaponInfoPrefab);
 		
 		ammCountLabel = weaponInfo.transform.Find(
 							"ammoCount").GetComponent<UILabel>();
@@ -134,8 +132,7 @@ public class FireIndicator : MonoBehaviour {
 		Vector3 forward = transform.forward;
 		forward.Normalize();
 		
-		var ctrl = weaponController;
-		var aimPos			= ctrl.aimPos;
+		var aimPos			= weaponController.aimPos;
 
 		// On the first pass there is no previous aim, so the aim point is placed at screen centre
 		// on the near clip plane.
@@ -148,7 +145,7 @@ public class FireIndicator : MonoBehaviour {
 		
 		Vector3 aimToScreenPos	= mainCamera.WorldToScreenPoint( aimPos );
 		
-		BaseWeapon		curWeapon = ctrl.GetCurWeapon();
+		BaseWeapon		curWeapon = weaponController.GetCurWeapon();
 
 		if (curWeapon) {
 			curAimNum = (int)curWeapon.AimingType;
