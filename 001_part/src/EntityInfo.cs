@@ -218,7 +218,7 @@ public class EntityInfo : MonoBehaviour {
 	public float GetEstimateLastLaptime(float trackLength) {
 		float result = 0.0f;
 		var lapCount = IRDSStatistics.GetTotalLaps();
-		var totalLength = (float)lapCount * trackLength;
+		var totalLength = lapCount * trackLength;
 
         Debug.Log ("enter GetLastLaptime");
 
@@ -255,8 +255,7 @@ public class EntityInfo : MonoBehaviour {
 	public float GetVelocityByKmPerHour() {
 		// Speed is taken as an absolute value, so reversing counts as forward speed; m/s times 3.6
 		// gives km/h.
-		var result = Mathf.Abs(drivetrain.velo) * 3.6f;
-		return result;
+		return Mathf.Abs(drivetrain.velo) * 3.6f;
 	}
 
     void    Update() {
@@ -264,13 +263,13 @@ public class EntityInfo : MonoBehaviour {
 		if (isStartRace == true && isEndRace == false) {
 			this.raceAccumTime += Time.deltaTime;
 
-			int item = (int)this.GetVelocityByKmPerHour();
+			int speed = (int)this.GetVelocityByKmPerHour();
 			// Adding then halving each frame is an exponential average that weights the newest
 			// speed at half, so it follows recent speed, not the whole race.
-			this.averageVelocity += item;
+			this.averageVelocity += speed;
 			this.averageVelocity /= 2;
 
-			this.oldVelocity = item;
+			this.oldVelocity = speed;
 		}
 
 		if ( ai.GetEndRace() && !isEndRace ) {
@@ -281,8 +280,8 @@ public class EntityInfo : MonoBehaviour {
 				var lapCount = IRDSStatistics.GetTotalLaps();
 				// The position divided by laps plus one is taken as one lap's length. For example,
 				// with 3 laps and position -4000, one lap is 1000 and the total is 3000.
-				var curPos1 = -(ai.GetPosition() / (lapCount + 1));
-				totalTrackLength = curPos1 * lapCount;
+				var lapLength = -(ai.GetPosition() / (lapCount + 1));
+				totalTrackLength = lapLength * lapCount;
 			}
 
 			if (isControlPlayer == false) {
