@@ -299,14 +299,14 @@ public class CustomStageStarter : MonoBehaviour
             }
             else
             {
-                int num = 0;
+                int paintIndex = 0;
                 System.Random rand = new System.Random();
                 do
                 {
-                    num = rand.Next(0, carChasisInfo.paintList.Count);
-                } while (SaveData.Instance.IsLockedPaint(car.carUID, num));
+                    paintIndex = rand.Next(0, carChasisInfo.paintList.Count);
+                } while (SaveData.Instance.IsLockedPaint(car.carUID, paintIndex));
 
-                playerColorNum = num;
+                playerColorNum = paintIndex;
             }
             playerName = SocialManager.Instance.UserName;
         }
