@@ -242,24 +242,24 @@ public class IRDSUnityCarAIController : CarController
                         }
                     }
 
-                    float tempValue = 0;
+                    float evadeSteer = 0;
                     // Off-road wheels on one side override the swerve with a fixed 0.1 offset of
                     // the opposite sign. With both sides or neither side off road, the random
                     // swerve applies.
                     if (wheelChking == 0 || wheelChking == 3)
                     {
-                        tempValue = evadeValue;
+                        evadeSteer = evadeValue;
                     }
                     else if (wheelChking == 1)
                     {
-                        tempValue = 0.1F;
+                        evadeSteer = 0.1F;
                     }
                     else if (wheelChking == 2)
                     {
-                        tempValue = -0.1F;
+                        evadeSteer = -0.1F;
                     }
 
-                    steerInput += tempValue;
+                    steerInput += evadeSteer;
                 }
             }
         }
