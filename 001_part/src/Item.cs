@@ -51,10 +51,10 @@ public class Item : MonoBehaviour {
 		// The light column is made only for visible items above Medium quality.
 		if (lightColumn && gameObject.activeSelf &&
 				QualityManager.quality > MwQuality.Medium) {
-			var obj = Instantiate(lightColumn,
+			var column = Instantiate(lightColumn,
 							transform.position,transform.rotation) as GameObject;
 
-			columnScaler = obj.GetComponent<LightColumnScaler>();
+			columnScaler = column.GetComponent<LightColumnScaler>();
 		}
     }
     
@@ -86,8 +86,7 @@ public class Item : MonoBehaviour {
 
 			case Type.APUpPercent:
 
-					var health = carSetting.health;
-					health.CurApUpByPercent(
+					carSetting.health.CurApUpByPercent(
 						Mathf.Clamp( value, 1.0f, 100.0f) );
 					if (carSetting.entityInfo &&
 					carSetting.entityInfo.isControlPlayer == true) {
