@@ -209,12 +209,12 @@ public sealed class ItemManager
 		// Weapons are added first and utils after, and the shop list keeps this order.
 		foreach(System.Collections.Generic.KeyValuePair<int, WeaponPartInfo> item in weaponSet.dataSet)
 		{
-			mPartInfoList.Add( new System.Collections.Generic.KeyValuePair<int, BasePartInfo>(item.Key, (BasePartInfo)item.Value) ); 
+			mPartInfoList.Add( new System.Collections.Generic.KeyValuePair<int, BasePartInfo>(item.Key, item.Value) ); 
 		}
 
 		foreach(System.Collections.Generic.KeyValuePair<int, UtilInfo> item in utilSet.dataSet)
 		{
-			mPartInfoList.Add( new System.Collections.Generic.KeyValuePair<int, BasePartInfo>(item.Key, (BasePartInfo)item.Value) ); 
+			mPartInfoList.Add( new System.Collections.Generic.KeyValuePair<int, BasePartInfo>(item.Key, item.Value) ); 
 		}
 
 		InitDefaultShopList();
