@@ -25,7 +25,7 @@ public class FontSelector : MonoBehaviour
 
 		Localization.language = language;
 
-		var fonter = Resources.Load("GUI/Fonts/" + fontName,typeof(UIFont));
+		Resources.Load("GUI/Fonts/" + fontName,typeof(UIFont));
 
 		UIFont[] fonts = Resources.FindObjectsOfTypeAll(typeof(UIFont)) as UIFont[];
 
@@ -33,14 +33,13 @@ public class FontSelector : MonoBehaviour
 		{
 			if(font.name.Contains("RefFont"))
 			{
-				foreach(UIFont fonttt in fonts)
+				foreach(UIFont selectedFont in fonts)
 				{
-					if(fonttt.name == fontName)
+					if(selectedFont.name == fontName)
 					{
-						font.replacement = fonttt;
+						font.replacement = selectedFont;
 							
-						string logmsg = "FontSelector setting replacementFont: " + fonttt;
-						Debug.Log(logmsg);
+						Debug.Log("FontSelector setting replacementFont: " + selectedFont);
 							
 						break;
 					}
