@@ -145,8 +145,7 @@ public class CarDiffuseColorSetter : MonoBehaviour
             }
             else
             {
-                Material brakeLight3D = MwUtil.FindMaterialByContainWord(transform, "brake_lights");
-                brakeMat = brakeLight3D;
+                brakeMat = MwUtil.FindMaterialByContainWord(transform, "brake_lights");
             }
             // Brake intensity is the night value at night and 0 by day, as with BrakeLights.
             if (brakeMat)
