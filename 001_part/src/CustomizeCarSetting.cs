@@ -52,7 +52,7 @@ public class CustomizeCarSetting : MonoBehaviour
 			SetupPlayerWeapons(stageStarter);
 			// Without a saved car (the tutorial) the chassis is stock: level 0, no parts.
 			SCar car = SaveData.Instance.CurrentCar ?? new SCar();
-			SetupHealth(car.arrUpgradeLevels[0], CommonData.Instance.IsPowerPackage ? 1 : 0, car.listUtilIndices.ConvertAll(index =>
+			SetupHealth(car.arrUpgradeLevels[(int)CommonData.CAR_UPGRADE_TYPE.AP], CommonData.Instance.IsPowerPackage ? 1 : 0, car.listUtilIndices.ConvertAll(index =>
 			{
 				SItemData itemData;
 				SaveData.Instance.GetItemDataByInventoryIndex(index, out itemData);
@@ -94,13 +94,13 @@ public class CustomizeCarSetting : MonoBehaviour
 	/// </summary>
 	void SetupHealth(int apLevel, int powerPackage, List<int> utilNums)
 	{
-		float ap = carChasisInfo.updradeList[apLevel + powerPackage].GetValue(0);
+		float ap = carChasisInfo.updradeList[apLevel + powerPackage].GetValue((int)CommonData.CAR_UPGRADE_TYPE.AP);
 		foreach (int utilNum in utilNums)
 		{
 			UtilInfo util = (UtilInfo)ItemManager.Instance.GetItemByIndex(SItemData.PART_TYPE.UTIL, utilNum);
 			if (util.type == UtilInfo.Type.AP_Up)
 			{
-				ap += Mathf.Ceil(carChasisInfo.updradeList[apLevel].GetValue(0) * (util.value / 100.0f));
+				ap += Mathf.Ceil(carChasisInfo.updradeList[apLevel].GetValue((int)CommonData.CAR_UPGRADE_TYPE.AP) * (util.value / 100.0f));
 			}
 		}
 		health.maxHealth = ap;
