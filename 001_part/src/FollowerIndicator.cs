@@ -153,15 +153,15 @@ public class FollowerIndicator : MonoBehaviour
 					// 인디케이터 포지션값과 글자의 내용을 갱신한다.
 					fi.moIndicator.localPosition = screenPos;
 
-					float speedValue = shortLen;
+					float shownDistance = shortLen;
 					if( GameSettings.Instance.SpeedUnit == GameSettings.SPEED_UNIT.MPH )
 					{
 						// Metres to feet, e.g. 50 → 164 ft.
-						speedValue = shortLen * 3.28080f;
+						shownDistance = shortLen * 3.28080f;
 					}
 
 
-					fi.mLbInfo.text = fi.mDriverName + "  " + speedValue.ToString("N0") + sSpeedUnitStr;
+					fi.mLbInfo.text = fi.mDriverName + "  " + shownDistance.ToString("N0") + sSpeedUnitStr;
 					
 					NGUITools.SetActive( fi.moIndicator.gameObject, true );
 				}
