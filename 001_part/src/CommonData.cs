@@ -116,7 +116,6 @@ public sealed class CommonData
 	{
 		int maxSeason = -1;
 
-		var list = new List<TrackInfo>();
 		foreach (TrackInfo track in mTrackSet.career)
 		{
 			if ( track.necessaryStarScore <= score && maxSeason < track.season )
