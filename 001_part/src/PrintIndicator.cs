@@ -44,16 +44,15 @@ public class PrintIndicator : PropergateListener
 	{
 		if (uiroot2d == null)
 		{
-			foreach (UIRoot uIRoot in UIRoot.list)
+			foreach (UIRoot root in UIRoot.list)
 			{
-				Camera camera = uIRoot.gameObject.GetComponentInChildren<Camera>();
-				uiroot2d = uIRoot.transform;
+				uiroot2d = root.transform;
 			}
 
-			Transform transform2 = MwUtil.FindChildRecursive(uiroot2d.transform, "ui_move");
-			if (transform2 != null)
+			Transform uiMove = MwUtil.FindChildRecursive(uiroot2d.transform, "ui_move");
+			if (uiMove != null)
 			{
-				hudPanel = transform2.gameObject;
+				hudPanel = uiMove.gameObject;
 			}
 		}
 		if (indicator2D == null)
@@ -71,7 +70,7 @@ public class PrintIndicator : PropergateListener
 
 	private void OnEnable()
 	{
-		if ((bool)indicator && isVisible)
+		if (indicator && isVisible)
 		{
 			NGUITools.SetActive(indicator, true);
 		}
@@ -79,7 +78,7 @@ public class PrintIndicator : PropergateListener
 
 	private void OnDisable()
 	{
-		if ((bool)indicator)
+		if (indicator)
 		{
 			NGUITools.SetActive(indicator, false);
 			// The marker is parked far off-screen as well as deactivated, so a stale position
@@ -124,8 +123,8 @@ public class PrintIndicator : PropergateListener
 		}
 
 		Camera main = Camera.main;
-		float num = Vector3.SqrMagnitude(main.transform.position - tr.position);
-		if (num > maxDistSqr || num < minDistSqr)
+		float distSqr = Vector3.SqrMagnitude(main.transform.position - tr.position);
+		if (distSqr > maxDistSqr || distSqr < minDistSqr)
 		{
 			if (indicator.activeSelf)
 			{
@@ -143,19 +142,19 @@ public class PrintIndicator : PropergateListener
 		// mirror onto the screen.
 		if (position.z > 0f)
 		{
-			Vector3 a = position;
+			Vector3 uiPos = position;
 			// This moves the origin from the bottom-left corner to the screen centre before
 			// remapping to UI units; at 1920 px wide, x 1440 becomes 480.
-			a.x -= (float)main.pixelWidth / 2f;
-			a.y -= (float)main.pixelHeight / 2f;
-			a.z = 0f;
-			a.x = MwUtil.RemapVal(a.x, 0f, (float)main.pixelWidth, 0f, UITools.ScreenWidth);
-			a.y = MwUtil.RemapVal(a.y, 0f, (float)main.pixelHeight, 0f, UITools.ScreenHeight);
-			indicatorTransform.localPosition = a;
+			uiPos.x -= main.pixelWidth / 2f;
+			uiPos.y -= main.pixelHeight / 2f;
+			uiPos.z = 0f;
+			uiPos.x = MwUtil.RemapVal(uiPos.x, 0f, main.pixelWidth, 0f, UITools.ScreenWidth);
+			uiPos.y = MwUtil.RemapVal(uiPos.y, 0f, main.pixelHeight, 0f, UITools.ScreenHeight);
+			indicatorTransform.localPosition = uiPos;
 			// Scale runs on squared distance, from maxScale at the near limit to minScale at the
 			// far one.
-			float num2 = MwUtil.RemapVal(num, minDistSqr, maxDistSqr, maxScale, minScale);
-			indicatorTransform.localScale = new Vector3(num2, num2, 0f);
+			float scale = MwUtil.RemapVal(distSqr, minDistSqr, maxDistSqr, maxScale, minScale);
+			indicatorTransform.localScale = new Vector3(scale, scale, 0f);
 		}
 		else
 		{
