@@ -88,12 +88,12 @@ public class RankingIndicator : PropergateListener
 		this.nameNode.transform.position = new Vector3(0f, -0.5f, 0f);
 		MwUtil.AttachKeepLocal(this._tr, this.tagNode.transform);
 		MwUtil.AttachKeepLocal(this._tr, this.nameNode.transform);
-		Transform transform = this._tr.Find("Collider");
-		if (transform && transform.collider)
+		Transform colliderTransform = this._tr.Find("Collider");
+		if (colliderTransform && colliderTransform.collider)
 		{
 			// Vertical offset from the car pivot to the collider centre, so the reticle sits on
 			// the body. Without a "Collider" child it stays 0.
-			this.targetPosOffset = transform.collider.bounds.center.y - transform.position.y + transform.localPosition.y;
+			this.targetPosOffset = colliderTransform.collider.bounds.center.y - colliderTransform.position.y + colliderTransform.localPosition.y;
 		}
 	}
 
@@ -191,28 +191,28 @@ public class RankingIndicator : PropergateListener
 		// Widgets are built only for cars the local player does not control.
 		if (!entityInfo.isControlPlayer)
 		{
-			Transform transform2 = null;
-			foreach (UIRoot uIRoot in UIRoot.list)
+			Transform uiRoot = null;
+			foreach (UIRoot root in UIRoot.list)
 			{
-				Camera componentInChildren = uIRoot.gameObject.GetComponentInChildren<Camera>();
+				Camera uiCamera = root.gameObject.GetComponentInChildren<Camera>();
 				// Only the root whose UI camera is orthographic is taken.
-				if (componentInChildren.orthographic)
+				if (uiCamera.orthographic)
 				{
-					transform2 = uIRoot.transform;
+					uiRoot = root.transform;
 				}
 			}
-			Transform transform3 = MwUtil.FindChildRecursive(transform2.transform, "ui_move");
-			if (transform3 != null)
+			Transform uiMove = MwUtil.FindChildRecursive(uiRoot.transform, "ui_move");
+			if (uiMove != null)
 			{
-				hudPanel = transform3.gameObject;
+				hudPanel = uiMove.gameObject;
 			}
-			GameObject original = Resources.Load("GUI/Templates/RankingIndicator") as GameObject;
-			indicator = NGUITools.AddChild(hudPanel, original);
+			GameObject indicatorPrefab = Resources.Load("GUI/Templates/RankingIndicator") as GameObject;
+			indicator = NGUITools.AddChild(hudPanel, indicatorPrefab);
 			label = indicator.transform.FindChild("label").GetComponent<UILabel>();
 			distanceSprite = indicator.transform.FindChild("Sprite").GetComponent<UISprite>();
 			indicatorTransform = indicator.transform;
-			GameObject original2 = Resources.Load("GUI/Templates/NameInfo2") as GameObject;
-			nameInfo = NGUITools.AddChild(hudPanel, original2);
+			GameObject nameInfoPrefab = Resources.Load("GUI/Templates/NameInfo2") as GameObject;
+			nameInfo = NGUITools.AddChild(hudPanel, nameInfoPrefab);
 			label2 = nameInfo.transform.FindChild("label").GetComponent<UILabel>();
 			slider = nameInfo.GetComponentsInChildren<UISlider>(true)[0];
 			sliderForeground = slider.transform.GetChild(0).GetComponent<UISprite>();
@@ -241,7 +241,7 @@ public class RankingIndicator : PropergateListener
 	private void OnDestroy()
 	{
 		// Unity's bool test also covers a calculator that was already destroyed during teardown.
-		if ((bool)rankingCalulator)
+		if (rankingCalulator)
 		{
 			rankingCalulator.DeletePlayer(this);
 		}
@@ -253,7 +253,7 @@ public class RankingIndicator : PropergateListener
 	/// </summary>
 	private void OnEnable()
 	{
-		if ((bool)indicator)
+		if (indicator)
 		{
 			NGUITools.SetActive(indicator, true);
 		}
@@ -261,11 +261,11 @@ public class RankingIndicator : PropergateListener
 
 	private void OnDisable()
 	{
-		if ((bool)indicator)
+		if (indicator)
 		{
 			NGUITools.SetActive(indicator, false);
 		}
-		if ((bool)nameInfo)
+		if (nameInfo)
 		{
 			NGUITools.SetActive(nameInfo, false);
 		}
@@ -273,10 +273,10 @@ public class RankingIndicator : PropergateListener
 		{
 			for (int i = 0; i < this.targetIndicatorList.Count; i++)
 			{
-				GameObject gameObject = this.targetIndicatorList[i];
-				if ((bool)gameObject)
+				GameObject targetIndicator = this.targetIndicatorList[i];
+				if (targetIndicator)
 				{
-					gameObject.SetActive(false);
+					targetIndicator.SetActive(false);
 				}
 			}
 		}
@@ -302,8 +302,8 @@ public class RankingIndicator : PropergateListener
 		// Ranking is updated before the visibility checks, so positions stay current for
 		// off-screen cars and the controlled car.
 		rankingCalulator.UpdateDistance(this, ai.GetPosition());
-		float num = Vector3.Distance(this.mainCamera.transform.position, this._tr.position);
-		entityInfo.distanceToCamera = num;
+		float distance = Vector3.Distance(this.mainCamera.transform.position, this._tr.position);
+		entityInfo.distanceToCamera = distance;
 		// The controlled car has no widgets; it returns below whatever its visibility.
 		if (!isVisible && !entityInfo.isControlPlayer)
 		{
@@ -322,9 +322,9 @@ public class RankingIndicator : PropergateListener
 			return;
 		}
 		// Smallest scale for the name panel and reticle at maxDist.
-		float num2 = 0.5f;
+		float minScale = 0.5f;
 		// Markers show only from 7 to 200 units from the camera.
-		if (num > maxDist || num < minDist)
+		if (distance > maxDist || distance < minDist)
 		{
 			if (indicator.activeSelf)
 			{
@@ -349,23 +349,23 @@ public class RankingIndicator : PropergateListener
 		// instead of being mirrored.
 		if (position.z > 0f)
 		{
-			Vector3 a = position;
-			a.x -= (float)mainCamera.pixelWidth / 2f;
-			a.y -= (float)mainCamera.pixelHeight / 2f;
-			a.z = 0f;
-			a.x = MwUtil.RemapVal(a.x, 0f, mainCamera.pixelWidth, 0f, UITools.ScreenWidth);
-			a.y = MwUtil.RemapVal(a.y, 0f, mainCamera.pixelHeight, 0f, UITools.ScreenHeight);
-			indicatorTransform.localPosition = a;
+			Vector3 uiPos = position;
+			uiPos.x -= mainCamera.pixelWidth / 2f;
+			uiPos.y -= mainCamera.pixelHeight / 2f;
+			uiPos.z = 0f;
+			uiPos.x = MwUtil.RemapVal(uiPos.x, 0f, mainCamera.pixelWidth, 0f, UITools.ScreenWidth);
+			uiPos.y = MwUtil.RemapVal(uiPos.y, 0f, mainCamera.pixelHeight, 0f, UITools.ScreenHeight);
+			indicatorTransform.localPosition = uiPos;
 			// Scale runs from 1 at 7 units down to 0.5 at 200.
-			float num3 = MwUtil.RemapVal(num, minDist, maxDist, 1f, 0.5f);
-			indicatorPos.Set(num3, num3, 1f);
+			float scale = MwUtil.RemapVal(distance, minDist, maxDist, 1f, 0.5f);
+			indicatorPos.Set(scale, scale, 1f);
 			indicatorTransform.localScale = indicatorPos;
 			// Mission targets leave the distance sprite as it is, and other cars show it only from
 			// 100 units on.
 			if (this.entityInfo.isMissionTarget)
 			{
 			}
-			else if (num < 100f)
+			else if (distance < 100f)
 			{
 				NGUITools.SetActive(this.distanceSprite.gameObject, false);
 			}
@@ -389,15 +389,15 @@ public class RankingIndicator : PropergateListener
 			position = mainCamera.WorldToScreenPoint(this.nameNodeTransform.position);
 			if (position.z > 0f)
 			{
-				Vector3 a2 = position;
-				a2.x -= (float)mainCamera.pixelWidth / 2f;
-				a2.y -= (float)mainCamera.pixelHeight / 2f;
-				a2.z = 0f;
-				a2.x = MwUtil.RemapVal(a2.x, 0f, mainCamera.pixelWidth, 0f, UITools.ScreenWidth);
-				a2.y = MwUtil.RemapVal(a2.y, 0f, mainCamera.pixelHeight, 0f, UITools.ScreenHeight);
-				nameInfo.transform.localPosition = a2;
-				float num4 = MwUtil.RemapVal(num, minDist, maxDist, 1f, num2);
-				indicatorPos.Set(num4, num4, 1f);
+				Vector3 uiPos = position;
+				uiPos.x -= mainCamera.pixelWidth / 2f;
+				uiPos.y -= mainCamera.pixelHeight / 2f;
+				uiPos.z = 0f;
+				uiPos.x = MwUtil.RemapVal(uiPos.x, 0f, mainCamera.pixelWidth, 0f, UITools.ScreenWidth);
+				uiPos.y = MwUtil.RemapVal(uiPos.y, 0f, mainCamera.pixelHeight, 0f, UITools.ScreenHeight);
+				nameInfo.transform.localPosition = uiPos;
+				float scale = MwUtil.RemapVal(distance, minDist, maxDist, 1f, minScale);
+				indicatorPos.Set(scale, scale, 1f);
 				nameInfo.transform.localScale = indicatorPos;
 				// The health bar is refreshed only while the panel is on screen.
 				this.slider.value = this.health.GetApRatio();
@@ -417,21 +417,21 @@ public class RankingIndicator : PropergateListener
 			{
 				NGUITools.SetActive(targetIndicatorList[curTargetIndicatorIndex], true);
 			}
-			Vector3 position2 = _tr.position;
+			Vector3 targetPos = _tr.position;
 			// Aims at the collider-centre height measured in Awake.
-			position2.y += targetPosOffset;
-			position = mainCamera.WorldToScreenPoint(position2);
+			targetPos.y += targetPosOffset;
+			position = mainCamera.WorldToScreenPoint(targetPos);
 			if (position.z > 0f)
 			{
-				Vector3 a3 = position;
-				a3.x -= (float)mainCamera.pixelWidth / 2f;
-				a3.y -= (float)mainCamera.pixelHeight / 2f;
-				a3.z = 0f;
-				a3.x = MwUtil.RemapVal(a3.x, 0f, mainCamera.pixelWidth, 0f, UITools.ScreenWidth);
-				a3.y = MwUtil.RemapVal(a3.y, 0f, mainCamera.pixelHeight, 0f, UITools.ScreenHeight);
-				targetIndicatorList[curTargetIndicatorIndex].transform.localPosition = a3;
-				float num5 = MwUtil.RemapVal(num, minDist, maxDist, 1f, num2);
-				indicatorPos.Set(num5, num5, 1f);
+				Vector3 uiPos = position;
+				uiPos.x -= mainCamera.pixelWidth / 2f;
+				uiPos.y -= mainCamera.pixelHeight / 2f;
+				uiPos.z = 0f;
+				uiPos.x = MwUtil.RemapVal(uiPos.x, 0f, mainCamera.pixelWidth, 0f, UITools.ScreenWidth);
+				uiPos.y = MwUtil.RemapVal(uiPos.y, 0f, mainCamera.pixelHeight, 0f, UITools.ScreenHeight);
+				targetIndicatorList[curTargetIndicatorIndex].transform.localPosition = uiPos;
+				float scale = MwUtil.RemapVal(distance, minDist, maxDist, 1f, minScale);
+				indicatorPos.Set(scale, scale, 1f);
 				targetIndicatorList[curTargetIndicatorIndex].transform.localScale = indicatorPos;
 			}
 			else
@@ -443,10 +443,10 @@ public class RankingIndicator : PropergateListener
 		{
 			for (int i = 0; i < targetIndicatorList.Count; i++)
 			{
-				GameObject gameObject = targetIndicatorList[i];
-				if (gameObject.activeSelf)
+				GameObject targetIndicator = targetIndicatorList[i];
+				if (targetIndicator.activeSelf)
 				{
-					NGUITools.SetActive(gameObject, false);
+					NGUITools.SetActive(targetIndicator, false);
 				}
 			}
 		}
