@@ -22,8 +22,7 @@ public class RankingCalulator : MonoBehaviour
 				mInst = (RankingCalulator)UnityEngine.Object.FindObjectOfType(typeof(RankingCalulator));
 				if (mInst == null)
 				{
-					GameObject gameObject = new GameObject("_RankingCalulator");
-					mInst = gameObject.AddComponent<RankingCalulator>();
+					mInst = new GameObject("_RankingCalulator").AddComponent<RankingCalulator>();
 				}
 			}
 			return mInst;
@@ -38,15 +37,15 @@ public class RankingCalulator : MonoBehaviour
 	{
 	}
 
-	public void AddPlayer(RankingIndicator obj)
+	public void AddPlayer(RankingIndicator player)
 	{
 		// Dictionary.Add throws if the same indicator registers twice.
-		this.playerMap.Add(obj, 0f);
+		this.playerMap.Add(player, 0f);
 	}
 
-	public void DeletePlayer(RankingIndicator obj)
+	public void DeletePlayer(RankingIndicator player)
 	{
-		this.playerMap.Remove(obj);
+		this.playerMap.Remove(player);
 	}
 
 	public int GetSize()
@@ -58,44 +57,44 @@ public class RankingCalulator : MonoBehaviour
 	/// Rank is 1 plus the number of cars with a smaller value, so equal values share a rank and an
 	/// unregistered car gets 1.
 	/// </summary>
-	public int GetRanking(RankingIndicator obj)
+	public int GetRanking(RankingIndicator player)
 	{
-		int num = 1;
-		if (!this.playerMap.ContainsKey(obj))
+		int rank = 1;
+		if (!this.playerMap.ContainsKey(player))
 		{
-			return num;
+			return rank;
 		}
-		float num2 = this.playerMap[obj];
+		float distance = this.playerMap[player];
 		foreach (KeyValuePair<RankingIndicator, float> current in this.playerMap)
 		{
-			if (current.Value < num2)
+			if (current.Value < distance)
 			{
-				num++;
+				rank++;
 			}
 		}
-		return num;
+		return rank;
 	}
 
 	/// <summary>
 	/// Returns the car whose value is nearest below this one by more than 2, or null if there is
 	/// none.
 	/// </summary>
-	public RankingIndicator GetPrevRankingPlayer(RankingIndicator obj)
+	public RankingIndicator GetPrevRankingPlayer(RankingIndicator player)
 	{
-		if (!this.playerMap.ContainsKey(obj))
+		if (!this.playerMap.ContainsKey(player))
 		{
 			return null;
 		}
-		float num = this.playerMap[obj];
-		float num2 = 9999999f;
+		float distance = this.playerMap[player];
+		float nearestGap = 9999999f;
 		RankingIndicator result = null;
 		foreach (KeyValuePair<RankingIndicator, float> current in this.playerMap)
 		{
-			float num3 = num - current.Value;
-			if (num3 > 2f && num3 < num2)
+			float gap = distance - current.Value;
+			if (gap > 2f && gap < nearestGap)
 			{
 				result = current.Key;
-				num2 = num3;
+				nearestGap = gap;
 			}
 		}
 		return result;
@@ -110,9 +109,9 @@ public class RankingCalulator : MonoBehaviour
 		return list[list.Count - 1].Key;
 	}
 
-	public void UpdateDistance(RankingIndicator obj, float distance)
+	public void UpdateDistance(RankingIndicator player, float distance)
 	{
 		// The indexer also adds a car that was never registered.
-		this.playerMap[obj] = distance;
+		this.playerMap[player] = distance;
 	}
 }
