@@ -113,11 +113,10 @@ public class QualityManager : MonoBehaviour
 	{
 		QualityManager.quality = newQuality;
 		QualityManager.SetQualityPropertyData(QualityManager.quality);
-		bool flag = false;
-		flag = this.IsLegacyGPU();
+		bool isLegacyGPU = this.IsLegacyGPU();
 		if (QualityManager.quality == MwQuality.Low)
 		{
-			if (flag)
+			if (isLegacyGPU)
 			{
 				this.EnableFx(this.bloom, false);
 				if (this.fastBloom)
@@ -156,7 +155,7 @@ public class QualityManager : MonoBehaviour
 		}
 		else if (QualityManager.quality == MwQuality.Medium)
 		{
-			if (flag)
+			if (isLegacyGPU)
 			{
 				this.EnableFx(this.bloom, false);
 				if (this.fastBloom)
@@ -191,7 +190,7 @@ public class QualityManager : MonoBehaviour
 		}
 		else if (QualityManager.quality == MwQuality.High)
 		{
-			if (flag)
+			if (isLegacyGPU)
 			{
 				this.EnableFx(this.bloom, false);
 				if (this.fastBloom)
@@ -229,7 +228,7 @@ public class QualityManager : MonoBehaviour
 		}
 		else if (QualityManager.quality == MwQuality.Highest)
 		{
-			if (flag)
+			if (isLegacyGPU)
 			{
 				this.EnableFx(this.bloom, false);
 				if (this.fastBloom)
@@ -277,7 +276,7 @@ public class QualityManager : MonoBehaviour
 	/// </summary>
 	private void EnableFx(MonoBehaviour fx, bool enable)
 	{
-		if ((bool)fx)
+		if (fx)
 		{
 			fx.enabled = enable;
 		}
@@ -289,52 +288,52 @@ public class QualityManager : MonoBehaviour
 	/// </summary>
 	private MwQuality ApproxQuality()
 	{
-		int num = SystemInfo.graphicsPixelFillrate;
+		int fillrate = SystemInfo.graphicsPixelFillrate;
 		// A negative fill rate means it is unknown, so one is estimated; shader level 30 with 4
 		// cores and 512 MB VRAM gives 3000 * 2 * 2 = 12000.
-		if (num < 0)
+		if (fillrate < 0)
 		{
 			int graphicsShaderLevel = SystemInfo.graphicsShaderLevel;
 			if (graphicsShaderLevel < 10)
 			{
-				num = 1000;
+				fillrate = 1000;
 			}
 			else if (graphicsShaderLevel < 20)
 			{
-				num = 1300;
+				fillrate = 1300;
 			}
 			else if (graphicsShaderLevel < 30)
 			{
-				num = 2000;
+				fillrate = 2000;
 			}
 			else
 			{
-				num = 3000;
+				fillrate = 3000;
 			}
 			int processorCount = SystemInfo.processorCount;
 			if (processorCount >= 6)
 			{
-				num *= 3;
+				fillrate *= 3;
 			}
 			else if (processorCount >= 3)
 			{
-				num *= 2;
+				fillrate *= 2;
 			}
 			int graphicsMemorySize = SystemInfo.graphicsMemorySize;
 			if (graphicsMemorySize >= 512)
 			{
-				num *= 2;
+				fillrate *= 2;
 			}
 			else if (graphicsMemorySize <= 128)
 			{
-				num /= 2;
+				fillrate /= 2;
 			}
 		}
 		// At 1280x720 and 30 fps the base rate is (921600 + 120000) * 30 / 1e6 = 31.25, and each
-		// entry in array is a multiple of it.
-		int num2 = Screen.width * Screen.height + 120000;
-		float num3 = (float)num2 * (this.minAcceptableFramerate / 1E+06f);
-		float[] array = new float[]
+		// entry in thresholds is a multiple of it.
+		int pixels = Screen.width * Screen.height + 120000;
+		float baseRate = pixels * (this.minAcceptableFramerate / 1E+06f);
+		float[] thresholds = new float[]
 		{
 			5f,
 			30f,
@@ -343,36 +342,36 @@ public class QualityManager : MonoBehaviour
 			200f,
 			320f
 		};
-		int num4 = 0;
+		int level = 0;
 		// This counts the thresholds exceeded, capped at one below the number of Unity quality
 		// levels.
-		while (num4 < QualitySettings.names.Length - 1 && (float)num > num3 * array[num4])
+		while (level < QualitySettings.names.Length - 1 && fillrate > baseRate * thresholds[level])
 		{
-			num4++;
+			level++;
 		}
 		MwQuality result = MwQuality.Low;
 		// The GPU name shifts the level by -1, 0 or +1, and screens wider than 1920 or fill rates
 		// under 6000 drop it one more each.
-		num4 += this.AdjustLevel();
+		level += this.AdjustLevel();
 		if (Screen.width > 1920)
 		{
-			num4--;
+			level--;
 		}
-		if (num < 6000)
+		if (fillrate < 6000)
 		{
-			num4--;
+			level--;
 		}
 		// The level floors at 1, which still maps to Low; 2 or 3 gives Medium, and 4 or more gives
 		// High.
-		if (num4 < 1)
+		if (level < 1)
 		{
-			num4 = 1;
+			level = 1;
 		}
-		if (num4 >= 4)
+		if (level >= 4)
 		{
 			result = MwQuality.High;
 		}
-		else if (num4 >= 2)
+		else if (level >= 2)
 		{
 			result = MwQuality.Medium;
 		}
@@ -399,19 +398,19 @@ public class QualityManager : MonoBehaviour
 		{
 			if (graphicsDeviceName.Contains("SGX"))
 			{
-				int num;
+				int model;
 				// The first digit run in the name is taken as the model, and SGX up to 540 counts
 				// as legacy.
-				if (Regex.Match(graphicsDeviceName, "[0-9]+").Success && int.TryParse(Regex.Match(graphicsDeviceName, "[0-9]+").Value, out num) && num <= 540)
+				if (Regex.Match(graphicsDeviceName, "[0-9]+").Success && int.TryParse(Regex.Match(graphicsDeviceName, "[0-9]+").Value, out model) && model <= 540)
 				{
 					result = true;
 				}
 			}
 			else if (graphicsDeviceName.Contains("Adreno"))
 			{
-				int num2;
+				int model;
 				// "Adreno (TM) 220" yields 220, which is at most 230 and counts as legacy.
-				if (Regex.Match(graphicsDeviceName, "[0-9]+").Success && int.TryParse(Regex.Match(graphicsDeviceName, "[0-9]+").Value, out num2) && num2 <= 230)
+				if (Regex.Match(graphicsDeviceName, "[0-9]+").Success && int.TryParse(Regex.Match(graphicsDeviceName, "[0-9]+").Value, out model) && model <= 230)
 				{
 					result = true;
 				}
@@ -439,22 +438,22 @@ public class QualityManager : MonoBehaviour
 		}
 		if (!graphicsDeviceName.Contains("Mali-T") && graphicsDeviceName.Contains("PowerVR"))
 		{
-			int num;
-			if (Regex.Match(graphicsDeviceName, "[0-9]+").Success && int.TryParse(Regex.Match(graphicsDeviceName, "[0-9]+").Value, out num))
+			int model;
+			if (Regex.Match(graphicsDeviceName, "[0-9]+").Success && int.TryParse(Regex.Match(graphicsDeviceName, "[0-9]+").Value, out model))
 			{
 				if (graphicsDeviceName.Contains("SGX"))
 				{
 					// SGX 541 to 543 matches neither bound and keeps 0.
-					if (num <= 540)
+					if (model <= 540)
 					{
 						result = -1;
 					}
-					else if (num >= 544)
+					else if (model >= 544)
 					{
 						result = 1;
 					}
 				}
-				else if (num >= 6400)
+				else if (model >= 6400)
 				{
 					result = 1;
 				}
@@ -462,14 +461,14 @@ public class QualityManager : MonoBehaviour
 		}
 		else if (graphicsDeviceName.Contains("Adreno"))
 		{
-			int num2;
-			if (Regex.Match(graphicsDeviceName, "[0-9]+").Success && int.TryParse(Regex.Match(graphicsDeviceName, "[0-9]+").Value, out num2))
+			int model;
+			if (Regex.Match(graphicsDeviceName, "[0-9]+").Success && int.TryParse(Regex.Match(graphicsDeviceName, "[0-9]+").Value, out model))
 			{
-				if (num2 <= 230)
+				if (model <= 230)
 				{
 					result = -1;
 				}
-				else if (num2 >= 320)
+				else if (model >= 320)
 				{
 					result = 1;
 				}
