@@ -24,7 +24,7 @@ public class RankingIndicator : PropergateListener
 
 	private UILabel label;
 
-	private UILabel label2;
+	private UILabel nameLabel;
 
 	private UISprite distanceSprite;
 
@@ -155,20 +155,19 @@ public class RankingIndicator : PropergateListener
 	/// </summary>
 	private IEnumerator HideTargetLabel(float targetAlpha, float duration, float timeStamp)
 	{
-		Color originColor = label2.color;
+		Color originColor = nameLabel.color;
 		Color targetColor = originColor;
 		targetColor.a = targetAlpha;
 		while (Time.time < timeStamp + duration)
 		{
 			float t = MwUtil.RemapVal(Time.time, timeStamp, timeStamp + duration, 0f, 1f);
-			UISprite sp = sliderBackground;
 			Color color = Color.Lerp(originColor, targetColor, t);
-			label2.color = color;
+			nameLabel.color = color;
 			sliderForeground.color = color;
-			sp.color = color;
+			sliderBackground.color = color;
 			yield return null;
 		}
-		label2.color = targetColor;
+		nameLabel.color = targetColor;
 		sliderForeground.color = targetColor;
 		sliderBackground.color = targetColor;
 	}
@@ -213,7 +212,7 @@ public class RankingIndicator : PropergateListener
 			indicatorTransform = indicator.transform;
 			GameObject nameInfoPrefab = Resources.Load("GUI/Templates/NameInfo2") as GameObject;
 			nameInfo = NGUITools.AddChild(hudPanel, nameInfoPrefab);
-			label2 = nameInfo.transform.FindChild("label").GetComponent<UILabel>();
+			nameLabel = nameInfo.transform.FindChild("label").GetComponent<UILabel>();
 			slider = nameInfo.GetComponentsInChildren<UISlider>(true)[0];
 			sliderForeground = slider.transform.GetChild(0).GetComponent<UISprite>();
 			sliderBackground = slider.transform.GetChild(1).GetComponent<UISprite>();
@@ -452,7 +451,7 @@ public class RankingIndicator : PropergateListener
 		}
 		if (ai && label)
 		{
-			label2.text = driverName;
+			nameLabel.text = driverName;
 		}
 	}
 }
