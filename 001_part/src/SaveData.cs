@@ -27,7 +27,7 @@ public class SaveData
 		DONT_EXIST_WEAPON_PART,
 	}
 
-	public delegate void CloudResult(bool flag, string message);
+	public delegate void CloudResult(bool success, string message);
 	public delegate void CloudConflict(ref SaveData localData, ref SaveData cloudData);
 
 	public const int POWER_PACKAGE_BOOSTER_PRICE	= 12000;
