@@ -6,7 +6,7 @@ public class UIInvenItem : MonoBehaviour
 	
 	public bool doubleClickAction = true;
 	
-	private UISlider[] mArrUpgradeProg = new UISlider[3];
+	private UISlider[] mArrUpgradeProg = new UISlider[CInvenData.UPGRADE_TYPE_COUNT];
 	
 	private bool mIsSelected = false;
 	private int mClickCount;
@@ -26,7 +26,7 @@ public class UIInvenItem : MonoBehaviour
 		mTxImage = MwUtil.FindChildRecursive(transform, "Image").GetComponent<UITexture>();
 		mTrRootUpgrades = MwUtil.FindChildRecursive(transform, "RootUpgrades");
 		
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < CInvenData.UPGRADE_TYPE_COUNT; i++)
 		{
 			Transform trUpgradeProg = MwUtil.FindChildRecursive(mTrRootUpgrades, "ProgUpgradeType" + (i + 1));
 			mArrUpgradeProg[i] = trUpgradeProg.GetComponent<UISlider>();
@@ -79,7 +79,7 @@ public class UIInvenItem : MonoBehaviour
 
 				if(info.directionType == WeaponPartInfo.DirectionType.Foward)
 				{
-					for (int i = 0; i < 3; i++)
+					for (int i = 0; i < CInvenData.UPGRADE_TYPE_COUNT; i++)
 					{
 						int maxLevelToShow = info.GetMaxUpgradeLevel(i); // Lv1-[15], Lv2-[30], Lv3-[45] 型式으로 표시함
 						
