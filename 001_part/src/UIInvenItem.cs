@@ -83,7 +83,7 @@ public class UIInvenItem : MonoBehaviour
 					{
 						int maxLevelToShow = info.GetMaxUpgradeLevel(i); // Lv1-[15], Lv2-[30], Lv3-[45] 型式으로 표시함
 						
-						((mArrUpgradeProg[i].transform).GetComponent<UIWidget>()).rightAnchor.absolute = ((mArrUpgradeProg[i].transform).GetComponent<UIWidget>()).leftAnchor.absolute + (12 * maxLevelToShow);
+						mArrUpgradeProg[i].transform.GetComponent<UIWidget>().rightAnchor.absolute = mArrUpgradeProg[i].transform.GetComponent<UIWidget>().leftAnchor.absolute + (12 * maxLevelToShow);
 						
 						mArrUpgradeProg[i].value = (float)mInvenData.arrUpgradeLevels[i] / (float)maxLevelToShow;
 					}
