@@ -171,18 +171,18 @@ public class UIGameSettings : MonoBehaviour
 			}
 			
 			// Speed KMPH
-			Transform trBtnMPHKMPH = MwUtil.FindChildRecursive(moSettingsPanelRoot.transform, "BtnKMPH");
-			if(trBtnMPHKMPH != null)
+			Transform trBtnKMPH = MwUtil.FindChildRecursive(moSettingsPanelRoot.transform, "BtnKMPH");
+			if(trBtnKMPH != null)
 			{
-				mTogKMPH = trBtnMPHKMPH.GetComponentsInChildren<UIToggle>(true)[0];
+				mTogKMPH = trBtnKMPH.GetComponentsInChildren<UIToggle>(true)[0];
 				EventDelegate.Add(mTogKMPH.onChange, OnBtnKMPH);
 			}
 			
 			// Speed MPH
-			Transform trBtnMPMPH = MwUtil.FindChildRecursive(moSettingsPanelRoot.transform, "BtnMPH");
-			if(trBtnMPMPH != null)
+			Transform trBtnMPH = MwUtil.FindChildRecursive(moSettingsPanelRoot.transform, "BtnMPH");
+			if(trBtnMPH != null)
 			{
-				mTogMPH = trBtnMPMPH.GetComponentsInChildren<UIToggle>(true)[0];
+				mTogMPH = trBtnMPH.GetComponentsInChildren<UIToggle>(true)[0];
 				EventDelegate.Add(mTogMPH.onChange, OnBtnMPH);
 			}
 
