@@ -362,7 +362,7 @@ public class UIGameSettings : MonoBehaviour
 			// The Unity object test also skips a reference whose object has been destroyed.
 			if(GameSettings.Instance.customizeCarsetting)
 			{
-				GameSettings.Instance.customizeCarsetting.CameraSetting(0);
+				GameSettings.Instance.customizeCarsetting.CameraSetting((int)GameSettings.CAMERA_VIEW.THIRD_VIEW);
 			}
 		}
 	}
@@ -375,7 +375,7 @@ public class UIGameSettings : MonoBehaviour
 			
 			if(GameSettings.Instance.customizeCarsetting)
 			{
-				GameSettings.Instance.customizeCarsetting.CameraSetting(1);
+				GameSettings.Instance.customizeCarsetting.CameraSetting((int)GameSettings.CAMERA_VIEW.FIRST_VIEW);
 			}
 		}
 	}
