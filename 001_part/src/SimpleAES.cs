@@ -45,7 +45,7 @@ public class SimpleAES
 					using (BinaryWriter swEncrypt = new BinaryWriter(csEncrypt))
 						{
 							//Write all data to the stream.
-							swEncrypt.Write((byte[])buffer);
+							swEncrypt.Write(buffer);
 						}
 						encrypted = msEncrypt.ToArray();
 				}
