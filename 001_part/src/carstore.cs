@@ -92,7 +92,7 @@ public class carstore : MonoBehaviour
     void Awake()
     {
         // Never sleep
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // IAP
         Unibiller.onPurchaseCompleteEvent += onPurchased;
@@ -598,8 +598,8 @@ public class carstore : MonoBehaviour
 
         // Alpha rises in a straight line while the position eases, so the bar is fully opaque
         // exactly when it lands.
-        iTween.ValueTo(mTRRootStatusBar.gameObject, iTween.Hash("from", (float)0.0f,
-                                                                "to", (float)1.0f,
+        iTween.ValueTo(mTRRootStatusBar.gameObject, iTween.Hash("from", 0.0f,
+                                                                "to", 1.0f,
                                                                 "time", timeToMove,
                                                                 "onupdate", (Action<float>)((float x) =>
                                                                 {
@@ -616,8 +616,8 @@ public class carstore : MonoBehaviour
         iTween.Stop(mTRRootStatusOuterBarFrame.gameObject);
         // Raising the right anchor from 0 to 1 makes the frame grow from the left edge to the
         // right.
-        iTween.ValueTo(mTRRootStatusOuterBarFrame.gameObject, iTween.Hash("from", (float)0.0f,
-                                                                          "to", (float)1.0f,
+        iTween.ValueTo(mTRRootStatusOuterBarFrame.gameObject, iTween.Hash("from", 0.0f,
+                                                                          "to", 1.0f,
                                                                           "time", timeToShow,
                                                                           "onupdate", (Action<float>)((float x) =>
                                                                           {
@@ -635,8 +635,8 @@ public class carstore : MonoBehaviour
                                                                    "time", timeToShow,
                                                                    "easetype", iTween.EaseType.easeOutQuint));
 
-        iTween.ValueTo(mTRRootCarInfoScreen.gameObject, iTween.Hash("from", (float)0.0f,
-                                                                    "to", (float)1.0f,
+        iTween.ValueTo(mTRRootCarInfoScreen.gameObject, iTween.Hash("from", 0.0f,
+                                                                    "to", 1.0f,
                                                                     "time", timeToShow,
                                                                     "onupdate", (Action<float>)((float x) =>
                                                                     {
@@ -654,8 +654,8 @@ public class carstore : MonoBehaviour
                                                                 "time", timeToShow,
                                                                 "easetype", iTween.EaseType.easeOutQuint));
 
-        iTween.ValueTo(mTRRootMainScreen.gameObject, iTween.Hash("from", (float)0.0f,
-                                                                 "to", (float)1.0f,
+        iTween.ValueTo(mTRRootMainScreen.gameObject, iTween.Hash("from", 0.0f,
+                                                                 "to", 1.0f,
                                                                  "time", timeToShow,
                                                                  "onupdate", (Action<float>)((float x) =>
                                                                  {
@@ -680,8 +680,8 @@ public class carstore : MonoBehaviour
                                                                "time", time,
                                                                "easetype", iTween.EaseType.easeOutQuint));
 
-        iTween.ValueTo(mTRRootStatusBar.gameObject, iTween.Hash("from", (float)1.0f,
-                                                                "to", (float)0.0f,
+        iTween.ValueTo(mTRRootStatusBar.gameObject, iTween.Hash("from", 1.0f,
+                                                                "to", 0.0f,
                                                                 "time", time,
                                                                 "onupdate", (Action<float>)((float x) =>
                                                                 {
@@ -698,8 +698,8 @@ public class carstore : MonoBehaviour
         mSprStatusOuterBarFrame.alpha = 1.0f;
 
         iTween.Stop(mTRRootStatusOuterBarFrame.gameObject);
-        iTween.ValueTo(mTRRootStatusOuterBarFrame.gameObject, iTween.Hash("from", (float)0.0f,
-                                                                          "to", (float)1.0f,
+        iTween.ValueTo(mTRRootStatusOuterBarFrame.gameObject, iTween.Hash("from", 0.0f,
+                                                                          "to", 1.0f,
                                                                           "time", timeToHide,
                                                                           "onupdate", (Action<float>)((float x) =>
                                                                           {
@@ -722,8 +722,8 @@ public class carstore : MonoBehaviour
                                                                    "time", timeToHide,
                                                                    "easetype", iTween.EaseType.easeOutQuint));
 
-        iTween.ValueTo(mTRRootCarInfoScreen.gameObject, iTween.Hash("from", (float)1.0f,
-                                                                    "to", (float)0.0f,
+        iTween.ValueTo(mTRRootCarInfoScreen.gameObject, iTween.Hash("from", 1.0f,
+                                                                    "to", 0.0f,
                                                                     "time", timeToHide,
                                                                     "onupdate", (Action<float>)((float x) =>
                                                                     {
@@ -744,8 +744,8 @@ public class carstore : MonoBehaviour
                                                                 "time", timeToHide,
                                                                 "easetype", iTween.EaseType.easeOutQuint));
 
-        iTween.ValueTo(mTRRootMainScreen.gameObject, iTween.Hash("from", (float)1.0f,
-                                                                 "to", (float)0.0f,
+        iTween.ValueTo(mTRRootMainScreen.gameObject, iTween.Hash("from", 1.0f,
+                                                                 "to", 0.0f,
                                                                  "time", timeToHide,
                                                                  "onupdate", (Action<float>)((float x) =>
                                                                  {
