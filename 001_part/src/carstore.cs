@@ -1210,36 +1210,36 @@ public class carstore : MonoBehaviour
         CarChasisInfo carInfo = ItemManager.Instance.GetCarData(mCurCarUID);
         if (carInfo != null)
         {
-            CarChasisInfo.CAR_CLASS oldCarClass = CarChasisInfo.CAR_CLASS.NONE;
+            CarChasisInfo.CAR_CLASS selectedCarClass = CarChasisInfo.CAR_CLASS.NONE;
             if (mPopupListClass.value == "CLASS A") 
             {	
-				oldCarClass = CarChasisInfo.CAR_CLASS.A;
+				selectedCarClass = CarChasisInfo.CAR_CLASS.A;
 			}
             else if (mPopupListClass.value == "CLASS B") 
             {	
-				oldCarClass = CarChasisInfo.CAR_CLASS.B;
+				selectedCarClass = CarChasisInfo.CAR_CLASS.B;
 			}
             else if (mPopupListClass.value == "CLASS C") 
             {	
-				oldCarClass = CarChasisInfo.CAR_CLASS.C;
+				selectedCarClass = CarChasisInfo.CAR_CLASS.C;
 			}
             else if (mPopupListClass.value == "CLASS D") 
             {	
-				oldCarClass = CarChasisInfo.CAR_CLASS.D;
+				selectedCarClass = CarChasisInfo.CAR_CLASS.D;
 			}
             else if (mPopupListClass.value == "CLASS E") 
             {	
-				oldCarClass = CarChasisInfo.CAR_CLASS.E;
+				selectedCarClass = CarChasisInfo.CAR_CLASS.E;
 			}
 
             // Returns early when the popup shows the current car's class. This covers the change
             // fired by RefreshClassButton setting the value.
-            if (carInfo.carClass == oldCarClass)
+            if (carInfo.carClass == selectedCarClass)
             {	
 				return;
 			}
 
-            ChangeSelectedCarFromClass(oldCarClass);
+            ChangeSelectedCarFromClass(selectedCarClass);
             // A full refresh is needed here because the car changed.
             RefreshAllUI();
         }
