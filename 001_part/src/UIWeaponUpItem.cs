@@ -34,8 +34,8 @@ public class UIWeaponUpItem : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             // Needs ProgUpgradeType1 to 3 under RootUpgrades, one slider per upgrade kind.
-            Transform trUpGorade = MwUtil.FindChildRecursive(mTrRootUpgrades, "ProgUpgradeType" + (i + 1).ToString());
-            mArrUpgradeProg[i] = trUpGorade.GetComponent<UISlider>();
+            Transform trUpgradeProg = MwUtil.FindChildRecursive(mTrRootUpgrades, "ProgUpgradeType" + (i + 1).ToString());
+            mArrUpgradeProg[i] = trUpgradeProg.GetComponent<UISlider>();
         }
     }
 
