@@ -20,7 +20,7 @@ public class UIWeaponUpItem : MonoBehaviour
     UILabel                 mLbOwnerName;
 
     Transform               mTrRootUpgrades;
-    UISlider[]              mArrUpgradeProg             = new UISlider[3];
+    UISlider[]              mArrUpgradeProg             = new UISlider[CInvenData.UPGRADE_TYPE_COUNT];
 
     UITexture               mTxImage;
 
@@ -31,7 +31,7 @@ public class UIWeaponUpItem : MonoBehaviour
         mTxImage        = MwUtil.FindChildRecursive(transform, "Image").GetComponent<UITexture>();
 
         mTrRootUpgrades = MwUtil.FindChildRecursive(transform, "RootUpgrades");
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < CInvenData.UPGRADE_TYPE_COUNT; i++)
         {
             // Needs ProgUpgradeType1 to 3 under RootUpgrades, one slider per upgrade kind.
             Transform trUpgradeProg = MwUtil.FindChildRecursive(mTrRootUpgrades, "ProgUpgradeType" + (i + 1).ToString());
@@ -78,7 +78,7 @@ public class UIWeaponUpItem : MonoBehaviour
                 WeaponPartInfo partInfo = item as WeaponPartInfo;
                 if (partInfo.directionType == WeaponPartInfo.DirectionType.Foward)      // 전방 무기 3가지 종류에 대해서만 업그레이드를 표시.
                 {
-                    for (int i = 0; i < 3; i++)
+                    for (int i = 0; i < CInvenData.UPGRADE_TYPE_COUNT; i++)
                     {
                         int maxLv               = partInfo.GetMaxUpgradeLevel(i);
                         UIWidget barAnchorWidget = mArrUpgradeProg[i].transform.GetComponent<UIWidget>();
