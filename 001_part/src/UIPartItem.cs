@@ -26,12 +26,12 @@ public class UIPartItem : MonoBehaviour
 		if(isSelected)
 		{
 			// deselect other parts
-			UIEventListener[] gos = transform.parent.GetComponentsInChildren<UIEventListener>();
-			foreach (UIEventListener go in gos)
+			UIEventListener[] listeners = transform.parent.GetComponentsInChildren<UIEventListener>();
+			foreach (UIEventListener listener in listeners)
 			{
-				if (go.gameObject != gameObject)
+				if (listener.gameObject != gameObject)
 				{
-					go.gameObject.GetComponent<UIPartItem>().SetSelection(false);
+					listener.gameObject.GetComponent<UIPartItem>().SetSelection(false);
 				}
 			}
 		}
