@@ -199,8 +199,8 @@ public class carstore : MonoBehaviour
 
 
         // Setting up popup list
-        Transform trPopuplListClass = MwUtil.FindChildRecursive(mTRRootMainScreen, "PopupListClass");
-        mPopupListClass = trPopuplListClass.GetComponent<UIPopupList>();
+        Transform trPopupListClass = MwUtil.FindChildRecursive(mTRRootMainScreen, "PopupListClass");
+        mPopupListClass = trPopupListClass.GetComponent<UIPopupList>();
 
         // Get own state label
         Transform trBtnCash = MwUtil.FindChildRecursive(mTRRootStatusBar, "BtnCash");
