@@ -663,14 +663,14 @@ public partial class garage : MonoBehaviour
 			UnmountItem( car.arrWeaponIndices[ i ] );
 			// When the assembly view was opened from the top-level command bar, the garage returns
 			// there after the change.
-			if ( PrevGarageState == GARAGE_STATE.MIN )
+			if ( PrevGarageState == GARAGE_STATE.MAIN )
 				OnBtnBackClicked();
 		}
 		else
 		{
 			switch (GarageState)
 			{
-			case GARAGE_STATE.MIN:
+			case GARAGE_STATE.MAIN:
 			{
 				HideCommandBar();
 				ShowMainScreen(false);
@@ -685,7 +685,7 @@ public partial class garage : MonoBehaviour
 				break;
 				
 			case GARAGE_STATE.ASSEMBLY_LIST:
-				if ( PrevGarageState == GARAGE_STATE.MIN )
+				if ( PrevGarageState == GARAGE_STATE.MAIN )
 					OnBtnBackClicked();
 				else
 					ShowAssemblyWeaponList();
@@ -714,14 +714,14 @@ public partial class garage : MonoBehaviour
 		if ( car.arrMineIndices[ 0 ] >= 0 )
 		{
 			UnmountItem( car.arrMineIndices[ 0 ] );
-			if ( PrevGarageState == GARAGE_STATE.MIN )
+			if ( PrevGarageState == GARAGE_STATE.MAIN )
 				OnBtnBackClicked();
 		}
 		else
 		{
 			switch (GarageState)
 			{
-			case GARAGE_STATE.MIN:
+			case GARAGE_STATE.MAIN:
 			{
 				HideCommandBar();
 				ShowMainScreen(false);
@@ -736,7 +736,7 @@ public partial class garage : MonoBehaviour
 				break;
 				
 			case GARAGE_STATE.ASSEMBLY_LIST:
-				if ( PrevGarageState == GARAGE_STATE.MIN )
+				if ( PrevGarageState == GARAGE_STATE.MAIN )
 					OnBtnBackClicked();
 				else
 					ShowAssemblyMineList();
@@ -762,7 +762,7 @@ public partial class garage : MonoBehaviour
 		{
 			switch (GarageState)
 			{
-			case GARAGE_STATE.MIN:
+			case GARAGE_STATE.MAIN:
 			{
 				HideCommandBar();
 				ShowMainScreen(false);
@@ -777,7 +777,7 @@ public partial class garage : MonoBehaviour
 				break;
 				
 			case GARAGE_STATE.ASSEMBLY_LIST:
-				if ( PrevGarageState == GARAGE_STATE.MIN )
+				if ( PrevGarageState == GARAGE_STATE.MAIN )
 					OnBtnBackClicked();
 				else
 					ShowAssemblyUtilityList();
@@ -810,7 +810,7 @@ public partial class garage : MonoBehaviour
 			
 			// This runs whether or not the unmount succeeded, so an entry from the top level
 			// always returns there.
-			if ( PrevGarageState == GARAGE_STATE.MIN )
+			if ( PrevGarageState == GARAGE_STATE.MAIN )
 				OnBtnBackClicked();
 		}
 	}
@@ -829,7 +829,7 @@ public partial class garage : MonoBehaviour
 	{
 		switch (GarageState)
 		{
-		case GARAGE_STATE.MIN:
+		case GARAGE_STATE.MAIN:
 			HideCommandBar();
 			break;
 			
@@ -894,9 +894,9 @@ public partial class garage : MonoBehaviour
 
 	void ShowCommandBar()
 	{
-		// Showing the bar marks the garage state as MIN, which the slot click handlers use to
+		// Showing the bar marks the garage state as MAIN, which the slot click handlers use to
 		// route their clicks. For controller input, focus goes to the shop button.
-		GarageState = GARAGE_STATE.MIN;
+		GarageState = GARAGE_STATE.MAIN;
 		mKeyNavBack.onDown = mKeyNavShop.gameObject;
 		if ( UICamera.currentScheme == UICamera.ControlScheme.Controller )
 			UICamera.selectedObject = mKeyNavShop.gameObject;

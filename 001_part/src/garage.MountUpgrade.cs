@@ -31,11 +31,11 @@ public partial class garage : MonoBehaviour
                             
                             if( errCode == SaveData.ITEM_ERROR_CODE.SUCCESS )
                             {
-                                // PART_TYPE.MIN covers both forward weapons and mines, and the 3D
+                                // PART_TYPE.WEAPON covers both forward weapons and mines, and the 3D
                                 // model is attached only when the item lands in a forward slot. A
                                 // mine matches none of the first forwardWeaponCount slots, so no
                                 // model is attached for it.
-                                if( itemData.type == SItemData.PART_TYPE.MIN )
+                                if( itemData.type == SItemData.PART_TYPE.WEAPON )
                                 {
                                     for( int i=0; i<carInfo.forwardWeaponCount; ++i )
                                     {
@@ -187,7 +187,7 @@ public partial class garage : MonoBehaviour
             {
                 switch( (SItemData.PART_TYPE)itemData.type )
                 {
-                    case SItemData.PART_TYPE.MIN:
+                    case SItemData.PART_TYPE.WEAPON:
                         // A forward weapon's model is removed for the slot that was just freed (a mine's
                         // slot is not a forward slot), before the slot UI is refreshed.
                         if( ( ItemManager.Instance.GetItemByIndex( itemData.type, itemData.index ) as WeaponPartInfo ).directionType
@@ -303,7 +303,7 @@ public partial class garage : MonoBehaviour
                                     {
                                         switch( (SItemData.PART_TYPE)itemData.type )
                                         {
-                                            case SItemData.PART_TYPE.MIN:
+                                            case SItemData.PART_TYPE.WEAPON:
                                                 WeaponPartInfo wpnPart
                                                     = part as WeaponPartInfo;
                                                 
@@ -653,7 +653,7 @@ public partial class garage : MonoBehaviour
             
             // Only forward weapons can be upgraded here; mines and any other part types are
             // skipped.
-            if( itemData.type == SItemData.PART_TYPE.MIN )
+            if( itemData.type == SItemData.PART_TYPE.WEAPON )
             {
                 WeaponPartInfo pi = (WeaponPartInfo)item;
                 if( pi.directionType != WeaponPartInfo.DirectionType.Foward )
@@ -1007,7 +1007,7 @@ public partial class garage : MonoBehaviour
         
         if( SaveData.Instance.GetInventoryItemDataByIndex( inventoryIndex, out invenData ) )
         {
-            if( invenData.itemData.type == SItemData.PART_TYPE.MIN )
+            if( invenData.itemData.type == SItemData.PART_TYPE.WEAPON )
             {
                 BasePartInfo part
                     = ItemManager.Instance.GetItemByIndex( invenData.itemData.type, invenData.itemData.index );

@@ -32,7 +32,7 @@ public partial class garage : MonoBehaviour {
 							string constraintStr = string.Empty;
 							switch( trackInfo.ConstraintType )
 							{
-								case TrackInfo.CONSTRAINT_TYPE.MIN:
+								case TrackInfo.CONSTRAINT_TYPE.CAR_CLASS:
 									constraintStr = trackInfo.GetConstraintString() + "CLASS";
 									break;
 								case TrackInfo.CONSTRAINT_TYPE.SPECIFIC_CAR:
@@ -45,7 +45,7 @@ public partial class garage : MonoBehaviour {
 							string modeName = string.Empty;
 							switch( trackInfo.raceType )
 							{
-								case TrackInfo.RACE_TYPE.MIN:
+								case TrackInfo.RACE_TYPE.NORMAL:
 									modeName = Localization.Get("LB_DESC_BATTLE");
 									break;
 								case TrackInfo.RACE_TYPE.SPEED:
@@ -871,7 +871,7 @@ public partial class garage : MonoBehaviour {
 			
 			// The assembly list returns to where it was opened from: the main screen when entered
 			// directly, otherwise the assembly menu.
-			if( PrevGarageState == GARAGE_STATE.MIN )
+			if( PrevGarageState == GARAGE_STATE.MAIN )
 			{
 				ShowCommandBar();
 				ShowMainScreen( true );
@@ -922,7 +922,7 @@ public partial class garage : MonoBehaviour {
 			}
 			break;
 		
-		case GARAGE_STATE.MIN:
+		case GARAGE_STATE.MAIN:
 		default:
 			// At the top level, back leaves the garage for the scene that matches the garage mode.
 			// Any other mode does nothing.

@@ -37,9 +37,9 @@ public class loadscreen : MonoBehaviour {
 
 							string condition = string.Empty;
 							switch (trackData.ConstraintType) {
-							// CONSTRAINT_TYPE.MIN gets " CLASS" added to its constraint text. Other
+							// CONSTRAINT_TYPE.CAR_CLASS gets " CLASS" added to its constraint text. Other
 							// constraint types not listed here leave the condition empty.
-							case TrackInfo.CONSTRAINT_TYPE.MIN: {
+							case TrackInfo.CONSTRAINT_TYPE.CAR_CLASS: {
 									condition = trackData.GetConstraintString() + " CLASS";
 								}
 								break;
@@ -52,7 +52,7 @@ public class loadscreen : MonoBehaviour {
 							
 							string desc = string.Empty;
 							switch (trackData.raceType) {
-							case TrackInfo.RACE_TYPE.MIN: {
+							case TrackInfo.RACE_TYPE.NORMAL: {
 									desc = Localization.Get("LB_DESC_BATTLE");
 								}
 								break;
