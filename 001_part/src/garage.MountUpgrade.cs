@@ -22,7 +22,7 @@ public partial class garage : MonoBehaviour
                 
                 if( SaveData.Instance.GetItemDataByInventoryIndex( inventoryIndex, out itemData ) )
                 {
-                    BasePartInfo scItem = ItemManager.Instance.GetItemByIndex( (SItemData.PART_TYPE)itemData.type, itemData.index );
+                    BasePartInfo scItem = ItemManager.Instance.GetItemByIndex( itemData.type, itemData.index );
                     
                     if( scItem != null )
                     {
@@ -185,7 +185,7 @@ public partial class garage : MonoBehaviour
             SItemData itemData;
             if( SaveData.Instance.GetItemDataByInventoryIndex( inventoryIndex, out itemData ) )
             {
-                switch( (SItemData.PART_TYPE)itemData.type )
+                switch( itemData.type )
                 {
                     case SItemData.PART_TYPE.WEAPON:
                         // A forward weapon's model is removed for the slot that was just freed (a mine's
@@ -301,7 +301,7 @@ public partial class garage : MonoBehaviour
                                     }
                                     else
                                     {
-                                        switch( (SItemData.PART_TYPE)itemData.type )
+                                        switch( itemData.type )
                                         {
                                             case SItemData.PART_TYPE.WEAPON:
                                                 WeaponPartInfo wpnPart
@@ -339,7 +339,7 @@ public partial class garage : MonoBehaviour
                                 // UnmountItem returns false for a suspension part, which cannot be
                                 // removed, so here the player is told why the sale did not happen.
                                 // Any other failure closes the box silently.
-                                if( (SItemData.PART_TYPE)itemData.type == SItemData.PART_TYPE.UTIL )
+                                if( itemData.type == SItemData.PART_TYPE.UTIL )
                                 {
                                     UtilInfo ui = ItemManager.Instance.GetItemByIndex(
                                         itemData.type, itemData.index ) as UtilInfo;

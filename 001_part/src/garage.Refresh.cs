@@ -376,15 +376,15 @@ public partial class garage : MonoBehaviour {
 			}
 			
 			// Only stat 0 gets the green util bonus appended.
-			mArrCarUpInfoLabel[0].text		= carInfo.updradeList[savedCarInfo.arrUpgradeLevels[0]+(int)powerPackageValue].GetValue(0).ToString();
+			mArrCarUpInfoLabel[0].text		= carInfo.updradeList[savedCarInfo.arrUpgradeLevels[0]+powerPackageValue].GetValue(0).ToString();
 			if( additionalMaxSpeed > 0 )
 			{
 				mArrCarUpInfoLabel[0].text 	+= "[00FF00]+" + additionalMaxSpeed + "[-]";
 			}
 			mArrCarUpInfoLabel[0].text		+= " " + UpgradeInfo.GetUnitString(0);
-			mArrCarUpInfoLabel[1].text		= carInfo.updradeList[savedCarInfo.arrUpgradeLevels[1]+(int)powerPackageValue].GetValue(1).ToString() + " " + UpgradeInfo.GetUnitString(1);
-			mArrCarUpInfoLabel[2].text		= carInfo.updradeList[savedCarInfo.arrUpgradeLevels[2]+(int)powerPackageValue].GetValue(2).ToString() + " " + UpgradeInfo.GetUnitString(2);
-			mArrCarUpInfoLabel[3].text		= carInfo.updradeList[savedCarInfo.arrUpgradeLevels[3]+(int)powerPackageValue].GetValue(3).ToString() + " " + UpgradeInfo.GetUnitString(3);
+			mArrCarUpInfoLabel[1].text		= carInfo.updradeList[savedCarInfo.arrUpgradeLevels[1]+powerPackageValue].GetValue(1).ToString() + " " + UpgradeInfo.GetUnitString(1);
+			mArrCarUpInfoLabel[2].text		= carInfo.updradeList[savedCarInfo.arrUpgradeLevels[2]+powerPackageValue].GetValue(2).ToString() + " " + UpgradeInfo.GetUnitString(2);
+			mArrCarUpInfoLabel[3].text		= carInfo.updradeList[savedCarInfo.arrUpgradeLevels[3]+powerPackageValue].GetValue(3).ToString() + " " + UpgradeInfo.GetUnitString(3);
 		}
 		else
 		{
@@ -470,7 +470,7 @@ public partial class garage : MonoBehaviour {
 			if( savedCarInfo != null )
 			{
 				// For example, level 2 of a max of 5 fills 0.4 of the bar.
-				mArrCarUpInfoProg[i].value = (float)((float)savedCarInfo.arrUpgradeLevels[i] / (float)nMaxUpgradeLevel);
+				mArrCarUpInfoProg[i].value = (float)savedCarInfo.arrUpgradeLevels[i] / (float)nMaxUpgradeLevel;
 			}
 			else
 			{
@@ -535,7 +535,7 @@ public partial class garage : MonoBehaviour {
 												int upgradeMaxLevel		= weaponPart.GetMaxUpgradeLevel( j );
 												UIWidget backWidget	= prog.transform.GetComponent<UIWidget>();
 												backWidget.rightAnchor.absolute = backWidget.leftAnchor.absolute + ( 12 * upgradeMaxLevel );
-												prog.value = (float)((float)invenItemData.arrUpgradeLevels[j] / (float)upgradeMaxLevel);
+												prog.value = (float)invenItemData.arrUpgradeLevels[j] / (float)upgradeMaxLevel;
 											}
 										}
 									}
