@@ -204,18 +204,18 @@ public partial class garage : MonoBehaviour {
 				{
 					// Left goes to the previous child and right to the next, so controller
 					// navigation follows child order; each cell's up returns to the back button.
-					GameObject goNext = arrChildren[i - 1];
-					UIKeyNavigation keyNavNext = goNext.GetComponent<UIKeyNavigation>();
-					if (keyNavNext != null)
-					{ keyNav.onLeft = goNext; }
+					GameObject goPrev = arrChildren[i - 1];
+					UIKeyNavigation keyNavPrev = goPrev.GetComponent<UIKeyNavigation>();
+					if (keyNavPrev != null)
+					{ keyNav.onLeft = goPrev; }
 				}
 				
 				if (i != arrChildren.Count - 1)
 				{
-					GameObject goPrev = arrChildren[i + 1];
-					UIKeyNavigation keyNavPrev = goPrev.GetComponent<UIKeyNavigation>();
-					if (keyNavPrev != null)
-					{ keyNav.onRight = goPrev; }
+					GameObject goNext = arrChildren[i + 1];
+					UIKeyNavigation keyNavNext = goNext.GetComponent<UIKeyNavigation>();
+					if (keyNavNext != null)
+					{ keyNav.onRight = goNext; }
 				}
 				keyNav.onUp = mKeyNavBack.gameObject;
 			}
@@ -418,9 +418,9 @@ public partial class garage : MonoBehaviour {
 	#endregion
 
 	#region ITEM INFO
-	private void ShowItemInfoPanel(bool flag)
+	private void ShowItemInfoPanel(bool bShow)
 	{
-		if (flag)
+		if (bShow)
 		{
 			// All action buttons are hidden first, then only the set for the current state is
 			// shown, so no button from the other list is left visible.
@@ -486,7 +486,7 @@ public partial class garage : MonoBehaviour {
 			iTween.MoveTo(cameraTransformProxy.gameObject, iTween.Hash("position", Vector3.zero, "islocal", true, 
 				"time", 0.666f, "easetype", iTween.EaseType.easeOutQuint));
 		}
-		NGUITools.SetActive(mTRRootItemInfoScreen.gameObject, flag);
+		NGUITools.SetActive(mTRRootItemInfoScreen.gameObject, bShow);
 	}
 	
 	private void RefreshItemInfo(SItemData itemData, int[] upgrades = null)
@@ -638,7 +638,7 @@ public partial class garage : MonoBehaviour {
 			int invenIdx = (int)l.parameter;
 			// The info panel opens only if the inventory key still resolves to an item; otherwise
 			// the selection is kept but nothing is shown.
-			CInvenData invenData = new CInvenData();
+			CInvenData invenData;
 			if (SaveData.Instance.GetInventoryItemDataByIndex(invenIdx, out invenData))
 			{
 				RefreshItemInfo(invenData.itemData, invenData.arrUpgradeLevels);
