@@ -253,13 +253,13 @@ public partial class garage : MonoBehaviour
         }
     }
 
-    private void ShowAllCar(bool flag)
+    private void ShowAllCar(bool bShowAll)
     {
-        if (flag == true)
+        if (bShowAll == true)
         {
             RefreshClassPopupList(false);
 
-            bool isTriggerMap = true;
+            bool isShowLRBtns = true;
             if (CommonData.Instance.GarageMode == CommonData.GARAGE_MODE.SELECT_CAR )
             {
                 TrackInfo trackData = CommonData.Instance.GetTrackData(CommonData.Instance.CurStage);
@@ -267,11 +267,11 @@ public partial class garage : MonoBehaviour
                 {
                     // Tracks that force a specific car hide the left/right buttons, so the player
                     // cannot browse away from that car.
-                    isTriggerMap = false;
+                    isShowLRBtns = false;
                 }
             }
 
-            NGUITools.SetActive( mTrRootLRBtns.gameObject, isTriggerMap );
+            NGUITools.SetActive( mTrRootLRBtns.gameObject, isShowLRBtns );
         }
         else
         {
@@ -468,8 +468,8 @@ public partial class garage : MonoBehaviour
 			    // 5 cars and the current car at 2, it checks 1, then 0.
 			    for ( int i = nextCarIndex ; i >= 0 ; -- i )
 			    {
-				    SCar temp = SaveData.Instance.GetCarByUID( refCarList[i].Key );
-				    if (temp != null)
+				    SCar ownedCar = SaveData.Instance.GetCarByUID( refCarList[i].Key );
+				    if (ownedCar != null)
 				    {
 					    mCurCarUID = refCarList[i].Key;
 					    LoadCar();
@@ -487,8 +487,8 @@ public partial class garage : MonoBehaviour
 				    // NOTE : 앞까지 갔다면 뒤에서부터 다시 찾는다.
 				    for ( int i = refCarList.Count - 1 ; i > nextCarIndex ; -- i )
 				    {
-					    SCar temp = SaveData.Instance.GetCarByUID( refCarList[i].Key );
-					    if (temp != null)
+					    SCar ownedCar = SaveData.Instance.GetCarByUID( refCarList[i].Key );
+					    if (ownedCar != null)
 					    {
 						    mCurCarUID = refCarList[i].Key;
 						    LoadCar();
@@ -556,8 +556,8 @@ public partial class garage : MonoBehaviour
 			
                 for (int i = nextCarIndex; i < refCarList.Count; ++i)
 			    {
-				    SCar temp = SaveData.Instance.GetCarByUID( refCarList[i].Key );
-				    if (temp != null)
+				    SCar ownedCar = SaveData.Instance.GetCarByUID( refCarList[i].Key );
+				    if (ownedCar != null)
 				    {
 					    mCurCarUID = refCarList[i].Key;
 					    LoadCar();
@@ -571,8 +571,8 @@ public partial class garage : MonoBehaviour
 				    // NOTE : 뒤까지 갔다면 앞으로 돌아간다.
 				    for ( int i = 0 ; i < nextCarIndex ; ++ i )
 				    {
-					    SCar temp = SaveData.Instance.GetCarByUID( refCarList[i].Key );
-					    if (temp != null)
+					    SCar ownedCar = SaveData.Instance.GetCarByUID( refCarList[i].Key );
+					    if (ownedCar != null)
 					    {
 						    mCurCarUID = refCarList[i].Key;
 						    LoadCar();
