@@ -520,8 +520,8 @@ public partial class garage : MonoBehaviour
                     SItemData invenItemData;
                     if( SaveData.Instance.GetItemDataByInventoryIndex( inventoryIndex, out invenItemData ) )
                     {
-                        UtilInfo up = ItemManager.Instance.GetItemByIndex( invenItemData.type, invenItemData.index ) as UtilInfo;
-                        if( up != null && up.type == UtilInfo.Type.SUSPENSION )
+                        UtilInfo utilInfo = ItemManager.Instance.GetItemByIndex( invenItemData.type, invenItemData.index ) as UtilInfo;
+                        if( utilInfo != null && utilInfo.type == UtilInfo.Type.SUSPENSION )
                         {
                             UIMessageBox.Show( Localization.Get( "MSG_CANT_UNMOUNT_TITLE" ),
                                 Localization.Get( "MSG_CANT_UNMOUNT_BODY" ),
@@ -991,9 +991,9 @@ public partial class garage : MonoBehaviour
     
     // =========================================================================================
     
-    void ShowUpgradeScreen( bool flag )
+    void ShowUpgradeScreen( bool bShow )
     {
-        NGUITools.SetActive( mTRRootUpgradeScreen.gameObject, flag );
+        NGUITools.SetActive( mTRRootUpgradeScreen.gameObject, bShow );
     }
     
     // =========================================================================================
@@ -1003,7 +1003,7 @@ public partial class garage : MonoBehaviour
         UIEventListener uiListener = UIEventListener.Get( mSelectedWeaponUpItem );
         int inventoryIndex = (int)uiListener.parameter;
         
-        CInvenData invenData = new CInvenData();
+        CInvenData invenData;
         
         if( SaveData.Instance.GetInventoryItemDataByIndex( inventoryIndex, out invenData ) )
         {
