@@ -29,36 +29,36 @@ public partial class garage : MonoBehaviour
 				isLocked = SaveData.Instance.IsLockedPaint(mCurCarUID, i);
 			}
 
-			GameObject removeButtonGo = NGUITools.AddChild(mTRPaintListTable.gameObject, mPrefabPaintItem);
-			UIDragScrollView[] uiDraggableScrollViews = removeButtonGo.GetComponentsInChildren<UIDragScrollView>(true);
+			GameObject paintItemGo = NGUITools.AddChild(mTRPaintListTable.gameObject, mPrefabPaintItem);
+			UIDragScrollView[] uiDraggableScrollViews = paintItemGo.GetComponentsInChildren<UIDragScrollView>(true);
 			// This assumes the prefab holds at least one UIDragScrollView. Dragging a swatch then
 			// scrolls the paint list instead of doing nothing.
 			uiDraggableScrollViews[0].scrollView = mPaintListScrollView;
 			// The index in "PAINT:i" is the only link back to paintList.
 			// GetPaintItemIndexByGameObject parses it, so the format must stay "name:index".
-			removeButtonGo.name = string.Format("PAINT:{0}", i);
-			removeButtonGo.GetComponent<UIWidget>().depth = 1;
+			paintItemGo.name = string.Format("PAINT:{0}", i);
+			paintItemGo.GetComponent<UIWidget>().depth = 1;
 
 			// 잠김 표시
 			if (isLocked) {
-				Transform trLock = MwUtil.FindChildRecursive(removeButtonGo.transform, "RootLocked");
+				Transform trLock = MwUtil.FindChildRecursive(paintItemGo.transform, "RootLocked");
 				if (null != trLock) {
 					NGUITools.SetActive(trLock.gameObject, true);
 				}
 			}
 
 			// 이미지 정보 세팅
-			Transform trIcon = MwUtil.FindChildRecursive(removeButtonGo.transform, "Image");
+			Transform trIcon = MwUtil.FindChildRecursive(paintItemGo.transform, "Image");
 			if (null != trIcon) {
 				UISprite uiSpr = trIcon.GetComponentsInChildren<UISprite>(true)[0];
-				string sparkName = curCarData.paintList[i];
+				string paintName = curCarData.paintList[i];
 
 				Color paintColor = Color.white;
 				// A name starting with '#' must hold six hex digits after it, as RRGGBB. For
 				// example "#FF8000" gives 255, 128, 0, which becomes the colour (1.0, 0.502, 0). A
 				// shorter string throws in Substring.
-				if('#' == sparkName[0]) {	// Hex 코드
-					string hexString = sparkName.Substring(1);
+				if('#' == paintName[0]) {	// Hex 코드
+					string hexString = paintName.Substring(1);
 					string redString = hexString.Substring(0, 2);
 					string greenString = hexString.Substring(2, 2);
 					string blueString = hexString.Substring(4, 2);
@@ -73,13 +73,13 @@ public partial class garage : MonoBehaviour
 					uiSpr.color = new Color(((float)redValue / 255.0f), ((float)greenValue / 255.0f), ((float)blueValue / 255.0f));
 					uiSpr.type = UIBasicSprite.Type.Sliced;
 				} else {
-					uiSpr.spriteName = sparkName;
+					uiSpr.spriteName = paintName;
 					uiSpr.type = UIBasicSprite.Type.Simple;
 				}
 			}
 			
-			UIEventListener partInvenitemEventListen = UIEventListener.Get(removeButtonGo);
-			UIPartItem uiPartItem = removeButtonGo.GetComponent<UIPartItem>();
+			UIEventListener partInvenitemEventListen = UIEventListener.Get(paintItemGo);
+			UIPartItem uiPartItem = paintItemGo.GetComponent<UIPartItem>();
 			if (null != uiPartItem) {
 				uiPartItem.hostScriptContainer = this.gameObject;
 
@@ -90,26 +90,26 @@ public partial class garage : MonoBehaviour
 				}
 			}
 
-			itemList.Add(removeButtonGo);
+			itemList.Add(paintItemGo);
 		}
 
 		// A second pass is needed because each item's left and right links point at its
 		// neighbours, so all items must exist first.
 		for (int i = 0; i < itemList.Count; i++) {
-			GameObject nextItem = itemList[i];
-			UIKeyNavigation uiKeyNav = nextItem.GetComponent<UIKeyNavigation>();
+			GameObject curItem = itemList[i];
+			UIKeyNavigation uiKeyNav = curItem.GetComponent<UIKeyNavigation>();
 			if (null != uiKeyNav) {
 				if (i == 0) { // 첫번째 아이템 컴포넌트
-					UIKeyNavigation uiKeyNavLeftItem = nextItem.GetComponent<UIKeyNavigation>();
-					if (null != uiKeyNavLeftItem) {
+					UIKeyNavigation uiKeyNavCurItem = curItem.GetComponent<UIKeyNavigation>();
+					if (null != uiKeyNavCurItem) {
 						// Pressing down from the back button lands on the first swatch.
-						mKeyNavBack.onDown = nextItem;
+						mKeyNavBack.onDown = curItem;
 					}                    
 					
 					// The first swatch only gets focus under a controller scheme, so touch and
 					// mouse users see no preselection.
 					if (UICamera.ControlScheme.Controller == UICamera.currentScheme) {
-						UICamera.selectedObject = nextItem;
+						UICamera.selectedObject = curItem;
 					}
 				} else {
 					GameObject leftItem = itemList[i - 1];
@@ -194,35 +194,32 @@ public partial class garage : MonoBehaviour
 	}
 
 	private int GetPaintItemIndexByGameObject(GameObject go) {
-		int index = -1;
-
-		string removeGoName = go.name;
-		string[] nameArray = removeGoName.Split(':');
+		string[] nameArray = go.name.Split(':');
 		// This relies on the "PAINT:i" name set in AddPaintList. A name without ':' throws here.
-		index = int.Parse(nameArray[1]);
+		int index = int.Parse(nameArray[1]);
 
 		return index;
 	}
 
-	private void ShowMainScreen(bool flag)
+	private void ShowMainScreen(bool bShow)
 	{
-		NGUITools.SetActive(mTRRootMainScreen.gameObject, flag);
+		NGUITools.SetActive(mTRRootMainScreen.gameObject, bShow);
 	}
 
 
-	private void ShowCarInfoScreen(bool flag)
+	private void ShowCarInfoScreen(bool bShow)
 	{
-		NGUITools.SetActive(mTRRootCarInfoScreen.gameObject, flag);
+		NGUITools.SetActive(mTRRootCarInfoScreen.gameObject, bShow);
 	}
 
 
-	private void ShowSlotsScreen(bool flag)
+	private void ShowSlotsScreen(bool bShow)
 	{
 		// The slots screen is only shown for a car the player owns. Hiding it is always allowed.
-		if (flag && null == SaveData.Instance.GetCarByUID(mCurCarUID))
+		if (bShow && null == SaveData.Instance.GetCarByUID(mCurCarUID))
 			return;
 		
-		NGUITools.SetActive(mTRRootSlotsScreen.gameObject, flag);
+		NGUITools.SetActive(mTRRootSlotsScreen.gameObject, bShow);
 	}
 
 	/// <summary>
@@ -450,7 +447,7 @@ public partial class garage : MonoBehaviour
 		// The listener parameter must be set to an inventory index, because an unset one throws on
 		// the cast.
 		int index = (int)listener.parameter;
-		CInvenData data = new CInvenData();
+		CInvenData data;
 		
 		if (true == SaveData.Instance.GetInventoryItemDataByIndex(index, out data)) {
 			if (SItemData.PART_TYPE.WEAPON != data.itemData.type) {
@@ -465,11 +462,10 @@ public partial class garage : MonoBehaviour
 				WeaponPartInfo weaponInfo = basePartInfo as WeaponPartInfo;
 
 				// This assumes the item is a WeaponPartInfo and that its prefab exists under
-				// parts/weapon. Otherwise weaponInfo or kartPrefab is null.
-				Object kartPrefabObject = Resources.Load("parts" + "/weapon" + "/" + weaponInfo.prefabName);
-				GameObject kartPrefab = kartPrefabObject as GameObject;
+				// parts/weapon. Otherwise weaponInfo or weaponPrefab is null.
+				GameObject weaponPrefab = Resources.Load("parts" + "/weapon" + "/" + weaponInfo.prefabName) as GameObject;
 
-				BaseWeapon weapon = kartPrefab.GetComponent<BaseWeapon>();
+				BaseWeapon weapon = weaponPrefab.GetComponent<BaseWeapon>();
 				if(null != weapon) {
 					mArrLbWeaponUpgradeInfoValue[0].text = weapon.damagePerSecond.ToString();
 					// Shots per minute come from fireDelay. For example, a delay of 0.25 gives
@@ -527,7 +523,7 @@ public partial class garage : MonoBehaviour
 	private void ShowWeaponUpgrade() {
 		UIEventListener listener = UIEventListener.Get(mSelectedWeaponUpItem);
 		int index = (int)listener.parameter;
-		CInvenData data = new CInvenData();
+		CInvenData data;
 		
 		if (true == SaveData.Instance.GetInventoryItemDataByIndex(index, out data)) {
 			if (SItemData.PART_TYPE.WEAPON != data.itemData.type) {
