@@ -334,8 +334,8 @@ public partial class garage : MonoBehaviour
 		mTRRootItemInfoScreen = MwUtil.FindChildRecursive(mTRUIRoot, "RootItemInfoScreen");
 		mTRRootItemInfo = MwUtil.FindChildRecursive(mTRRootItemInfoScreen, "RootItemInfo");
 
-		Transform TrItemImage2 = MwUtil.FindChildRecursive(mTRRootItemInfo, "ItemImage");
-		mTxItemImage = TrItemImage2.GetComponent<UITexture>();
+		Transform TrItemInfoImage = MwUtil.FindChildRecursive(mTRRootItemInfo, "ItemImage");
+		mTxItemImage = TrItemInfoImage.GetComponent<UITexture>();
 
 		Transform trLabelItemName = MwUtil.FindChildRecursive(mTRRootItemInfo, "LabelItemName");
 		mLbItemName = trLabelItemName.GetComponent<UILabel>();
