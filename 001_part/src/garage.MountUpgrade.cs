@@ -577,7 +577,7 @@ public partial class garage : MonoBehaviour
         
         // Exactly four car upgrade stats are refreshed; indices 0 to 3 must match the buttons and
         // the remap cases in RefreshUpgradeState.
-        for( int i=0; i<4; ++i )
+        for( int i=0; i<UPGRADE_TYPE_COUNT; ++i )
         {
             RefreshUpgradeState( i );
         }

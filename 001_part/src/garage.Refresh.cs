@@ -312,7 +312,7 @@ public partial class garage : MonoBehaviour {
 		if( savedCarInfo != null )
 		{
 			// weapon weight
-			for( int i = 0; i < 5; ++i )
+			for( int i = 0; i < SCar.WEAPON_SLOT_COUNT; ++i )
 			{
 				// Up to 5 weapon slots and 5 mine slots each add the weight of their equipped
 				// part. Empty indices are skipped.
@@ -327,7 +327,7 @@ public partial class garage : MonoBehaviour {
 				}
 			}
 			
-			for( int i = 0; i < 5; ++i )
+			for( int i = 0; i < SCar.MINE_SLOT_COUNT; ++i )
 			{
 				SItemData itemData;
 				if( SaveData.Instance.GetItemDataByInventoryIndex( savedCarInfo.arrMineIndices[i], out itemData ) == true )
@@ -399,7 +399,7 @@ public partial class garage : MonoBehaviour {
 		mArrCarInfoLabel[0].text			= totalWeight.ToString() + "/" + totalSupportWeight.ToString();
 		
 		// progress bar
-		for( int i = 0; i < 4; ++i )
+		for( int i = 0; i < UPGRADE_TYPE_COUNT; ++i )
 		{
 			int nMaxUpgradeLevel		= carInfo.GetMaxUpgradeLevel( i );
 			UISprite sprProgBase		= mArrSprCarUpProgBase[i].transform.GetComponent<UISprite>();
@@ -496,7 +496,7 @@ public partial class garage : MonoBehaviour {
 					
 					// Five weapon slots exist in the UI. Slots beyond forwardWeaponCount are
 					// hidden.
-					for( int i = 0; i < 5; ++i )
+					for( int i = 0; i < SCar.WEAPON_SLOT_COUNT; ++i )
 					{
 						Transform slotTR 		= MwUtil.FindChildRecursive( mTRWeaponSlot, string.Format("Slot{0}", i + 1) );
 						if( slotTR != null )
@@ -526,7 +526,7 @@ public partial class garage : MonoBehaviour {
 										
 										// Each weapon shows three upgrade tracks, sized 12 px per
 										// max level like the car bars.
-										for( int j = 0; j < 3; ++j )
+										for( int j = 0; j < (int)WeaponPartInfo.UpradeCategory.MAX; ++j )
 										{
 											Transform tr			= MwUtil.FindChildRecursive( rootUpgrades, "ProgUpgradeType" + (j+1).ToString() );
 											UISlider prog				= tr.GetComponent<UISlider>();
@@ -634,7 +634,7 @@ public partial class garage : MonoBehaviour {
 					
 					// Of the two utility slots, the ones left over stay visible and empty while
 					// under maxUtilCount, and are hidden otherwise.
-					for(int i = nActivatedSlotCount; i < 2; ++i )
+					for(int i = nActivatedSlotCount; i < SCar.UTIL_SLOT_COUNT; ++i )
 					{
 						Transform slotTR = MwUtil.FindChildRecursive( mTRUtilSlot, string.Format("Slot{0}", i + 1) );
 						
@@ -737,7 +737,7 @@ public partial class garage : MonoBehaviour {
 			if( savedCarInfo != null )
 			{
 				// 차가 있을 경우 움직이는 무기를 달아준다.
-				for( int i = 0; i < 5; ++i )
+				for( int i = 0; i < SCar.WEAPON_SLOT_COUNT; ++i )
 				{
 					SItemData itemData;
 					bool bWeaponInUse = SaveData.Instance.GetItemDataByInventoryIndex( savedCarInfo.arrWeaponIndices[i], out itemData );

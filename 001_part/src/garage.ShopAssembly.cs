@@ -493,7 +493,7 @@ public partial class garage : MonoBehaviour {
 	{
 		// All four stat rows are hidden first; each part type below then shows only the rows it
 		// fills.
-		for (int i = 0; i < 4; ++i)
+		for (int i = 0; i < (int)ItemInfo.A_INFO_TYPE.MAX_TYPE; ++i)
 		{
 			NGUITools.SetActive(mArrLbItemInfoType[i].gameObject, false);
 			NGUITools.SetActive(mArrLbItemInfoValue[i].gameObject, false);
@@ -518,7 +518,7 @@ public partial class garage : MonoBehaviour {
 					if (wpnInfo.directionType == WeaponPartInfo.DirectionType.Foward)
 					{
 						NGUITools.SetActive(mTrRootItemInfoUpgrades.gameObject, true);
-						for (int i = 0; i < 4; ++i)
+						for (int i = 0; i < (int)ItemInfo.A_INFO_TYPE.MAX_TYPE; ++i)
 						{
 							NGUITools.SetActive(mArrLbItemInfoType[i].gameObject, true);
 							NGUITools.SetActive(mArrLbItemInfoValue[i].gameObject, true);
@@ -551,7 +551,7 @@ public partial class garage : MonoBehaviour {
 								wpnInfo.updradeList[0].weight.ToString();
 						}
 						
-						for (int i = 0; i < 3; ++i)
+						for (int i = 0; i < (int)ItemInfo.B_INFO_TYPE.MAX_TYPE; ++i)
 						{
 							int maxUpgradeLevel = wpnInfo.GetMaxUpgradeLevel(i);
 							UIWidget widget =
@@ -574,7 +574,7 @@ public partial class garage : MonoBehaviour {
 					else if (wpnInfo.directionType == WeaponPartInfo.DirectionType.Backward)
 					{
 						NGUITools.SetActive(mTrRootItemInfoUpgrades.gameObject, false);
-						for (int i = 0; i < 4; ++i)
+						for (int i = 0; i < (int)ItemInfo.A_INFO_TYPE.MAX_TYPE; ++i)
 						{
 							NGUITools.SetActive(mArrLbItemInfoType[i].gameObject, true);
 							NGUITools.SetActive(mArrLbItemInfoValue[i].gameObject, true);
