@@ -62,36 +62,34 @@ public class preparescreen : MonoBehaviour
 
 	private void Start()
 	{
-		float num = 0.3f;
-		FadeScreen.FadeTo(1f, 0f, num);
-		List<UIRoot> list = UIRoot.list;
+		FadeScreen.FadeTo(1f, 0f, 0.3f);
 		// The first UI root with an orthographic camera is taken as the 2D UI root; the conflict
 		// box is searched under it.
-		foreach (UIRoot item in list)
+		foreach (UIRoot uiRoot in UIRoot.list)
 		{
-			Camera componentInChildren = item.gameObject.GetComponentInChildren<Camera>();
-			if (componentInChildren.orthographic)
+			Camera uiCamera = uiRoot.gameObject.GetComponentInChildren<Camera>();
+			if (uiCamera.orthographic)
 			{
-				mTRUIRoot = item.gameObject.transform;
+				mTRUIRoot = uiRoot.gameObject.transform;
 				break;
 			}
 		}
 		mTrRootMessageBoxConflict = MwUtil.FindChildRecursive(mTRUIRoot, "RootMessageBoxConflict");
 		for (int i = 0; i < 2; i++)
 		{
-			Transform transform = MwUtil.FindChildRecursive(mTrRootMessageBoxConflict, (i != 0) ? "BtnCloudData" : "BtnLocalData");
-			mArrLbUserName[i] = MwUtil.FindChildRecursive(transform, "LabelName").GetComponentsInChildren<UILabel>(true)[0];
-			mArrLbMC[i] = MwUtil.FindChildRecursive(transform, "LabelMC").GetComponentsInChildren<UILabel>(true)[0];
-			mArrLbStars[i] = MwUtil.FindChildRecursive(transform, "LabelStars").GetComponentsInChildren<UILabel>(true)[0];
-			mArrLbCars[i] = MwUtil.FindChildRecursive(transform, "LabelCars").GetComponentsInChildren<UILabel>(true)[0];
+			Transform trButton = MwUtil.FindChildRecursive(mTrRootMessageBoxConflict, (i != 0) ? "BtnCloudData" : "BtnLocalData");
+			mArrLbUserName[i] = MwUtil.FindChildRecursive(trButton, "LabelName").GetComponentsInChildren<UILabel>(true)[0];
+			mArrLbMC[i] = MwUtil.FindChildRecursive(trButton, "LabelMC").GetComponentsInChildren<UILabel>(true)[0];
+			mArrLbStars[i] = MwUtil.FindChildRecursive(trButton, "LabelStars").GetComponentsInChildren<UILabel>(true)[0];
+			mArrLbCars[i] = MwUtil.FindChildRecursive(trButton, "LabelCars").GetComponentsInChildren<UILabel>(true)[0];
 		}
 		if (Advertisement.isSupported)
 		{
 			Advertisement.allowPrecache = true;
 			Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID", false);
 		}
-		StoreManager instance = StoreManager.Instance;
-		SocialManager instance2 = SocialManager.Instance;
+		StoreManager storeManager = StoreManager.Instance;
+		SocialManager socialManager = SocialManager.Instance;
 		// Quality is set before any cloud work, so the main scene already opens with the chosen
 		// level.
 		GameSettings.Instance.Save();
@@ -109,10 +107,10 @@ public class preparescreen : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Local data is reloaded after the cloud load whatever the flag says, so the main scene starts
+	/// Local data is reloaded after the cloud load, succeeded or not, so the main scene starts
 	/// from SaveData's current state.
 	/// </summary>
-	private void CloudDataLoadComplete(bool flag, string message)
+	private void CloudDataLoadComplete(bool succeeded, string message)
 	{
 		SaveData.Instance.Load();
 		LoadMainScene();
@@ -164,22 +162,22 @@ public class preparescreen : MonoBehaviour
 		if (mIsLoading)
 		{
 			// The 0.01 floor keeps the log above zero before progress starts to report.
-			float num = Mathf.Max(mAsync.progress, 0.01f);
+			float progress = Mathf.Max(mAsync.progress, 0.01f);
 			// A held-back load stops at 0.9. Checking allowSceneActivation makes sure the hide
 			// coroutine starts only once.
-			if (num >= 0.9f && !mAsync.allowSceneActivation)
+			if (progress >= 0.9f && !mAsync.allowSceneActivation)
 			{
 				mIsLoading = false;
 				StartCoroutine("StartHideUI");
 			}
-			Debug.Log("LOADING..." + (int)(num * 100f));
+			Debug.Log("LOADING..." + (int)(progress * 100f));
 		}
 		else if (mWaitForCloudSignIn)
 		{
 			waitForCloudSignInAccumTime += Time.deltaTime;
 			// For up to 10.5 s, cloud availability is checked about once per second; after that,
 			// local data is loaded.
-			if (waitForCloudSignInAccumTime <= 10.5f)
+			if (waitForCloudSignInAccumTime <= WAITING_TIME_FOR_CLOUD_SIGN_IN)
 			{
 				if (regWaitForCloudSignIn.Update(Time.deltaTime) && SaveData.IsCloudAvailable())
 				{
@@ -199,35 +197,33 @@ public class preparescreen : MonoBehaviour
 	private void ChangeQualitySetting()
 	{
 		// Medium, index 1, is the default for any quality value not listed.
-		int num = 1;
+		int qualityIndex = 1;
 		MwQuality quality = MwQualityCheck.GetQuality();
 		switch (quality)
 		{
 		case MwQuality.Highest:
-			num = 3;
+			qualityIndex = 3;
 			break;
 		case MwQuality.High:
-			num = 2;
+			qualityIndex = 2;
 			break;
 		case MwQuality.Medium:
-			num = 1;
+			qualityIndex = 1;
 			break;
 		case MwQuality.Low:
-			num = 0;
+			qualityIndex = 0;
 			break;
 		}
 		string[] names = QualitySettings.names;
-		QualitySettings.SetQualityLevel(num);
-		// names[num] needs at least four quality levels defined in the project.
-		Debug.Log("QualitySettings.SetQualityLevel = " + names[num]);
+		QualitySettings.SetQualityLevel(qualityIndex);
+		// names[qualityIndex] needs at least four quality levels defined in the project.
+		Debug.Log("QualitySettings.SetQualityLevel = " + names[qualityIndex]);
 	}
 
 	private void LoadMainScene()
 	{
 		mIsLoading = true;
-		string text = string.Empty;
-		text = "main";
-		mAsync = Application.LoadLevelAsync(text);
+		mAsync = Application.LoadLevelAsync("main");
 		// The scene is held back until StartHideUI has faded out.
 		mAsync.allowSceneActivation = false;
 	}
