@@ -381,7 +381,7 @@ public class main : MonoBehaviour
 
                 // Checks five weapon slots. A slot whose inventory index does not resolve stays
                 // empty.
-                for (int ii = 0; ii < 5; ii++)
+                for (int ii = 0; ii < SCar.WEAPON_SLOT_COUNT; ii++)
                 {
                     SItemData itemData;
                     if (SaveData.Instance.GetItemDataByInventoryIndex(selectedCar.arrWeaponIndices[ii], out itemData))
@@ -568,8 +568,8 @@ public class main : MonoBehaviour
 
     public void OnBtnMW3Clicked()
     {
-        string achievementUrlAndroid = "https://play.google.com/store/apps/details?id=com.melteto.MetalWars3";
-        Application.OpenURL(achievementUrlAndroid);
+        string mw3StoreUrl = "https://play.google.com/store/apps/details?id=com.melteto.MetalWars3";
+        Application.OpenURL(mw3StoreUrl);
     }
 
     /// <summary>
