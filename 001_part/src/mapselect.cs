@@ -441,7 +441,7 @@ public class mapselect : MonoBehaviour {
 		
 		// 9999 is a sentinel for "no locked season found yet". The loop runs in ascending order,
 		// so the first locked season sets it and later ones leave it alone.
-		int lowestStarToUnlock = 9999;
+		int firstLockedSeason = 9999;
 		
 		for (int ii = 0; ii < SEASON_COUNT; ++ii)
 		{
@@ -634,12 +634,12 @@ public class mapselect : MonoBehaviour {
 					// SeasonUnlock turns it back on after a purchase.
 					mListTrackListScrollView[ii].enabled = false;
 					
-					// Despite its name, lowestStarToUnlock holds the one-based number of the first
+					// firstLockedSeason holds the one-based number of the first
 					// season that shows the unlock window. 9999 means no such season has been met
 					// yet.
-					if (lowestStarToUnlock > ii + 1)
+					if (firstLockedSeason > ii + 1)
 					{
-						lowestStarToUnlock = ii + 1;
+						firstLockedSeason = ii + 1;
 					}
 					
 					Transform lbTemp2 = MwUtil.FindChildRecursive(rootSeasonWigs, "LabelNecessaryStarRemain");					
@@ -648,14 +648,14 @@ public class mapselect : MonoBehaviour {
 					// Only the earliest locked season gets the buy button and the "unlock now"
 					// label. Every later locked season shows the "unlock previous" label instead,
 					// so seasons can only be bought in order.
-					bool showPrevStage = lowestStarToUnlock == ii + 1 ? false : true;
+					bool showPrevStage = firstLockedSeason == ii + 1 ? false : true;
 					
 					Transform goBtnUnlock = MwUtil.FindChildRecursive(rootSeasonWigs, "BtnSeasonUnlock");
 					UILabel lbTemp3 = MwUtil.FindChildRecursive(goBtnUnlock, "Label").GetComponentsInChildren<UILabel>(true)[0];
 					// The price table starts at season 2, so a season number maps to index number
 					// minus 2. For example, the first locked season 3 shows SEASON_UNLOCK_PRICE[1]
 					// = 3000, the same price OnBtnSeason3Unlock charges.
-					lbTemp3.text = "MC " + SEASON_UNLOCK_PRICE[lowestStarToUnlock - 2];
+					lbTemp3.text = "MC " + SEASON_UNLOCK_PRICE[firstLockedSeason - 2];
 					
 					Transform goUnlock = MwUtil.FindChildRecursive(rootSeasonWigs, "StaticLabelUnlockNow");
 					
