@@ -287,7 +287,7 @@ public class mapselect : MonoBehaviour {
 	{		
 		// This stores the vertical panel offset of the current season, indexed zero-based.
 		// AddTrackList restores it on the next visit.
-		CommonData.Instance.SeasonScrollOffsets[SaveData.Instance.CurSeasonIndex - 1] = mListTrackListScrollView[SaveData.Instance.CurSeasonIndex - 1].transform.transform.GetComponent<UIPanel>().transform.localPosition.y;
+		CommonData.Instance.SeasonScrollOffsets[SaveData.Instance.CurSeasonIndex - 1] = mListTrackListScrollView[SaveData.Instance.CurSeasonIndex - 1].transform.GetComponent<UIPanel>().transform.localPosition.y;
 	}
 
 	void SwipeStarted()
