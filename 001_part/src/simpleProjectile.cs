@@ -37,14 +37,14 @@ public class simpleProjectile : BaseProjectile {
 
 	void Awake() {
 		// Layer 17 is always hit, so a projectile fired by the player still checks that layer.
-		mask = (1 << 17);
+		mask = (1 << (int)GameObjectLayer.Car);
 
 		// isMine is read in Awake, so changes made after creation do not alter the mask.
 		if (!isMine) {
 			mask |= (1 << 0);
 			mask |= (1 << 31);
-			mask |= (1 << 22);
-			mask |= (1 << 19);
+			mask |= (1 << (int)GameObjectLayer.WaterCollider);
+			mask |= (1 << (int)GameObjectLayer.GroundProp);
 			mask |= (1 << 21);
 		}
 
@@ -224,7 +224,7 @@ public class simpleProjectile : BaseProjectile {
 
 						int layer = hit.collider.gameObject.layer;
 						MwHealth damagedHealth = null;
-						if (layer == 17 || layer == 31)
+						if (layer == (int)GameObjectLayer.Car || layer == 31)
 						{
 							CollisionData col = hit.collider.GetComponent<CollisionData>();
 							if (col)
@@ -253,7 +253,7 @@ public class simpleProjectile : BaseProjectile {
 							}
 						}
 
-						if (layer == 19 && hit.rigidbody)
+						if (layer == (int)GameObjectLayer.GroundProp && hit.rigidbody)
 						{
 							hit.rigidbody.AddForceAtPosition(this.Forward * 130, hit.point, ForceMode.Impulse);
 						}
