@@ -561,10 +561,10 @@ public class playerWeaponController : BaseWeaponController
                 if (IsInsideLockOn(targetRegionSize, pos2d, aim2d))
                 {
                     // Among cars inside the square, the nearest to the camera wins.
-                    float f = Vector3.Distance(car.transform.position, mainCamera.transform.position);
-                    if(f < aimDistance)
+                    float cameraDistance = Vector3.Distance(car.transform.position, mainCamera.transform.position);
+                    if(cameraDistance < aimDistance)
                     {
-                        aimDistance = f;
+                        aimDistance = cameraDistance;
                         target = car;
                     }
                 }
