@@ -63,9 +63,9 @@ public class IRDSCarControllInput : MonoBehaviour
 	{
 		return pilot;
 	}
-	public void SetCarPilot( bool flag )
+	public void SetCarPilot( bool usePilot )
 	{
-		pilot = flag;
+		pilot = usePilot;
 	}
 	/// <summary>
 	/// Brake, throttle and handbrake are kept in 0..1 and steering in -1..1, whatever the caller
@@ -108,9 +108,9 @@ public class IRDSCarControllInput : MonoBehaviour
 	{
 		return this.drivetrain;
 	}
-	public void SetDriveTrain(bool flag)
+	public void SetDriveTrain(bool hasDrivetrain)
 	{
-		drivetrain = flag;
+		drivetrain = hasDrivetrain;
 	}
 	public bool GetGoPits()
 	{
