@@ -102,11 +102,11 @@ public class CustomStageStarter : MonoBehaviour
             botStartIndex = trackData.botStartIndex;
             botCount = trackData.botCount;
 
-            // Elimination modes use 99 laps, so the race is not ended by laps in practice. MIN and
+            // Elimination modes use 99 laps, so the race is not ended by laps in practice. NORMAL and
             // unknown types fall back to a battle race.
             switch (trackData.raceType)
             {
-                case TrackInfo.RACE_TYPE.MIN:
+                case TrackInfo.RACE_TYPE.NORMAL:
                 case TrackInfo.RACE_TYPE.BATTLE_RACE:
                 default:
                     {

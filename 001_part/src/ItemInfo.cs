@@ -58,7 +58,7 @@ public struct SItemData
 	{
 		PART_TYPE pt		= PART_TYPE.NONE;
 
-		if("weapon" == name)		pt = PART_TYPE.MIN;
+		if("weapon" == name)		pt = PART_TYPE.WEAPON;
 		else if("util" == name)		pt = PART_TYPE.UTIL;
 
 		return pt;
@@ -68,7 +68,7 @@ public struct SItemData
 	{
 		PART_TYPE pt = PART_TYPE.NONE;
 		
-		if(bp.GetType() == typeof(WeaponPartInfo))		pt = PART_TYPE.MIN;
+		if(bp.GetType() == typeof(WeaponPartInfo))		pt = PART_TYPE.WEAPON;
 		else if(bp.GetType() == typeof(UtilInfo))		pt = PART_TYPE.UTIL;
 
 		return pt;
@@ -78,7 +78,7 @@ public struct SItemData
 	{
 		PART_TYPE pt = PART_TYPE.NONE;
 
-		if(typeof(T) == typeof(WeaponPartInfo))			pt = PART_TYPE.MIN;
+		if(typeof(T) == typeof(WeaponPartInfo))			pt = PART_TYPE.WEAPON;
 		else if(typeof(T) == typeof(UtilInfo))			pt = PART_TYPE.UTIL;
 		
 		return pt;
@@ -88,7 +88,7 @@ public struct SItemData
 	{
 		switch(pt)
 		{
-		case PART_TYPE.MIN:
+		case PART_TYPE.WEAPON:
 			return typeof(WeaponPartInfo);
 		case PART_TYPE.UTIL:
 			return typeof(UtilInfo);

@@ -303,7 +303,7 @@ public class ResultStage : MonoBehaviour
             TrackInfo ti = CommonData.Instance.GetTrackData(CommonData.Instance.CurStage);
             if (ti != null)
             {
-                if (ti.raceType == TrackInfo.RACE_TYPE.MIN || ti.raceType == TrackInfo.RACE_TYPE.ELIMINATION)
+                if (ti.raceType == TrackInfo.RACE_TYPE.NORMAL || ti.raceType == TrackInfo.RACE_TYPE.ELIMINATION)
                 {
                     shopGameObject.GetComponent<ShopModelweaponAttacher>().weaponPartNumList = ResultData.Instance.weaponNumSet;
                 }
@@ -425,7 +425,7 @@ public class ResultStage : MonoBehaviour
             mLastRecord = 99999f;
             mNewRecord = 72.123f;
 
-            ResultData.Instance.rewardItem = new SItemData(SItemData.PART_TYPE.MIN, 300);
+            ResultData.Instance.rewardItem = new SItemData(SItemData.PART_TYPE.WEAPON, 300);
             ResultData.Instance.unlockPaint = "#84D328";
             ResultData.Instance.unlockPaintDesc = "DUNG CAR";
 
@@ -1068,7 +1068,7 @@ public class ResultStage : MonoBehaviour
                             string strConstraint = string.Empty;
                             switch (trackInfo.ConstraintType)
                             {
-                                case TrackInfo.CONSTRAINT_TYPE.MIN:
+                                case TrackInfo.CONSTRAINT_TYPE.CAR_CLASS:
                                     strConstraint = trackInfo.GetConstraintString() + "CLASS";
                                     break;
                                 case TrackInfo.CONSTRAINT_TYPE.SPECIFIC_CAR:
@@ -1079,7 +1079,7 @@ public class ResultStage : MonoBehaviour
                             string raceTypeDesc = string.Empty;
                             switch (trackInfo.raceType)
                             {
-                                case TrackInfo.RACE_TYPE.MIN:
+                                case TrackInfo.RACE_TYPE.NORMAL:
                                     raceTypeDesc = Localization.Get("LB_DESC_BATTLE");
                                     break;
                                 case TrackInfo.RACE_TYPE.SPEED:

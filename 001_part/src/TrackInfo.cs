@@ -151,7 +151,7 @@ public class TrackInfo
 	}
 
 	/// <summary>
-	/// MIN and any unlisted type read as a battle race.
+	/// NORMAL and any unlisted type read as a battle race.
 	/// </summary>
 	public string GetRaceTypeString()
 	{

@@ -224,7 +224,7 @@ public class UITrackItem : MonoBehaviour
             lbRaceType.text = "[" + GetRaceTypeColorString(info.raceType) + "]" + info.GetRaceTypeString();
         }
 
-        bool issetConstClass = (info.ConstraintType == TrackInfo.CONSTRAINT_TYPE.MIN);  // 최소랭크
+        bool issetConstClass = (info.ConstraintType == TrackInfo.CONSTRAINT_TYPE.CAR_CLASS);  // 최소랭크
         // Only one constraint kind can be set, so at most one of these strings is non-empty.
         strConstraintClass = issetConstClass ? info.GetConstraintString(string.Empty) : string.Empty;
         bool issetConstCar = (info.ConstraintType == TrackInfo.CONSTRAINT_TYPE.SPECIFIC_CAR);   // 특정기체
@@ -441,9 +441,9 @@ public class UITrackItem : MonoBehaviour
                 }
                 break;
 
-            // MIN falls through to default, so any unlisted race type gets the same letter and
+            // NORMAL falls through to default, so any unlisted race type gets the same letter and
             // colour.
-            case TrackInfo.RACE_TYPE.MIN:
+            case TrackInfo.RACE_TYPE.NORMAL:
             default:
                 {
                     returnValue = "B";
@@ -478,7 +478,7 @@ public class UITrackItem : MonoBehaviour
                 }
                 break;
 
-            case TrackInfo.RACE_TYPE.MIN:
+            case TrackInfo.RACE_TYPE.NORMAL:
             default:
                 {
                     returnValue = "B22222";

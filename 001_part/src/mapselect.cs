@@ -1073,7 +1073,7 @@ public class mapselect : MonoBehaviour {
 		string constraint = "";
 		switch (ti.ConstraintType)
 		{
-		case TrackInfo.CONSTRAINT_TYPE.MIN:
+		case TrackInfo.CONSTRAINT_TYPE.CAR_CLASS:
 			constraint = ti.GetConstraintString(highlight) + " CLASS";
 			break;
 			

@@ -165,9 +165,9 @@ namespace GameTests
 		}
 
 		[Theory]
-		[InlineData(TrackInfo.RACE_TYPE.MIN, false, 30)]
+		[InlineData(TrackInfo.RACE_TYPE.NORMAL, false, 30)]
 		[InlineData(TrackInfo.RACE_TYPE.LAST_MAN_STANDING, false, 10)]
-		[InlineData(TrackInfo.RACE_TYPE.MIN, true, 5)]
+		[InlineData(TrackInfo.RACE_TYPE.NORMAL, true, 5)]
 		[InlineData(TrackInfo.RACE_TYPE.SPEED, false, 0)]
 		public void WeaponsUnlockAfterTheModesDelay(TrackInfo.RACE_TYPE raceType, bool tutorial, int delay)
 		{

@@ -46,8 +46,8 @@ namespace GameTests
 				Assert.Equal(1177.ToString("N0"), Game.Label("LabelBonus"));
 				Assert.Equal(3000 + 2 * 1177, SaveData.Instance.Cash);
 				Assert.Equal("LB_NEW_ITEM_IS_UNLOCKED", Game.Label("LabelTitle"));
-				Assert.Equal(ItemManager.Instance.GetItemByIndex(SItemData.PART_TYPE.MIN, 300).partName, Game.Label("LabelItemName"));
-				Assert.False(SaveData.Instance.IsLockedItem(new SItemData(SItemData.PART_TYPE.MIN, 300)));
+				Assert.Equal(ItemManager.Instance.GetItemByIndex(SItemData.PART_TYPE.WEAPON, 300).partName, Game.Label("LabelItemName"));
+				Assert.False(SaveData.Instance.IsLockedItem(new SItemData(SItemData.PART_TYPE.WEAPON, 300)));
 			});
 		}
 
