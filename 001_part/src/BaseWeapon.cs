@@ -363,7 +363,7 @@ public class BaseWeapon : MonoBehaviour
                 {
                     if (trembleType == ETrembleType.WEAK)
                     {
-                        TrembleManager.instance.AddWeaponFireTest(_tr.position, 2.0f, 10.0f, 0.5f);
+                        TrembleManager.instance.AddWeaponFire(_tr.position, 2.0f, 10.0f, 0.5f);
                     }
                     else if (trembleType == ETrembleType.MEDIUM)
                     {
@@ -391,7 +391,7 @@ public class BaseWeapon : MonoBehaviour
                 {
                     if (trembleType == ETrembleType.WEAK)
                     {
-                        TrembleManager.instance.AddWeaponFireTest(_tr.position, 2.0f, 10.0f, 0.5f);
+                        TrembleManager.instance.AddWeaponFire(_tr.position, 2.0f, 10.0f, 0.5f);
                     }
                     else if (trembleType == ETrembleType.MEDIUM)
                     {

@@ -31,7 +31,7 @@ public class TrembleManager : MonoBehaviour
 	/// <summary>
 	/// A firing kick along the camera's view.
 	/// </summary>
-	public void AddWeaponFireTest(Vector3 position, float power, float maxDistance, float duration)
+	public void AddWeaponFire(Vector3 position, float power, float maxDistance, float duration)
 	{
 		Add(position, Camera.main.transform.forward, power, maxDistance, duration);
 	}

@@ -140,7 +140,7 @@ public class simpleProjectile : BaseProjectile {
 		float range = 0.6f;
 		if (trembleType == ETrembleType.WEAK)
 		{
-			TrembleManager.instance.AddWeaponFireTest(tr.position, 1.5f, 100.0f, range);
+			TrembleManager.instance.AddWeaponFire(tr.position, 1.5f, 100.0f, range);
 		}
 		if (trembleType == ETrembleType.MEDIUM)
 		{
