@@ -757,8 +757,7 @@ public class BaseWeapon : MonoBehaviour
                 {
                     MasterAudio.AudioGroupInfo group = MasterAudio.GetGroupInfo(audio.clip.name);
 
-                    // This counts the sources that are playing. When
-                    // all are busy, the last one is stopped to free a voice.
+                    // When all the group's sources are playing, the last one is stopped to free a voice.
                     int playingCount = 0;
                     for (int i = 0; i < group.Sources.Count; i++)
                     {
