@@ -33,7 +33,7 @@ public class SaveData
 	public const int POWER_PACKAGE_BOOSTER_PRICE	= 12000;
 	private const int POWER_PACKAGE_BOOSTER_HOURS	= 24;
 	private const int START_CASH					= 3000;		// 첫 차와 무기 하나를 살 수 있는 금액
-	private const int START_CAR_UID					= 101;		// carstore 의 기본 차
+	public const int START_CAR_UID					= 101;		// carstore 의 기본 차
 	private const int DAILY_BONUS_MAX_DAY			= 5;		// 하루에 10% 씩, 최대 50%
 	private const int RACE_COUNT_TO_QUERY_RATE		= 10;
 

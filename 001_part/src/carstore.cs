@@ -108,7 +108,7 @@ public class carstore : MonoBehaviour
         mCarModelRoot = CommonData.Instance.CarModelRoot;
         
         // Decidi l'auto consigliata
-        mCurCarUID = 101;
+        mCurCarUID = SaveData.START_CAR_UID;
         // -1 means no recommended car. Otherwise the recommended car is shown first; Start clears
         // the value so the recommend sequence runs only once.
         if (CommonData.Instance.RecommendedCarUID != -1)
