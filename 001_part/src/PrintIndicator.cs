@@ -59,7 +59,7 @@ public class PrintIndicator : PropergateListener
 		{
 			Debug.LogError(name + "  indicator2D is Null. ");
 		}
-		tr = base.transform;
+		tr = transform;
 		// A null indicator2D is logged above but still passed on here.
 		indicator = NGUITools.AddChild(hudPanel, indicator2D);
 		indicatorTransform = indicator.transform;

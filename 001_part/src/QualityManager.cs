@@ -73,23 +73,23 @@ public class QualityManager : MonoBehaviour
 	{
 		if (!this.bloom)
 		{
-			this.bloom = base.GetComponent<MobileBloom>();
+			this.bloom = GetComponent<MobileBloom>();
 		}
 		if (!this.dirtyBloom)
 		{
-			this.dirtyBloom = base.GetComponent<LensDirtiness>();
+			this.dirtyBloom = GetComponent<LensDirtiness>();
 		}
 		if (!this.colorCorrection)
 		{
-			this.colorCorrection = base.GetComponent<ColorCorrectionCurves>();
+			this.colorCorrection = GetComponent<ColorCorrectionCurves>();
 		}
 		if (!this.colorEffect)
 		{
-			this.colorEffect = base.GetComponent<AmplifyColorEffect>();
+			this.colorEffect = GetComponent<AmplifyColorEffect>();
 		}
 		if (!this.motionEffect)
 		{
-			this.motionEffect = base.GetComponent<AmplifyMotionEffect>();
+			this.motionEffect = GetComponent<AmplifyMotionEffect>();
 		}
 		if (this.autoChoseQualityOnStart)
 		{

@@ -75,11 +75,11 @@ public class RankingIndicator : PropergateListener
 	private void Awake()
 	{
 		this.mainCamera = Camera.main;
-		this._tr = base.transform;
-		this.ai = base.GetComponent<IRDSCarControllerAI>();
+		this._tr = transform;
+		this.ai = GetComponent<IRDSCarControllerAI>();
 		this.driverName = this.ai.GetDriverName();
-		this.unityCarAiController = base.GetComponent<IRDSUnityCarAIController>();
-		this.health = base.GetComponent<MwHealth>();
+		this.unityCarAiController = GetComponent<IRDSUnityCarAIController>();
+		this.health = GetComponent<MwHealth>();
 		this.tagNode = new GameObject("TAG_NODE");
 		this.tagNode.transform.position = new Vector3(0f, 2f, 0f);
 		this.tagNodeTransform = this.tagNode.transform;
